@@ -1,0 +1,4 @@
+namespace CommonDeviceCommunication.LockCoder
+{
+    public delegate void ObslugaKoderowLog(string Tekst);
+}

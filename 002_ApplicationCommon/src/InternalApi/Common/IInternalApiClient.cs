@@ -1,0 +1,10 @@
+using System.Net.Http;
+
+namespace ApplicationCommon.InternalApi.Common
+{
+    public interface IInternalApiClient
+    {
+        HttpClient httpClient { get; }
+
+    }
+}

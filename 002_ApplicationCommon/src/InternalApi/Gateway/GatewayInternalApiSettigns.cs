@@ -1,0 +1,14 @@
+using ApplicationCommon.InternalApi.Common;
+
+namespace ApplicationCommon.InternalApi.Gateway
+{
+    public class GatewayInternalApiSettigns : InternalApiSettings
+    {
+
+        public GatewayInternalApiSettigns()
+        {
+
+        }
+
+    }
+}

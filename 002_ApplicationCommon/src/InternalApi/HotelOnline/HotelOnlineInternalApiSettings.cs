@@ -1,0 +1,8 @@
+using ApplicationCommon.InternalApi.Common;
+
+namespace ApplicationCommon.InternalApi.HotelOnline
+{
+    public class HotelOnlineInternalApiSettings : InternalApiSettings
+    {
+    }
+}

@@ -1,0 +1,143 @@
+#nullable disable
+using HotelOnlineStarter.Core.AppsStarter;
+using HotelOnlineStarter.Core.Configuration;
+using HotelOnlineStarter.Core.RabbitMQProviding;
+using HotelOnlineStarter.Core.Templeting.HtmlProviding.HtmlProvidingServices;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Maui.Networking;
+using Microsoft.UI.Xaml.Controls;
+using NLog;
+using RabbitMQ.Client;
+using RabbitMQ.Client.Events;
+using RabbitMQCommunication.Commands;
+using RabbitMQCommunication.Common;
+using System;
+using System.Text;
+using System.Threading.Tasks;
+using static HotelOnlineStarter.Core.Templeting.HtmlProviding.HtmlProvider;
+using static RabbitMQCommunication.Common.MessageBus;
+using Connectivity = Microsoft.Maui.Networking.Connectivity;
+
+namespace HotelOnlineStarter.Core.RabbitMQ;
+
+public class RabbitMQService
+{
+    public delegate void FiscalBillPrinted();
+
+    private void onShutdown(object sender, ShutdownEventArgs e)
+    {
+        try
+        {
+            _logger.Info($"Shutdown RabbitMQ");
+            CloseRabbitChanel();
+            _rabbitMqConnectionProvider.ClearConnection();
+            StartRabbitMQ(QeueNameCompositor.Compose(_starterConfigurationService.GetClientConfiguration()));
+        }
+        catch (Exception exception)
+        {
+            _logger.Error(exception);
+        }
+    }
+
+    #region Fields
+
+    private readonly IConfiguration _configuration;
+    private readonly RabbitMqConnectionProvider _rabbitMqConnectionProvider;
+    private readonly RabbitMqEventHandlers _rabbitMqEventHandlers;
+    private readonly StarterConfigurationService _starterConfigurationService;
+    private EventingBasicConsumer _consumer;
+    private IModel _channel;
+    private readonly ILogger _logger;
+    #endregion
+
+    #region Constructors
+
+    public RabbitMQService(IConfiguration configuration, RabbitMqConnectionProvider rabbitMqConnectionProvider, RabbitMqEventHandlers rabbitMqEventHandlers, StarterConfigurationService starterConfigurationService, ILogger logger)
+    {
+        _configuration = configuration;
+        _rabbitMqConnectionProvider = rabbitMqConnectionProvider;
+        _rabbitMqEventHandlers = rabbitMqEventHandlers;
+        _starterConfigurationService = starterConfigurationService;
+        _logger = logger;
+    }
+
+    #endregion
+
+    internal async Task StartRabbitMQ(string chanelName)
+    {
+        if (!(Connectivity.NetworkAccess == NetworkAccess.Internet || Connectivity.NetworkAccess == NetworkAccess.Unknown || Connectivity.NetworkAccess == NetworkAccess.ConstrainedInternet))
+        {
+            return;
+        }
+
+        if (_channel?.IsOpen == true)
+        {
+            return;
+        }
+
+
+
+        _logger.Info($"Start RabbitMQ");
+
+        var factory = await _rabbitMqConnectionProvider.GetConnectionAsync();
+        _channel = factory.CreateModel();
+
+        _channel.QueueDeclare(chanelName, true, false, false);
+        _channel.BasicQos(0, 1, false);
+
+        _consumer = new EventingBasicConsumer(_channel);
+        _channel.BasicConsume(chanelName, false, _consumer);
+
+        _consumer.Shutdown += onShutdown;
+
+        _consumer.Received += async (model, ea) =>
+        {
+            var props = ea.BasicProperties;
+            var replyProps = _channel.CreateBasicProperties();
+            replyProps.CorrelationId = props.CorrelationId;
+            try
+            {
+                var result = await _rabbitMqEventHandlers.Consumer_Received(model, ea, _logger);
+                if (result is not null)
+                {
+                    _channel.BasicPublish(string.Empty, props.ReplyTo, replyProps, result);
+                }
+                else
+                {
+                    _channel.BasicPublish(string.Empty, props.ReplyTo, replyProps, Encoding.UTF8.GetBytes("Command not handled"));
+                }
+            }
+            catch (Exception e)
+            {
+                _logger.Error(e);
+
+                var messageBack = new RabbitMQMessage<ErrorCommand>(null, null, default(RabbitMQCommandType), new ErrorCommand("Error"));
+                var messageByteBack = messageBack.Serialize();
+                _channel.BasicPublish(string.Empty, props.ReplyTo, replyProps, messageByteBack);
+            }
+            finally
+            {
+                _channel.BasicAck(ea.DeliveryTag, false);
+            }
+        };
+    }
+
+    internal void CloseRabbitChanel()
+    {
+        try
+        {
+            if (_channel == null)
+            {
+                return;
+            }
+
+            _channel.Close();
+            _channel.Dispose();
+            _channel = null;
+        }
+        catch (Exception exception)
+        {
+            _logger.Error(exception);
+        }
+    }
+}

@@ -1,0 +1,97 @@
+using HotelOnlineStarter.Core.Terminal;
+using LiteDB;
+
+namespace HotelOnlineStarter.DB
+{
+    internal class TerminalPaymentsDBOps : BaseLiteDBOps
+    {
+        /// <summary>
+        ///     Dohvatilac stringa LiteDB baze
+        /// </summary>
+        /// <returns></returns>
+        internal override string GetliteDbConnectionString()
+        {
+            var commonAppDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "HotelOnline");
+
+            if (!Directory.Exists(commonAppDataPath))
+            {
+                Directory.CreateDirectory(commonAppDataPath);
+            }
+
+            return $@"Filename={Path.Combine(commonAppDataPath, "TherminalPayments.db")};Connection=Shared;";
+        }
+
+        internal StoredPayment? TryGetPaymant(string transactionId)
+        {
+            return GetAll<StoredPayment>().Where(x=>x.TransactionId == transactionId).FirstOrDefault();
+        }
+
+        internal StoredPayment? TryGetLastPaymant()
+        {
+            return GetAll<StoredPayment>().LastOrDefault();
+        }
+
+        internal StoredPayment? GetPaymant(string transactionId)
+        {
+            return GetAll<StoredPayment>().Where(x => x.TransactionId == transactionId).First();
+        }
+
+        internal bool IsReversePossible(string transactionId)
+        {
+            var payment = GetAll<StoredPayment>().Where(x => x.TransactionId == transactionId).Any();
+
+            return payment;
+        }
+
+        internal bool Create(StoredPayment item)
+        {
+            try
+            {
+                using (var db = new LiteDatabase(GetliteDbConnectionString()))
+                {
+                    var usersCol = db.GetCollection<StoredPayment>();
+
+                    usersCol.Insert(item);
+
+                    db.Commit();
+
+                    RemoveOld();
+
+                    return true;
+                }
+            }
+            catch (Exception _)
+            {
+                return false;
+            }
+        }
+
+        internal bool RemoveOld()
+        {
+            try
+            {
+                List<ObjectId> idsToExclude = new List<ObjectId>();
+                using (var db = new LiteDatabase(GetliteDbConnectionString()))
+                {
+                    idsToExclude = GetAll<StoredPayment>()
+                                    .OrderByDescending(record => record.Id)
+                                    .Take(10)
+                                    .Select(record => record.Id)
+                                    .ToList();
+
+                    var columnCount = db.GetCollection<StoredPayment>().DeleteMany(record => !idsToExclude.Contains(record.Id));
+
+                    db.Commit();
+
+                    return columnCount>0;
+                }
+            }
+            catch (Exception _)
+            {
+                return false;
+            }
+        }
+
+     }
+
+}

@@ -1,0 +1,27 @@
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using Android.Webkit;
+using AndroidX.Core.View;
+using Microsoft.Maui;
+using _Microsoft.Android.Resource.Designer;
+
+namespace HotelOnlineStarter;
+
+[Activity(Theme = "@style/Maui.SplashTheme", MainLauncher = true, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation | ConfigChanges.ScreenLayout | ConfigChanges.SmallestScreenSize | ConfigChanges.UiMode | ConfigChanges.Density)]
+public class MainActivity : MauiAppCompatActivity
+{
+	protected override void OnCreate(Bundle savedInstanceState)
+	{
+		base.OnCreate(savedInstanceState);
+		
+		if ((int)global::Android.OS.Build.VERSION.SdkInt >= 19)
+		{
+			WebView.SetWebContentsDebuggingEnabled(true);
+			WindowCompat.SetDecorFitsSystemWindows(Window, false);
+			var world = new WindowInsetsControllerCompat(Window, Window.DecorView);
+			world.Hide(WindowInsetsCompat.Type.SystemBars());
+			world.SystemBarsBehavior = 2;
+		}
+	}
+}

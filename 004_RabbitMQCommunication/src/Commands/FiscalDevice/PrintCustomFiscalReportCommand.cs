@@ -1,0 +1,21 @@
+using CommonDeviceCommunication.DrukarkaFiskalna;
+using RabbitMQCommunication.DTOs;
+using System;
+
+namespace RabbitMQCommunication.Commands.FiscalDevice
+{
+    public class PrintCustomFiscalReportCommand: RozkazDF, ICommandObjectDecorator
+    {
+        public PrintCustomFiscalReportCommand(EnumRodzajOperacji p_Rozkaz, int commandId = 0) : base(p_Rozkaz)
+        {
+            if (commandId == 0)
+                commandId = new Random().Next();
+
+            CommandId = commandId;
+        }
+
+        public PrintCustomFiscalReportCommand() : base() { }
+
+        public int CommandId { get ; set ; }        
+    }
+}

@@ -1,0 +1,7 @@
+namespace RabbitMQCommunication.Commands
+{
+    public interface ICommandObjectDecorator
+    {
+        public int CommandId { get; set; }
+    }
+}

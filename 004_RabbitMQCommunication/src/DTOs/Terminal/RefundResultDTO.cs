@@ -1,0 +1,15 @@
+namespace RabbitMQCommunication.DTOs.Terminal
+{
+    public class RefundResultDTO : ResultDTO
+    {
+        public RefundResultDTO(int commandId, bool isSucces, int paymentId, string additionalInformation, string? errorMessag = null, string? transactionId = null, string? data = null) : base(commandId, isSucces, errorMessag, transactionId, data)
+        {
+            PaymentId = paymentId;
+            AdditionalInformation = additionalInformation;
+        }
+
+        public int PaymentId { get; set; }
+
+        public string? AdditionalInformation { get; set; }
+    }
+}
