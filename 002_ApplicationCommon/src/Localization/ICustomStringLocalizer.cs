@@ -14,4 +14,8 @@ namespace ApplicationCommon.Localization
         String GetString(Translations.Translations translation);
         String GetString(Translations.Translations translation, params object[] arguments);
     }
+
+    public interface ICustomStringLocalizer<T> : ICustomStringLocalizer, IStringLocalizer<T>
+    {
+    }
 }

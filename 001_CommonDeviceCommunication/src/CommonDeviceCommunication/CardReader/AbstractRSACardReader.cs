@@ -23,7 +23,7 @@ namespace CommonDeviceCommunication.CardReader
             get
             {
                 DateTime teraz = DateTime.Now;
-                return Path.Combine(Narzedzia.Katalogi.DrukarkaFiskalnaLog, "LOG_Czytnika" + teraz.Year.ToString() + "_" + teraz.Month.ToString() + "_" + teraz.Day.ToString() + ".TXT");
+                return Path.Combine(global::Narzedzia.Katalogi.DrukarkaFiskalnaLog, "LOG_Czytnika" + teraz.Year.ToString() + "_" + teraz.Month.ToString() + "_" + teraz.Day.ToString() + ".TXT");
             }
         }
 
@@ -189,7 +189,7 @@ namespace CommonDeviceCommunication.CardReader
                     }
                 } while ((Odczyt.Length != 0) && (ilosc_prob > 0));
 
-                if (!Narzedzia.Parametry.CzySzybkiWydrukParagonow)
+                if (!global::Narzedzia.Parametry.CzySzybkiWydrukParagonow)
                     ZapiszDoLogu(pom, false);
 
                 if (!czyBylOtwarty)
@@ -246,7 +246,7 @@ namespace CommonDeviceCommunication.CardReader
                     WyslijKomunikatBledu("WRS2" + ee.Message);
                 }
 
-                if (czyWyslano && !Narzedzia.Parametry.CzySzybkiWydrukParagonow)
+                if (czyWyslano && !global::Narzedzia.Parametry.CzySzybkiWydrukParagonow)
                     ZapiszDoLogu(Dane, true);
 
                 if (!czyBylOtwarty)

@@ -1,0 +1,6 @@
+namespace ApplicationCommon.Interfaces
+{
+    public interface IScopedServiceDecorator
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ApplicationCommon.Translations
+{
+    public interface ITranslationsEntityDecorator
+    {
+    }
+}
