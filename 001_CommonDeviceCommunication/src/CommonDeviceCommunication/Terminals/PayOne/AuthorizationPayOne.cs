@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using CommonDeviceCommunication.Helpers;
-using CommonDeviceCommunication.Models;
 using CommonDeviceCommunication.Terminals;
 using Microsoft.Extensions.Logging;
 using Portalum.Zvt;
@@ -105,8 +104,8 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                         suma = stream.Read(dane, 0, dane.Length);
                         if (suma > 0)
                         {
-                            CalaOdpowiedz = SumaTabel(CalaOdpowiedz, dane, suma);
-                            odczytane = CalaOdpowiedz.Length;
+                            Array.Copy(dane, 0, CalaOdpowiedz, odczytane, suma);
+                            odczytane += suma;
                         }
                     }
                     buffer = SumaTabel(buffer, CalaOdpowiedz, odczytane);
@@ -509,7 +508,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                     await Task.Run(() =>
                     {
                         Disconnect();
-                        ConnectionTcp.Dispose();
+                        ConnectionTcp?.Dispose();
                         while (!Connect())
                         {
                             ConnectionTcp = null;
@@ -574,7 +573,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
         public override bool Connect()
         {
             bool ConnectionResult = false;
-            if (_deviceConnectionType == Enums.DeviceConnectionType.TCP)
+            if (_deviceConnectionType == Enums.DeviceConnectionType.IP)
             {
                 ConnectionResult = ConnectTCP();
                 if (!ConnectionResult)
@@ -615,7 +614,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                     ConnectionTcp = new TcpClient();
                     ConnectionTcp.SendTimeout = 10000;
                     ConnectionTcp.ReceiveTimeout = 10000;
-                    ConnectionTcp.Connect(AdresIp.Split(':')[0], Port);
+                    ConnectionTcp.Connect(AdresIp.Split(':')[0], AdresIp.Contains(':') ? int.Parse(AdresIp.Split(':')[1]) : Port);
                     return true;
                 }
             }
@@ -633,7 +632,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
             while (!Connect())
             {
                 Disconnect();
-                ConnectionTcp.Dispose();
+                ConnectionTcp?.Dispose();
                 ConnectionTcp = null;
                 Thread.Sleep(5000);
             }

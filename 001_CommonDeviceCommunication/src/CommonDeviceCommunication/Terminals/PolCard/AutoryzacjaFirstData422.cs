@@ -85,7 +85,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
         {
             try
             {
-                if (_deviceConnectionType == DeviceConnectionType.TCP)
+                if (_deviceConnectionType == DeviceConnectionType.IP)
                 {
                     UstawParametryKomunikacjiTCP(connection);
                 }
@@ -450,7 +450,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                     ConnectionTcp = new TcpClient();
                     ConnectionTcp.SendTimeout = 10000;
                     ConnectionTcp.ReceiveTimeout = 10000;
-                    ConnectionTcp.Connect(_adresIp.Split(':')[0], _tcpPort);
+                    ConnectionTcp.Connect(_adresIp.Split(':')[0], _adresIp.Contains(':') ? int.Parse(_adresIp.Split(':')[1]) : _tcpPort);
                     return true;
                 }
             }
@@ -503,7 +503,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
         public override bool Connect()
         {
             var korekta = false;
-            if (_deviceConnectionType == DeviceConnectionType.TCP)
+            if (_deviceConnectionType == DeviceConnectionType.IP)
             {
                 korekta = ConnectTCP();
                 if (!korekta) _ = Task.Run(() =>
@@ -636,8 +636,8 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                         odl = ConnectionTcp.GetStream().Read(odczytLen, 0, odczytLen.Length);
                         if (odl > 0)
                         {
-                            pakiet = SumaTabel(pakiet, odczytLen, odl);
-                            odczytano = pakiet.Length;
+                            Array.Copy(odczytLen, 0, pakiet, odczytano, odl);
+                            odczytano += odl;
                         }
                     }
                     odczytywanie = SumaTabel(odczytywanie, pakiet, odczytano);

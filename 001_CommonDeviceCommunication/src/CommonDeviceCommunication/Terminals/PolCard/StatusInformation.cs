@@ -1,4 +1,3 @@
-using PayOne.Portalum.Zvt.Models;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
