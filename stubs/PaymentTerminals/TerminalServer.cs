@@ -1,0 +1,130 @@
+// Stand-in payment terminal: the TCP listener, the approve/decline rules and the day's transactions.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace Stubs.PaymentTerminals
+{
+    public class Transaction
+    {
+        public int Number { get; set; }
+        public string Kind { get; set; }
+        public decimal Amount { get; set; }
+        public bool Reversed { get; set; }
+    }
+
+    public abstract class TerminalServer : IDisposable
+    {
+        private readonly TcpListener _listener;
+        private readonly Thread _acceptThread;
+        private int _lastNumber;
+
+        protected TerminalServer(int port, decimal limit, string cardNumber)
+        {
+            Limit = limit;
+            CardNumber = cardNumber;
+            _listener = new TcpListener(IPAddress.Loopback, port);
+            _listener.Start();
+            Port = ((IPEndPoint)_listener.LocalEndpoint).Port;
+            _acceptThread = new Thread(AcceptLoop) { IsBackground = true };
+            _acceptThread.Start();
+        }
+
+        public int Port { get; }
+        /// <summary>Amounts above the limit are declined.</summary>
+        public decimal Limit { get; set; }
+        public string CardNumber { get; set; }
+        public string TerminalId { get; set; } = "12345678";
+        /// <summary>The transactions since the last close of day.</summary>
+        public List<Transaction> Transactions { get; } = new List<Transaction>();
+        public int DaysClosed { get; private set; }
+
+        protected string MaskedCard => new string('*', Math.Max(0, CardNumber.Length - 4)) + CardNumber.Substring(Math.Max(0, CardNumber.Length - 4));
+
+        protected Transaction Approve(string kind, decimal amount)
+        {
+            lock (Transactions)
+            {
+                var transaction = new Transaction { Number = ++_lastNumber, Kind = kind, Amount = amount };
+                Transactions.Add(transaction);
+                return transaction;
+            }
+        }
+
+        /// <summary>The approved, not yet reversed sale with this number, marked reversed; null when there is none.</summary>
+        protected Transaction ReverseTransaction(int number)
+        {
+            lock (Transactions)
+            {
+                var original = Transactions.FirstOrDefault(t => t.Number == number && t.Kind == "sale" && !t.Reversed);
+                if (original != null)
+                    original.Reversed = true;
+                return original;
+            }
+        }
+
+        protected List<Transaction> CloseDay()
+        {
+            lock (Transactions)
+            {
+                var day = Transactions.ToList();
+                Transactions.Clear();
+                DaysClosed++;
+                return day;
+            }
+        }
+
+        protected abstract void Serve(NetworkStream stream);
+
+        protected static byte[] ReadExactly(Stream stream, int count)
+        {
+            var buffer = new byte[count];
+            int read = 0;
+            while (read < count)
+            {
+                int n = stream.Read(buffer, read, count - read);
+                if (n == 0)
+                    return null;
+                read += n;
+            }
+            return buffer;
+        }
+
+        private void AcceptLoop()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = _listener.AcceptTcpClient();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                new Thread(() =>
+                {
+                    using (client)
+                    {
+                        try
+                        {
+                            Serve(client.GetStream());
+                        }
+                        catch (IOException) { }
+                        catch (ObjectDisposedException) { }
+                    }
+                }) { IsBackground = true }.Start();
+            }
+        }
+
+        public void Dispose()
+        {
+            _listener.Stop();
+        }
+    }
+}
