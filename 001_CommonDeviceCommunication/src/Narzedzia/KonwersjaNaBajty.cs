@@ -16,7 +16,7 @@ namespace Narzedzia
             return bajty;
         }
 
-        public static byte[] ZamienNaBajty(int Dana, byte Dlugosc)
+        public static byte[] ZamienNaBajty(this int Dana, byte Dlugosc)
         {
             byte[] bajty = new byte[Dlugosc];
             byte[] daneZBajtow = BitConverter.GetBytes(Dana);

@@ -21,7 +21,7 @@ namespace Narzedzia
             return Math.Round(kwota, IloscCyfrDziesietnychDlaKwot, Parametry.RodzajZaokraglania);
         }
 
-        public static int ZaokraglijDoInt(decimal liczba)
+        public static int ZaokraglijDoInt(this decimal liczba)
         {
             return (int)Math.Round(liczba, 0, Parametry.RodzajZaokraglania);
         }

@@ -1,4 +1,3 @@
-using CommonDeviceCommunication.DrukarkaFiskalna.DfFactory;
 using Newtonsoft.Json;
 using Narzedzia;
 using System;
@@ -14,7 +13,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Globalization;
-using WelsaZoDevices.CommonDeviceCommunication.DrukarkaFiskalna;
 using System.IO;
 
 namespace CommonDeviceCommunication.DrukarkaFiskalna

@@ -740,7 +740,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 {
                     return false;
                 }
-                var polecenie = "LTD" + GS + "PAA" + "Konto:" + Narzedzia.Parametry.FirmaKontoBankowe + RS;
+                var polecenie = "LTD" + GS + "PAA" + "Konto:" + global::Narzedzia.Parametry.FirmaKontoBankowe + RS;
                 var pierwsza = string.Empty;
                 var druga = string.Empty;
                 var trzecia = string.Empty;

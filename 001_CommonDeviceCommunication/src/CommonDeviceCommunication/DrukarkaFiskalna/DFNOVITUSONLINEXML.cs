@@ -1,7 +1,7 @@
 namespace CommonDeviceCommunication.DrukarkaFiskalna
 {
     using CommonDeviceCommunication.DrukarkaFiskalna;
-    using Narzedzia;
+    using global::Narzedzia;
     using System;
     using System.Xml;
 

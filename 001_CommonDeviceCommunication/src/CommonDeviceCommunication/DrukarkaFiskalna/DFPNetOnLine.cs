@@ -4,7 +4,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
     using System.Net.NetworkInformation;
     using System.Net.Sockets;
     using CommonDeviceCommunication.DrukarkaFiskalna;
-    using Narzedzia;
+    using global::Narzedzia;
 
     #region POSNET_OnLine
     public class DFPOSNETONLINE : DFProtokolPOSNET

@@ -33,11 +33,11 @@ public class DFProtokolPOSNET : DF
       {
         m_RozkazStanuDrukarki =
         [
-          STX,
-                        (byte)'!', (byte)'s', (byte)'p', (byte)'r', (byte)'n', TAB, //rozkaz
+          (byte)STX,
+                        (byte)'!', (byte)'s', (byte)'p', (byte)'r', (byte)'n', (byte)TAB, //rozkaz
           (byte)'#',//profil odpowiedzi
           (byte)'C', (byte)'E', (byte)'E', (byte)'D',//naglówek
-          ETX
+          (byte)ETX
         ];
       }
       return m_RozkazStanuDrukarki;
@@ -47,7 +47,7 @@ public class DFProtokolPOSNET : DF
   {
     get
     {
-      if (Narzedzia.Parametry.CzyBlokadaParagonowOnline || TypDrukarki.Contains("POSPAY")) return 0;
+      if (global::Narzedzia.Parametry.CzyBlokadaParagonowOnline || TypDrukarki.Contains("POSPAY")) return 0;
       return 50;
     }
   }
@@ -89,7 +89,7 @@ public class DFProtokolPOSNET : DF
         break;
     }
     LinijkiDokumentu.Add(string.Format("TID:{0} MID:{1}", DaneParagonu.TID, DaneParagonu.MID));
-    string O = string.Format("Kasa:{0} Kasjer:{1}", Narzedzia.Parametry.SSP_Nr.ToString(), DaneParagonu.OPRID.ToString());
+    string O = string.Format("Kasa:{0} Kasjer:{1}", global::Narzedzia.Parametry.SSP_Nr.ToString(), DaneParagonu.OPRID.ToString());
     LinijkiDokumentu.Add(O);
     LinijkiDokumentu.Add(string.Format("Rach.nr./Bill no:{0}", DaneParagonu.NumerRachunku));
     if (DaneParagonu.TransactionReferenceNumber?.Length > 0)
@@ -426,7 +426,7 @@ public class DFProtokolPOSNET : DF
     switch (Linijka.TypDanych)
     {
       case 1://Tekst
-        byte[] bajty = Narzedzia.Kodowanie.GetBezOgonkow(StringNieDluzszyNiz(Linijka.Tekst,Linijka.DlugoscTekstu));
+        byte[] bajty = global::Narzedzia.Kodowanie.GetBezOgonkow(StringNieDluzszyNiz(Linijka.Tekst,Linijka.DlugoscTekstu));
         wynik+=Encoding.UTF8.GetString(bajty);
         break;
       case 2:// Liczba
@@ -470,7 +470,7 @@ public class DFProtokolPOSNET : DF
 
     //Składanie tablicy danych do wysłania
     byte[] PaczkaDanych = new byte[7+p_sRozkaz.Length];
-    PaczkaDanych[0]=STX;
+    PaczkaDanych[0]=(byte)STX;
     for (int i = 0; i<p_sRozkaz.Length; i++)
     {
       PaczkaDanych[i+1]=DaneWBajtach[i];
@@ -480,7 +480,7 @@ public class DFProtokolPOSNET : DF
     PaczkaDanych[p_sRozkaz.Length+3]=SumaKontrolna[1];
     PaczkaDanych[p_sRozkaz.Length+4]=SumaKontrolna[2];
     PaczkaDanych[p_sRozkaz.Length+5]=SumaKontrolna[3];
-    PaczkaDanych[p_sRozkaz.Length+6]= ETX;
+    PaczkaDanych[p_sRozkaz.Length+6]= (byte)ETX;
     NumerBleduMechanizmuDrukujacego=0;
     //Petla odczytu odp
     int TimeoutMillis = 80;
@@ -791,8 +791,8 @@ public class DFProtokolPOSNET : DF
     }
 
     decimal DopiseCenaPodstawowa = czytZTablicy.CenaBrutto;
-    decimal SumaRabatu = (decimal)(Narzedzia.ZaokraglanieLiczb.ZaokraglijDoInt(czytZTablicy.CenaPodstawowa*czytZTablicy.Ilosc*100) -
-                                 Narzedzia.ZaokraglanieLiczb.ZaokraglijDoInt(czytZTablicy.CenaBrutto*czytZTablicy.Ilosc*100));
+    decimal SumaRabatu = (decimal)(global::Narzedzia.ZaokraglanieLiczb.ZaokraglijDoInt(czytZTablicy.CenaPodstawowa*czytZTablicy.Ilosc*100) -
+                                 global::Narzedzia.ZaokraglanieLiczb.ZaokraglijDoInt(czytZTablicy.CenaBrutto*czytZTablicy.Ilosc*100));
     if (!CzyKompensataZaliczek && czytZTablicy.CzyZaliczka)
     {//Teraz ImplementujęZaliczkę
       decimal DotychczasowaSuma/*wartość*/= 0;
@@ -1185,7 +1185,7 @@ public class DFProtokolPOSNET : DF
       return false;
     }
 
-    if (!Narzedzia.Parametry.CzyParagonyZOszukanymNipem)
+    if (!global::Narzedzia.Parametry.CzyParagonyZOszukanymNipem)
     {
       string NipSprzedawcy = DaneParagonu.NIP.Trim();
       if (NipSprzedawcy.Length>5)
@@ -1220,7 +1220,7 @@ public class DFProtokolPOSNET : DF
       return false;
     }
 
-    if (!Narzedzia.Parametry.CzyParagonyZOszukanymNipem)
+    if (!global::Narzedzia.Parametry.CzyParagonyZOszukanymNipem)
     {
       string NipSprzedawcy = DaneParagonu.NIP.Trim();
       if (NipSprzedawcy.Length>5)
@@ -1522,7 +1522,7 @@ public class DFProtokolPOSNET : DF
     }
     if (DaneParagonu.NIP.Trim().Length>5)
     {
-      if (Narzedzia.Parametry.CzyParagonyZOszukanymNipem||!CzyMozeDrukowacNIP)
+      if (global::Narzedzia.Parametry.CzyParagonyZOszukanymNipem||!CzyMozeDrukowacNIP)
       {
         ObiektRozkazuPosnet=new RozkazPOSNET();
         p_sOdpowiedziDrukarki=[];
@@ -2061,7 +2061,7 @@ public class DFProtokolPOSNET : DF
     }
     if (p_sOdpowiedziDrukarki.Length>4&& p_sOdpowiedziDrukarki[2].Substring(2,1)!="N") //Znaleziono towar
     {
-      decimal p_dIlosc = Narzedzia.WalkaZNullami.Decimal2Decimal(p_sOdpowiedziDrukarki[1][2..].Replace(',',KROPKA[0]));
+      decimal p_dIlosc = global::Narzedzia.WalkaZNullami.Decimal2Decimal(p_sOdpowiedziDrukarki[1][2..].Replace(',',KROPKA[0]));
 
       if (p_dIlosc >= 100) p_dIlosc=0;
 

@@ -15,7 +15,7 @@ public class ParametrPOSNET
 
     public ParametrPOSNET() { }
 
-    public ParametrPOSNET(string p_Mnemonik, byte p_TypDanych, string p_Tekst, int p_DlugoscTekstu, decimal p_Liczba, bool p_WartoscLogiczna, DateTime p_Data, bool p_CzyDataZCZasem)
+    public ParametrPOSNET(string p_Mnemonik, byte p_TypDanych, string p_Tekst, int p_DlugoscTekstu, decimal p_Liczba = 0, bool p_WartoscLogiczna = false, DateTime p_Data = default, bool p_CzyDataZCZasem = false)
     {
         Mnemonik = p_Mnemonik;
         TypDanych = p_TypDanych;

@@ -84,7 +84,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 			PLU = 0;
 			JM = "szt";
 
-			if (!Narzedzia.Parametry.CzyKontrolaSchodkaPodatkowego)
+			if (!global::Narzedzia.Parametry.CzyKontrolaSchodkaPodatkowego)
 				m_NazwaTowaru = StawkaVATOpis.ToString() + m_NazwaTowaru;
 		}
 
@@ -105,7 +105,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 			PLU = p_PLU;
 			JM = p_JM;
 
-			if (!Narzedzia.Parametry.CzyKontrolaSchodkaPodatkowego)
+			if (!global::Narzedzia.Parametry.CzyKontrolaSchodkaPodatkowego)
 				m_NazwaTowaru = StawkaVATOpis.ToString() + m_NazwaTowaru;
 		}
 
@@ -113,25 +113,25 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 		[JsonIgnore]
 		public decimal WartoscDodatnia
 		{
-			get { return Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(Math.Abs(m_Ilosc) * m_CenaBrutto); }
+			get { return global::Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(Math.Abs(m_Ilosc) * m_CenaBrutto); }
 		}
 		[JsonIgnore]
 		public decimal Wartosc
 		{
-			get { return Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(m_Ilosc * m_CenaBrutto); }
+			get { return global::Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(m_Ilosc * m_CenaBrutto); }
 		}
 		[JsonIgnore]
 		public decimal WartoscPodstawowa
 		{
-			get { return Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(m_Ilosc * m_CenaPodstawowa); }
+			get { return global::Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(m_Ilosc * m_CenaPodstawowa); }
 		}
 		[JsonIgnore]
 		public decimal Rabat
 		{
 			get
 			{
-				decimal rabat = Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(m_Ilosc * m_CenaPodstawowa);
-				rabat -= Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(m_Ilosc * m_CenaBrutto);
+				decimal rabat = global::Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(m_Ilosc * m_CenaPodstawowa);
+				rabat -= global::Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(m_Ilosc * m_CenaBrutto);
 				if (rabat > 0)
 					return rabat;
 
@@ -157,17 +157,17 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 		public decimal Ilosc
 		{
 			get { return m_Ilosc; }
-			set { m_Ilosc = Narzedzia.ZaokraglanieLiczb.ZaokraglijIlosc(value); }
+			set { m_Ilosc = global::Narzedzia.ZaokraglanieLiczb.ZaokraglijIlosc(value); }
 		}
 		public decimal CenaBrutto
 		{
 			get { return m_CenaBrutto; }
-			set { m_CenaBrutto = Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(value); }
+			set { m_CenaBrutto = global::Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(value); }
 		}
 		public decimal CenaPodstawowa
 		{
 			get { return m_CenaPodstawowa; }
-			set { m_CenaPodstawowa = Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(value); }
+			set { m_CenaPodstawowa = global::Narzedzia.ZaokraglanieLiczb.ZaokraglijKwote(value); }
 		}
 		public byte NumerDF
 		{
