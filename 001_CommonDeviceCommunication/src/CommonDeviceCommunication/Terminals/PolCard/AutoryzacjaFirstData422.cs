@@ -718,7 +718,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
 
             RozkazDlaDrukarkiFiskalnej.TID = _tID;
             RozkazDlaDrukarkiFiskalnej.MID = _mID;
-            RozkazDlaDrukarkiFiskalnej.NumerRachunku = NumerRachunku.ToString();
+            RozkazDlaDrukarkiFiskalnej.NumerRachunku = NumerRachunku;
             RozkazDlaDrukarkiFiskalnej.OPRID = int.Parse(_userId);
             RozkazDlaDrukarkiFiskalnej.IloscKopii = 1;
 
