@@ -3366,4 +3366,27 @@ public enum Translations : ushort
     ZakończAwarięPokoju,
     LiczbaDrukowanychKopii,
     FakturaJestJużFiskalna,
+
+    #region HotelOnlineStarter ---------
+    RabbitMQConnectionError_TryAgingIn_30Seconds,
+    PageXNowPrinted,
+    PrintingPageX,
+    AllPagesPrinted,
+    noConfiguredConnection,
+    LoginWindowEmail,
+    LoginWindowPassword,
+    LoginWindowLogin,
+    InvalidLoginDetails,
+    UnitNotRegiseterProperly,
+    BadDeviceConfig,
+    IncorrectHotelOnlineUrl,
+    MissingOrIncorrectConfigIpUrl,
+    LoginError,
+    UpdatePopup_Option1,
+    UpdatePopup_Option2,
+    UpdatePopup_Option3,
+    UpdatePopup_Title,
+    Error,
+    MissingUpdateUrl,
+    #endregion
 }

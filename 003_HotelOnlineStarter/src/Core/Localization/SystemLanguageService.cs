@@ -2,7 +2,7 @@ using ApplicationCommon;
 using ApplicationCommon.Interfaces;
 using ApplicationCommon.InternalApi.Gateway;
 using ApplicationCommon.InternalApi.Gateway.DTO;
-using ApplicationCommon.InternalApi.Gateway.DTO.Synchronization;
+using static ApplicationCommon.InternalApi.Gateway.DTO.Synchronization;
 using ApplicationCommon.Localization;
 using ApplicationCommon.Translations;
 using HotelOnlineStarter.DB;
@@ -112,6 +112,15 @@ namespace HotelOnlineStarter.Core.Localization
             var update = lastTimeStampTranslationsTexts < remoteLastTimestamp;
 
             return update;
+        }
+
+        public string GetTranslationJS(string TwoLetterISOLanguageName)
+        {
+            // the language's texts as a script object, for the web pages
+            LanguagesTranslationsStore.LanguageTranslations.TryGetValue(TwoLetterISOLanguageName, out var culture);
+            var texts = (culture?.Resources ?? new List<Resource>()).GroupBy(x => x.IdentityName).ToDictionary(x => x.Key, x => x.First().Text_0);
+
+            return "var translations = " + Newtonsoft.Json.JsonConvert.SerializeObject(texts) + ";";
         }
 
         private async Task<long> getRemoteLastTimestamp(SynchronizableTableNames tableName)

@@ -45,6 +45,10 @@ namespace HotelOnlineStarter.Core.Localization
                 }
                 else
                 {
+#if HOTELONLINE_CORE
+                    // The neutral core has no MAUI Application: as when Application.Current is null.
+                    return false;
+#else
                     if (Microsoft.Maui.Controls.Application.Current == null)
                     {
                         return false;
@@ -64,6 +68,7 @@ namespace HotelOnlineStarter.Core.Localization
                     MainPage.Messages.LanguageNotStored(Microsoft.Maui.Controls.Application.Current.MainPage);
                     MauiProgram.ChangeProgramCulture(System.Globalization.CultureInfo.GetCultureInfo(firstKey));
                     return false;
+#endif
                    
                 }
       
@@ -81,7 +86,7 @@ namespace HotelOnlineStarter.Core.Localization
         private void loadCulture()
         {
             var cultureInfo = MauiProgram.GetProgramCulture();
-            var name = cultureInfo.Name;
+            var name = cultureInfo.TwoLetterISOLanguageName;
 
             if (LanguagesTranslationsStore.LanguageTranslations.ContainsKey(name))
             {

@@ -1,11 +1,8 @@
 #nullable disable
-using HotelOnlineStarter.Core.AppsStarter;
 using HotelOnlineStarter.Core.Configuration;
 using HotelOnlineStarter.Core.RabbitMQProviding;
-using HotelOnlineStarter.Core.Templeting.HtmlProviding.HtmlProvidingServices;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Maui.Networking;
-using Microsoft.UI.Xaml.Controls;
 using NLog;
 using RabbitMQ.Client;
 using RabbitMQ.Client.Events;
@@ -14,9 +11,8 @@ using RabbitMQCommunication.Common;
 using System;
 using System.Text;
 using System.Threading.Tasks;
-using static HotelOnlineStarter.Core.Templeting.HtmlProviding.HtmlProvider;
-using static RabbitMQCommunication.Common.MessageBus;
 using Connectivity = Microsoft.Maui.Networking.Connectivity;
+using RabbitMqConnectionProvider = HotelOnlineStarter.Core.RabbitMQProviding.RabbitMqConnectionProvider;
 
 namespace HotelOnlineStarter.Core.RabbitMQ;
 

@@ -34,7 +34,7 @@ namespace HotelOnlineStarter.Core.RabbitMQProviding
                 UserName = _configuration.GetRequiredSection("RabbitMq").GetValue<string>("UserName"),
                 Password = _configuration.GetRequiredSection("RabbitMq").GetValue<string>("Password"),
                 Port = _configuration.GetRequiredSection("RabbitMq").GetValue<int>("Port"),
-                Ssl = new RabbitMQ.Client.SslOption
+                Ssl = new global::RabbitMQ.Client.SslOption
                 {
                     Version = SslProtocols.Tls12 | SslProtocols.Tls13,
                     Enabled = _configuration.GetRequiredSection("RabbitMq").GetValue<bool>("SslEnabled"),
@@ -90,7 +90,7 @@ namespace HotelOnlineStarter.Core.RabbitMQProviding
 
         public Stream GetEmbeddedResourceStream(string resourceName)
         {
-            var assembly = typeof(App).GetTypeInfo().Assembly;
+            var assembly = typeof(RabbitMqConnectionProvider).GetTypeInfo().Assembly;
 
             return assembly.GetManifestResourceStream(resourceName);
         }

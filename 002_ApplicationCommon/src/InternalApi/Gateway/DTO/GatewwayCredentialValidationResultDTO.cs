@@ -8,7 +8,11 @@ namespace ApplicationCommon.InternalApi.Gateway.DTO
         General,
         unauthorized,
         userNotFound,
-        IncorrectPassword
+        IncorrectPassword,
+        deviceIdentificationClaimsValidationFaliure,
+        deviceSubscriptionInvalid,
+        deviceSubscriptionExpired,
+        serviceToken
     }
     public class GatewwayCredentialValidationResultDTO
     {
