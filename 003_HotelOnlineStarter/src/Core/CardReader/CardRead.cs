@@ -39,7 +39,7 @@ namespace HotelOnlineStarter.Core.CardReader
 
                 if (CardReaderLoop.Instance == null)
                 {
-                    return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.ReadCardResult, new ResultDTO(readCommand.CommandId, false,"Czytnik kart nie dziala", null, null))
+                    return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.CardReadResult, new ResultDTO(readCommand.CommandId, false,"Czytnik kart nie dziala", null, null))
                             .Serialize();
                 }
 
@@ -65,7 +65,7 @@ namespace HotelOnlineStarter.Core.CardReader
                     {
                         _cardReaderLogger.Info($"karta odczytana | Id : "+ readCommand.CommandId + " data : "+ readCommand.Data);
                         CardReaderLoop.Instance._onOdebranoCzytnikRS -= Instance_OnReadedByCardReader;
-                        return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.ReadCardResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, null, _data))
+                        return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.CardReadResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, null, _data))
                                 .Serialize();
                     }
 
@@ -77,13 +77,13 @@ namespace HotelOnlineStarter.Core.CardReader
                     {
                         _cardReaderLogger.Info("Nieudało się odczytać kartę | Id : " + readCommand.CommandId);
                         CardReaderLoop.Instance._onOdebranoCzytnikRS -= Instance_OnReadedByCardReader;
-                       return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.ReadCardResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, null, _data))
+                       return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.CardReadResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, null, _data))
                                 .Serialize();
                     }
 
                 }
                 CardReaderLoop.Instance._onOdebranoCzytnikRS -= Instance_OnReadedByCardReader;
-                return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.ReadCardResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, _data, null))
+                return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.CardReadResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, _data, null))
                         .Serialize();
             }
             catch (System.Exception )
@@ -91,7 +91,7 @@ namespace HotelOnlineStarter.Core.CardReader
                 CardReaderLoop.Instance._onOdebranoCzytnikRS -= Instance_OnReadedByCardReader;
                 string clientToken = message.Value.ClientToken;
                 string positionToken = message.Value.PositionToken;
-                return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.ReadCardResult, new ResultDTO(0, false, "Exception", _data, null))
+                return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.CardReadResult, new ResultDTO(0, false, "Exception", _data, null))
                         .Serialize();
             }
 
