@@ -7,6 +7,7 @@ using HotelOnlineStarter.Core.Localization;
 using HotelOnlineStarter.Core.RabbitMQ;
 using HotelOnlineStarter.Core.RabbitMQProviding;
 using HotelOnlineStarter.Core.StatusBar;
+using HotelOnlineStarter.Core.Terminal;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using NLog;
@@ -60,6 +61,7 @@ public static partial class MauiProgram
 
         services.AddSingleton<RabbitMqConnectionProvider>();
         services.AddSingleton<CardRead>();
+        services.AddSingleton<TerminalService>();
         services.AddSingleton<RabbitMqEventHandlers>();
         services.AddSingleton<RabbitMQService>();
     }

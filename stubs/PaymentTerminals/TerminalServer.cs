@@ -42,6 +42,7 @@ namespace Stubs.PaymentTerminals
         /// <summary>The transactions since the last close of day.</summary>
         public List<Transaction> Transactions { get; } = new List<Transaction>();
         public int DaysClosed { get; private set; }
+        public int Connections { get; private set; }
 
         protected string MaskedCard => new string('*', Math.Max(0, CardNumber.Length - 4)) + CardNumber.Substring(Math.Max(0, CardNumber.Length - 4));
 
@@ -107,6 +108,7 @@ namespace Stubs.PaymentTerminals
                 {
                     return;
                 }
+                Connections++;
                 new Thread(() =>
                 {
                     using (client)
