@@ -1,4 +1,5 @@
 using ApplicationCommon.StarterConfiguration;
+using CommonDeviceCommunication.Enums;
 using HotelOnline.Tests.Core;
 using HotelOnlineStarter.Core.RabbitMQ;
 using HotelOnlineStarter.Core.Terminal;
@@ -22,21 +23,29 @@ public class TerminalServiceTests
         return (message.CommandType, (JObject)message.Object);
     }
 
-    [Fact]
-    public async Task PayOne_charge_is_stored_reversed_and_the_day_closed()
+    private static void StartTerminal(AppHost app, EnumPaymentTerminalsType type, TerminalServer terminal)
+    {
+        app.Get<TerminalService>().Start(new TerminalConfiguration((int)type, $"127.0.0.1:{terminal.Port}", null, false, false));
+    }
+
+    [Theory]
+    [InlineData(EnumPaymentTerminalsType.PayOne)]
+    [InlineData(EnumPaymentTerminalsType.PolCard)]
+    public async Task Charge_is_stored_then_reversed_and_the_day_closed(EnumPaymentTerminalsType type)
     {
         using var app = new AppHost();
-        using var terminal = new ZvtServer(limit: 100m);
-        app.Get<TerminalService>().Start(new TerminalConfiguration(1, $"127.0.0.1:{terminal.Port}", null, false, false));
+        using TerminalServer terminal = type == EnumPaymentTerminalsType.PayOne ? new ZvtServer(limit: 100m) : new FirstData422Server(limit: 100m);
+        StartTerminal(app, type, terminal);
         var transactionId = Guid.NewGuid().ToString();
 
-        var (type, charge) = await Send(app, RabbitMQCommandType.PaymentCharge, new PaymentChargeCommand(transactionId, 12.34m, 7));
-        Assert.Equal(RabbitMQCommandType.PaymentChargeResult, type);
+        var (chargeType, charge) = await Send(app, RabbitMQCommandType.PaymentCharge, new PaymentChargeCommand(transactionId, 12.34m, 7));
+        Assert.Equal(RabbitMQCommandType.PaymentChargeResult, chargeType);
         Assert.True((bool)charge["IsSuccess"]);
         Assert.Equal(transactionId, (string)charge["TransactionId"]);
         Assert.Equal(terminal.Transactions.Single().Number, (int)charge["PaymentId"]);
 
-        var (_, reverse) = await Send(app, RabbitMQCommandType.Reverse, new ReverseCommand(transactionId));
+        var (reverseType, reverse) = await Send(app, RabbitMQCommandType.Reverse, new ReverseCommand(transactionId));
+        Assert.Equal(RabbitMQCommandType.ReverseResult, reverseType);
         Assert.True((bool)reverse["IsSuccess"]);
         Assert.True(terminal.Transactions.Single(t => t.Kind == "sale").Reversed);
 
@@ -47,20 +56,19 @@ public class TerminalServiceTests
     }
 
     [Fact]
-    public async Task FirstData_decline_fails_with_a_reason_and_an_unknown_reversal_does_not_reach_the_terminal()
+    public async Task A_decline_fails_with_a_reason_and_an_unknown_reversal_does_not_reach_the_terminal()
     {
-        System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
         using var app = new AppHost();
         using var terminal = new FirstData422Server(limit: 100m);
-        app.Get<TerminalService>().Start(new TerminalConfiguration(2, $"127.0.0.1:{terminal.Port}", null, false, false));
+        StartTerminal(app, EnumPaymentTerminalsType.PolCard, terminal);
 
         var (_, charge) = await Send(app, RabbitMQCommandType.PaymentCharge, new PaymentChargeCommand(Guid.NewGuid().ToString(), 150m));
         Assert.False((bool)charge["IsSuccess"]);
         Assert.False(string.IsNullOrEmpty((string)charge["ErrorMessage"]));
+        Assert.Empty(terminal.Transactions);
 
         int connections = terminal.Connections;
-        var (type, reverse) = await Send(app, RabbitMQCommandType.Reverse, new ReverseCommand(Guid.NewGuid().ToString()));
-        Assert.Equal(RabbitMQCommandType.ReverseResult, type);
+        var (_, reverse) = await Send(app, RabbitMQCommandType.Reverse, new ReverseCommand(Guid.NewGuid().ToString()));
         Assert.False((bool)reverse["IsSuccess"]);
         Assert.Equal(connections, terminal.Connections);
     }
