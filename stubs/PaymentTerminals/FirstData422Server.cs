@@ -107,10 +107,10 @@ namespace Stubs.PaymentTerminals
 
         private static string Tag2(string name, string text) => name + text.Length.ToString("X4") + Convert.ToHexString(Encoding.ASCII.GetBytes(text));
 
-        private static void Send(NetworkStream stream, string message)
+        private void Send(NetworkStream stream, string message)
         {
             var body = Encoding.ASCII.GetBytes("|" + message + "|");
-            stream.Write(new[] { (byte)(body.Length >> 8), (byte)(body.Length & 0xFF) }.Concat(body).ToArray());
+            Write(stream, new[] { (byte)(body.Length >> 8), (byte)(body.Length & 0xFF) }.Concat(body).ToArray());
         }
     }
 }

@@ -43,6 +43,8 @@ namespace Stubs.PaymentTerminals
         public List<Transaction> Transactions { get; } = new List<Transaction>();
         public int DaysClosed { get; private set; }
         public int Connections { get; private set; }
+        /// <summary>Sends each reply in two parts, 50 ms apart (as a slow network does).</summary>
+        public bool SplitWrites { get; set; }
 
         protected string MaskedCard => new string('*', Math.Max(0, CardNumber.Length - 4)) + CardNumber.Substring(Math.Max(0, CardNumber.Length - 4));
 
@@ -80,6 +82,19 @@ namespace Stubs.PaymentTerminals
         }
 
         protected abstract void Serve(NetworkStream stream);
+
+        protected void Write(NetworkStream stream, byte[] frame)
+        {
+            if (!SplitWrites || frame.Length < 4)
+            {
+                stream.Write(frame);
+                return;
+            }
+            int half = 2 + Math.Min(4, (frame.Length - 2) / 2);
+            stream.Write(frame, 0, half);
+            Thread.Sleep(50);
+            stream.Write(frame, half, frame.Length - half);
+        }
 
         protected static byte[] ReadExactly(Stream stream, int count)
         {

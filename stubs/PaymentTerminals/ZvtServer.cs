@@ -108,13 +108,13 @@ namespace Stubs.PaymentTerminals
             Send(stream, 0x06, 0x0F, new byte[0]);
         }
 
-        private static void Send(NetworkStream stream, byte cls, byte ins, byte[] data, bool waitForAck = true)
+        private void Send(NetworkStream stream, byte cls, byte ins, byte[] data, bool waitForAck = true)
         {
             var apdu = new List<byte> { cls, ins, (byte)data.Length };
             apdu.AddRange(data);
             try
             {
-                stream.Write(new[] { (byte)(apdu.Count >> 8), (byte)(apdu.Count & 0xFF) }.Concat(apdu).ToArray());
+                Write(stream, new[] { (byte)(apdu.Count >> 8), (byte)(apdu.Count & 0xFF) }.Concat(apdu).ToArray());
             }
             catch (Exception) when (!waitForAck)
             {

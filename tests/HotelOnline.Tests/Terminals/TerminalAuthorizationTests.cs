@@ -8,7 +8,7 @@ using Xunit;
 
 namespace HotelOnline.Tests.Terminals;
 
-// The terminals' refusals, as TerminalService drives the drivers: SetConnection, then the command.
+// The drivers as TerminalService drives them (SetConnection, then the command): refusals, replies read in pieces.
 public class TerminalAuthorizationTests
 {
     public TerminalAuthorizationTests() => System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
@@ -47,5 +47,22 @@ public class TerminalAuthorizationTests
         authorization.Reverse(42);
         Assert.Equal(TerminalResponseStatus.Abort, responses.Last());
         Assert.Empty(terminal.Transactions);
+    }
+
+    [Theory]
+    [InlineData(EnumPaymentTerminalsType.PayOne)]
+    [InlineData(EnumPaymentTerminalsType.PolCard)]
+    public async Task A_reply_arriving_in_parts_is_read_whole(EnumPaymentTerminalsType type)
+    {
+        using TerminalServer terminal = type == EnumPaymentTerminalsType.PayOne ? new ZvtServer() : new FirstData422Server();
+        terminal.SplitWrites = true;
+        AbstractAuthorization authorization = type == EnumPaymentTerminalsType.PayOne
+            ? new AuthorizationPayOne(NullLogger.Instance, DeviceConnectionType.IP)
+            : new AutoryzacjaFirstData422(NullLogger.Instance, DeviceConnectionType.IP);
+        var responses = Watch(authorization);
+
+        Assert.True(await authorization.SetConnection($"127.0.0.1:{terminal.Port}", null));
+        authorization.Charge(12.34m, "T-3");
+        Assert.Equal(TerminalResponseStatus.Completion, responses.Last());
     }
 }
