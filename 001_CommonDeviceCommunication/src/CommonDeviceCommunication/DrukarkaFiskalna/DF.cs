@@ -770,6 +770,10 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                             }
                         }
                     }
+                    else if (!RaportDobowy())
+                    {
+                        ZapiszDoLogu("Błąd raportu dobwego " + KomunikatBledu + "[" + BladWykonaniaRozkazu.ToString() + "]");
+                    }
 
                     DaneParagonu.ZapiszDFN(EnumStatusParagonu.Wydrukowany);
                     return true;
@@ -809,12 +813,12 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                     ZapiszDoLogu("Wydruk kopii paragonu numer " + NumerDokumentu.ToString());
                     if (WydrukKopiiDokumentuZPamieciFiskalnej(NumerDokumentu, true, DaneParagonu.OdDaty, DaneParagonu.DoDaty))
                     {
-                        OnFiscalDocumentCopyPrinted.Invoke(this, true);
+                        OnFiscalDocumentCopyPrinted?.Invoke(this, true);
                         DaneParagonu.ZapiszDFN(EnumStatusParagonu.Wydrukowany);
                         return true;
                     }
 
-                    OnFiscalDocumentCopyPrinted.Invoke(this, true);
+                    OnFiscalDocumentCopyPrinted?.Invoke(this, true);
                     DaneParagonu.ZapiszDFN(EnumStatusParagonu.BladWydruku);
                     return false;
 
@@ -1440,6 +1444,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                     return true;
 
                 case EnumRodzajOperacji.Zamowienie:
+                case EnumRodzajOperacji.RaportKoncaDniaTerminal:
                     ZapiszDoLogu("Start zamówienia");
                     if (NumerUnikatowy.Trim().Length == 0)
                     {

@@ -28,6 +28,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
         public event EventHandler<int> OnWydrukujPodsumowanieParagonuExecuted;
         public event EventHandler<bool> OnFiscalDocumentCopyPrinted;
+        private void ZglosWydrukKopiiDokumentu(object sender, bool e) => OnFiscalDocumentCopyPrinted?.Invoke(sender, e);
         public event EventHandler OnKomunikatOdDrukarki1;
         public event EventHandler OnKomunikatOdDrukarki2;
         public event EventHandler<bool> OnFiscalPrinterStatusChanged;
@@ -255,22 +256,23 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 case FiscalPrinterType.ElzabSTX:
                 case FiscalPrinterType.ElzabSTXRS:
                 default:
-                    Drukarka1 = new DFElzabSTX(this.OnFiscalDocumentCopyPrinted);
+                    Drukarka1 = new DFElzabSTX(ZglosWydrukKopiiDokumentu);
                     ZapiszDoLogu(Drukarka1.NazwaDrukarki());
                     break;
 
                 case FiscalPrinterType.POSNETProtocol:
-                    Drukarka1 = new DFPOSNETONLINEEthernet(OnFiscalDocumentCopyPrinted);
+                    Drukarka1 = new DFPOSNETONLINEEthernet(ZglosWydrukKopiiDokumentu);
                     ZapiszDoLogu(Drukarka1.NazwaDrukarki());
                     break;
 
                 case FiscalPrinterType.POSNETProtocolRS:
-                    Drukarka1 = new DFPOSNETONLINE(OnFiscalDocumentCopyPrinted);
+                    Drukarka1 = new DFPOSNETONLINE(ZglosWydrukKopiiDokumentu);
                     ZapiszDoLogu(Drukarka1.NazwaDrukarki());
                     break;
 
                 case FiscalPrinterType.NovitusXML:
-                    Drukarka1 = new DFNOVITUSONLINEXML(OnFiscalDocumentCopyPrinted);
+                case FiscalPrinterType.NovitusXMLRS:
+                    Drukarka1 = new DFNOVITUSONLINEXML(ZglosWydrukKopiiDokumentu);
                     ZapiszDoLogu(Drukarka1.NazwaDrukarki());
                     break;
             }
@@ -286,17 +288,18 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 case FiscalPrinterType.ElzabSTXRS:
                 case FiscalPrinterType.POSNETProtocolRS:
                 default:
-                    Drukarka2 = new DFElzabSTX(OnFiscalDocumentCopyPrinted);
+                    Drukarka2 = new DFElzabSTX(ZglosWydrukKopiiDokumentu);
                     ZapiszDoLogu(Drukarka2.NazwaDrukarki());
                     break;
 
                 case FiscalPrinterType.POSNETProtocol:
-                    Drukarka2 = new DFPOSNETONLINEEthernet(OnFiscalDocumentCopyPrinted);
+                    Drukarka2 = new DFPOSNETONLINEEthernet(ZglosWydrukKopiiDokumentu);
                     ZapiszDoLogu(Drukarka2.NazwaDrukarki());
                     break;
 
                 case FiscalPrinterType.NovitusXML:
-                    Drukarka2 = new DFNOVITUSONLINEXML(OnFiscalDocumentCopyPrinted);
+                case FiscalPrinterType.NovitusXMLRS:
+                    Drukarka2 = new DFNOVITUSONLINEXML(ZglosWydrukKopiiDokumentu);
                     ZapiszDoLogu(Drukarka2.NazwaDrukarki());
                     break;
             }
@@ -605,7 +608,9 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                         case EnumRodzajOperacji.WydrukKopiiParagonu:
                         case EnumRodzajOperacji.WydrukKopiiFaktury:
                         case EnumRodzajOperacji.Rachunek:
-                           
+                        case EnumRodzajOperacji.RaportDobowy:
+                        case EnumRodzajOperacji.RaportKoncaDniaTerminal:
+                        case EnumRodzajOperacji.Brak:
 
                             if (Drukarka2 != null)
                             {
@@ -745,7 +750,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
                                 R5.PFNID = X.PFNID;
 
-                                    R5.NumerParagonu = (int)Drukarka1.NumerParagonu;
+                                    R5.NumerParagonu = X.Rozkaz == EnumRodzajOperacji.Faktura ? X.NumerWydrukuFaktury : X.NumerWydrukuFiskalnego;
 
                                     if (R5.NumerParagonu <= 0)
                                     {
@@ -796,7 +801,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
                                 BOperacja = "OK";
                                 KodKontrolnyParagonu += Drukarka2.KodKontrolnyParagonu;
-                                R5.NumerParagonu = (int)Drukarka2.NumerParagonu;
+                                R5.NumerParagonu = X.Rozkaz == EnumRodzajOperacji.Faktura ? X.NumerWydrukuFaktury : X.NumerWydrukuFiskalnego;
 
                                 if (R5.NumerParagonu <= 0)
                                 {
