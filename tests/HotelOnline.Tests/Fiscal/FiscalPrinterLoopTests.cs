@@ -47,9 +47,11 @@ namespace HotelOnline.Tests.Fiscal
         [Fact]
         public void Receipt_with_two_VAT_rates_prints_and_reports_the_printers_number()
         {
-            Assert.True(loop.WrzucRozkaz(Paragon(
+            var r = Paragon(
                 new RozkazDFLinijka("Nocleg", "", 1, 200m, 200m, 1, 1, false),
-                new RozkazDFLinijka("Śniadanie", "", 2, 25.50m, 25.50m, 1, 2, false))));
+                new RozkazDFLinijka("Śniadanie", "", 2, 25.50m, 25.50m, 1, 2, false));
+            r.IsOpenDrawer = true;
+            Assert.True(loop.WrzucRozkaz(r));
 
             var e = Next();
             Assert.True(e.IsSuccess);
@@ -58,6 +60,8 @@ namespace HotelOnline.Tests.Fiscal
             Assert.Equal(42, e.RozkazDF.NumerParagonu);
             Assert.Equal(251m, receipt.Total);
             Assert.Equal(EnumStatusParagonu.Wydrukowany, e.RozkazDF.StatusParagonu);
+            Assert.True(e.RozkazDF.PFNID > 0);
+            Assert.Equal(1, printer.DrawerOpenings);
             Assert.Contains(receipt.Lines, l => l.EndsWith("= 200.00 A"));
             Assert.Contains(receipt.Lines, l => l.EndsWith("= 51.00 B"));
             Assert.Contains("17", receipt.Lines);

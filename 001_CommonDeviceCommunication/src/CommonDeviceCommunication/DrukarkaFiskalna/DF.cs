@@ -1058,6 +1058,11 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                         }
 
                         DaneParagonu.ZapiszDFN(CzyWydrukowano ? EnumStatusParagonu.Wydrukowany : EnumStatusParagonu.BladWydruku);
+                        if (CzyWydrukowano && Rozkaz.IsOpenDrawer && !OtwarcieSzuflady())
+                        {
+                            ZapiszDoLogu("Błąd otwarcia szuflady");
+                        }
+
                         return CzyWydrukowano;
                     }
 
