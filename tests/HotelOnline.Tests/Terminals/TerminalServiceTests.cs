@@ -7,7 +7,9 @@ using Newtonsoft.Json.Linq;
 using RabbitMQ.Client.Events;
 using RabbitMQCommunication.Commands.Therminal;
 using RabbitMQCommunication.Common;
+using CommonDeviceCommunication.DrukarkaFiskalna;
 using Stubs.PaymentTerminals;
+using Stubs.PosnetPrinter;
 using Xunit;
 
 namespace HotelOnline.Tests.Terminals;
@@ -71,5 +73,29 @@ public class TerminalServiceTests
         var (_, reverse) = await Send(app, RabbitMQCommandType.Reverse, new ReverseCommand(Guid.NewGuid().ToString()));
         Assert.False((bool)reverse["IsSuccess"]);
         Assert.Equal(connections, terminal.Connections);
+    }
+
+    [Fact]
+    public async Task The_card_receipt_is_printed_on_the_fiscal_printer_when_the_configuration_asks()
+    {
+        using var app = new AppHost();
+        using var terminal = new FirstData422Server();
+        using var printer = new PosnetPrinterServer();
+        var loop = new FiscalPrinterLoop();
+        FiscalPrinterLoop.Instance = loop;
+        try
+        {
+            Assert.True(loop.Start((int)FiscalPrinterType.POSNETProtocol, (int)FiscalPrinterType.None, $"127.0.0.1:{printer.Port}", string.Empty));
+            app.Get<TerminalService>().Start(new TerminalConfiguration((int)EnumPaymentTerminalsType.PolCard, $"127.0.0.1:{terminal.Port}", null, true, false));
+
+            var (_, charge) = await Send(app, RabbitMQCommandType.PaymentCharge, new PaymentChargeCommand(Guid.NewGuid().ToString(), 12.34m));
+            Assert.True((bool)charge["IsSuccess"]);
+            Assert.True(SpinWait.SpinUntil(() => printer.PrintedLines.Any(l => l.EndsWith(":12.34")), 10000), string.Join("\n", printer.PrintedLines));
+        }
+        finally
+        {
+            loop.Stop();
+            FiscalPrinterLoop.Instance = null;
+        }
     }
 }
