@@ -2,8 +2,11 @@ using ApplicationCommon.InternalApi.Gateway;
 using ApplicationCommon.InternalApi.HotelOnline;
 using ApplicationCommon.Localization;
 using HotelOnlineStarter.Core.CardReader;
+using HotelOnlineStarter.Core;
 using HotelOnlineStarter.Core.Configuration;
+using HotelOnlineStarter.Core.FiscalPrinter;
 using HotelOnlineStarter.Core.Localization;
+using HotelOnlineStarter.Core.LoginManager;
 using HotelOnlineStarter.Core.RabbitMQ;
 using HotelOnlineStarter.Core.RabbitMQProviding;
 using HotelOnlineStarter.Core.StatusBar;
@@ -59,9 +62,24 @@ public static partial class MauiProgram
         services.AddSingleton<VatRatesService>();
 
         services.AddSingleton<RabbitMqConnectionProvider>();
+        services.AddSingleton<MainDeviceLoopManager>();
+        services.AddSingleton<DeviceConfigurationUpdateService>();
+        services.AddSingleton<FiscalPrint>();
         services.AddSingleton<CardRead>();
         services.AddSingleton<RabbitMqEventHandlers>();
         services.AddSingleton<RabbitMQService>();
+    }
+
+    /// <summary>
+    ///     After login (MainPage with InitDeviceLoop): the position's device loops, then the RabbitMQ consumer of the
+    ///     desk's queue {clientToken}_{positionToken}.
+    /// </summary>
+    public static async Task StartDeviceLoop(IServiceProvider services)
+    {
+        await services.GetRequiredService<MainDeviceLoopManager>().StartAsync();
+
+        var clientConfiguration = services.GetRequiredService<StarterConfigurationService>().GetClientConfiguration();
+        await services.GetRequiredService<RabbitMQService>().StartRabbitMQ(QeueNameCompositor.Compose(clientConfiguration));
     }
 
     public static CultureInfo GetProgramCulture()

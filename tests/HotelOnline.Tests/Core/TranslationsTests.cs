@@ -5,6 +5,7 @@ using HotelOnlineStarter.Core.Configuration;
 using HotelOnlineStarter.Core.Localization;
 using HotelOnlineStarter.DB;
 using System.Globalization;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace HotelOnline.Tests.Core;
@@ -17,14 +18,22 @@ public class TranslationsTests
         var dbOps = new TranslationsLiteDBOps();
         File.Delete(dbOps.GetliteDbConnectionString().Split('=', ';')[1]);
         using var host = new AppHost();
+        // records newer than any synchronised before in this process (the timestamps are kept per process)
+        var stamp = DateTime.UtcNow.Ticks;
+        lock (host.Api.Data)
+        {
+            host.Api.Data["languages"].AsArray().Add(new JsonObject { ["ID"] = 3, ["Name"] = "Deutsch", ["Symbol"] = "DE", ["IsoSymbol"] = "de-DE",
+                ["TwoLetterISOLanguageName"] = "de", ["Enabled"] = true, ["Numbers_Text_0"] = "1", ["Numbers_Text_1"] = "0;2-99", ["timestamp"] = stamp });
+            host.Api.Data["texts"].AsArray().Add(new JsonObject { ["languageSymbol"] = "DE", ["IdentityName"] = "LoginWindowLogin", ["Text_0"] = "Anmelden", ["timestamp"] = stamp + 1 });
+        }
         var logger = host.Get<NLog.ILogger>();
         var scoped = host.Get<ITranslationScopedService>();
 
         await host.Get<StarterConfigurationService>().InitializeTranslations(logger, scoped, host.Get<GatewayInternalApiClient>());
 
-        Assert.Contains(LanguagesTranslationsStore.Languages.Values, x => x.TwoLetterISOLanguageName == "en");
-        Assert.Contains(dbOps.GetAll<ITranslationLanguage>(), x => x.Symbol == "PL");
-        Assert.Contains(dbOps.GetAll<Culture>().Single(x => x.Name == "pl").Resources, x => x.Text_0 == "Zaloguj");
+        Assert.Contains(LanguagesTranslationsStore.Languages.Values, x => x.TwoLetterISOLanguageName == "de");
+        Assert.Contains(dbOps.GetAll<ITranslationLanguage>(), x => x.Symbol == "DE");
+        Assert.Contains(dbOps.GetAll<Culture>().Single(x => x.Name == "de").Resources, x => x.Text_0 == "Anmelden");
 
         Assert.True(TranslationScopedService.SetCulture(CultureInfo.GetCultureInfo("pl-PL"), scoped, logger));
         var localizer = host.Get<ICustomStringLocalizer>();
@@ -32,8 +41,8 @@ public class TranslationsTests
         Assert.Equal("Wydrukowano strony", scoped.GetString("AllPagesPrinted", 3));
         Assert.Equal("Wydrukowano stron", scoped.GetString("AllPagesPrinted", 12));
 
-        Assert.True(TranslationScopedService.SetCulture(CultureInfo.GetCultureInfo("en-GB"), scoped, logger));
-        Assert.Equal("Log in", localizer.GetString(Translations.LoginWindowLogin));
+        Assert.True(TranslationScopedService.SetCulture(CultureInfo.GetCultureInfo("de-DE"), scoped, logger));
+        Assert.Equal("Anmelden", localizer.GetString(Translations.LoginWindowLogin));
         Assert.Equal("LoginWindowPassword", localizer.GetString(Translations.LoginWindowPassword));
     }
 }

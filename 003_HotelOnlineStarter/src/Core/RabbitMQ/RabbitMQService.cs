@@ -22,6 +22,11 @@ public class RabbitMQService
 
     private void onShutdown(object sender, ShutdownEventArgs e)
     {
+        if (e.Initiator == ShutdownInitiator.Application)
+        {
+            return; // closed by the program (CloseRabbitChanel): no reconnection
+        }
+
         try
         {
             _logger.Info($"Shutdown RabbitMQ");

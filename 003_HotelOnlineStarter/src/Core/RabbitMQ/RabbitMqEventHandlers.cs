@@ -1,5 +1,7 @@
 #nullable disable
 using HotelOnlineStarter.Core.CardReader;
+using HotelOnlineStarter.Core.Configuration;
+using HotelOnlineStarter.Core.FiscalPrinter;
 using NLog;
 using RabbitMQ.Client.Events;
 using RabbitMQCommunication.Common;
@@ -13,11 +15,15 @@ namespace HotelOnlineStarter.Core.RabbitMQ;
 /// </summary>
 public class RabbitMqEventHandlers
 {
+    private readonly FiscalPrint _fiscalPrint;
     private readonly CardRead _cardRead;
+    private readonly DeviceConfigurationUpdateService _deviceConfigurationUpdateService;
 
-    public RabbitMqEventHandlers(CardRead cardRead)
+    public RabbitMqEventHandlers(FiscalPrint fiscalPrint, CardRead cardRead, DeviceConfigurationUpdateService deviceConfigurationUpdateService)
     {
+        _fiscalPrint = fiscalPrint;
         _cardRead = cardRead;
+        _deviceConfigurationUpdateService = deviceConfigurationUpdateService;
     }
 
     public async Task<byte[]> Consumer_Received(object sender, BasicDeliverEventArgs ea, ILogger logger)
@@ -28,6 +34,32 @@ public class RabbitMqEventHandlers
 
         switch (message.Value?.CommandType)
         {
+            case RabbitMQCommandType.PrintFiscal:
+                return await _fiscalPrint.PrintFiscal(message);
+            case RabbitMQCommandType.PrintFiscalDuplicate:
+                return await _fiscalPrint.PrintFiscalDuplicate(message);
+            case RabbitMQCommandType.PrintInvoice:
+                return await _fiscalPrint.PrintInvoice(message);
+            case RabbitMQCommandType.PrintInvoiceDuplicate:
+                return await _fiscalPrint.PrintInvoiceDuplicate(message);
+            case RabbitMQCommandType.PrintBill:
+                return await _fiscalPrint.PrintBill(message);
+            case RabbitMQCommandType.PrintCustomFiscalReport:
+                return await _fiscalPrint.PrintCustomFiscalReport(message);
+            case RabbitMQCommandType.PrintDayFiscalReport:
+                return await _fiscalPrint.PrintDayFiscalReport(message);
+            case RabbitMQCommandType.SetFiscalPrinterHours:
+                return await _fiscalPrint.SetFiscalPrinterHours(message);
+            case RabbitMQCommandType.OpenMoneyBox:
+                return await _fiscalPrint.OpenMoneyBox(message);
+            case RabbitMQCommandType.UpdateVatRates:
+                return await _fiscalPrint.UpdateVatRates(message);
+
+            case RabbitMQCommandType.UpdateConfiguration:
+                return await _deviceConfigurationUpdateService.UpdateConfiguration(message);
+            case RabbitMQCommandType.UpdateFiscalPrinterConnectionParametres:
+                return await _deviceConfigurationUpdateService.UpdateFiscalPrinterConnectionParametres(message);
+
             case RabbitMQCommandType.ReadCard:
                 return await _cardRead.ReadAsync(message);
 
