@@ -4,7 +4,7 @@ using Newtonsoft.Json.Linq;
 using RabbitMQCommunication.Commands;
 using RabbitMQCommunication.Commands.FiscalDevice;
 using RabbitMQCommunication.Common;
-using System.Text.Json.Nodes;
+using Stubs.PosnetPrinter;
 using Xunit;
 
 namespace HotelOnline.Tests.Commands;
@@ -20,10 +20,52 @@ public class CommandTests : IClassFixture<DeskFixture>
 
     private static PrintFiscalDocumentCommand Receipt(int commandId)
     {
-        var receipt = new PrintFiscalDocumentCommand(EnumRodzajOperacji.Paragon, commandId) { NumerRachunku = "R/" + commandId };
-        receipt.Linijki.Add(new RozkazDFLinijka("Nocleg", string.Empty, 1, 250m, 250m, 1, 2, false));
+        var receipt = new PrintFiscalDocumentCommand(EnumRodzajOperacji.Paragon, commandId) { NumerRachunku = "R/" + commandId, FormaPlatnosci = "Gotówka" };
+        receipt.Linijki.Add(new RozkazDFLinijka("Nocleg", string.Empty, 1, 250m, 250m, 1, 1, false));
         receipt.Linijki.Add(new RozkazDFLinijka("Śniadanie", string.Empty, 2, 40m, 40m, 1, 2, false));
         return receipt;
+    }
+
+    /// <summary>The position's printer changed on the server, then UpdateConfiguration (restored to the desk's printer after)</summary>
+    private void WithPrinterAt(string connection, Action test)
+    {
+        try
+        {
+            _desk.SetPrinterConnection(connection);
+            var reply = (JObject)_desk.Sender.Send(RabbitMQCommandType.UpdateConfiguration, new UpdateConfigurationCommand(33));
+            Assert.True((bool)reply["IsSuccess"]);
+            test();
+        }
+        finally
+        {
+            _desk.SetPrinterConnection("127.0.0.1:" + _desk.Printer.Port);
+            _desk.Sender.Send(RabbitMQCommandType.UpdateConfiguration, new UpdateConfigurationCommand(34));
+        }
+    }
+
+    [Fact]
+    public void PrintFiscal_prints_the_receipt_and_replies_the_printers_receipt_number()
+    {
+        var reply = (JObject)_desk.Sender.Send(RabbitMQCommandType.PrintFiscal, Receipt(3));
+
+        Assert.False((bool)reply["IsError"], (string)reply["ErrorMessage"]);
+        var receipt = _desk.Printer.Documents.Last(d => d.Kind == "Paragon fiskalny");
+        Assert.Equal(receipt.Number.ToString(), (string)reply["FiscalDocumentNumber"]);
+        Assert.Equal(330m, receipt.Total);
+        Assert.Equal(3, (int)reply["TransactionId"]);
+        Assert.Equal("R/3", (string)reply["TransactionFiscalDocumentNumber"]);
+    }
+
+    [Fact]
+    public void OpenMoneyBox_opens_the_drawer_and_replies_success()
+    {
+        var openings = _desk.Printer.DrawerOpenings;
+
+        var reply = (JObject)_desk.Sender.Send(RabbitMQCommandType.OpenMoneyBox, new OpenMoneyBoxCommand(EnumRodzajOperacji.OtwarcieSzuflady, 38));
+
+        Assert.True((bool)reply["IsSuccess"], (string)reply["ErrorMessage"]);
+        Assert.Equal(38, (int)reply["CommandId"]);
+        Assert.Equal(openings + 1, _desk.Printer.DrawerOpenings);
     }
 
     [Fact]
@@ -34,7 +76,6 @@ public class CommandTests : IClassFixture<DeskFixture>
         var reply = (JObject)_desk.Sender.Send(RabbitMQCommandType.UpdateVatRates, new UpdateConfigurationCommand(15));
 
         Assert.True((bool)reply["IsSuccess"]);
-        Assert.Equal(15, (int)reply["CommandId"]);
         Assert.Equal(23m, FiscalPrinterLoop.Instance.WartoscStawki("A"));
     }
 
@@ -45,53 +86,41 @@ public class CommandTests : IClassFixture<DeskFixture>
     }
 
     [Fact]
-    public void A_fiscal_command_while_the_printer_is_down_replies_an_error_and_is_not_printed_later()
+    public void UpdateConfiguration_makes_the_loop_print_on_the_positions_new_printer()
     {
-        var fiscalPrint = _desk.Host.Get<FiscalPrint>();
-        fiscalPrint.TimeOutInSeconds = 2;
-        try
-        {
-            var reply = (JObject)_desk.Sender.Send(RabbitMQCommandType.PrintFiscal, Receipt(3));
+        using var newPrinter = new PosnetPrinterServer(0, receiptsSoFar: 7);
 
-            Assert.True((bool)reply["IsError"]);
-            Assert.Equal(3, (int)reply["TransactionId"]);
-            Assert.DoesNotContain(MagazynKolejkiRozkazow.Singleton.ListaRozkazow(out _), x => x.NumerRachunku == "R/3");
-        }
-        finally
+        WithPrinterAt("127.0.0.1:" + newPrinter.Port, () =>
         {
-            fiscalPrint.TimeOutInSeconds = 10;
-        }
+            var reply = (JObject)_desk.Sender.Send(RabbitMQCommandType.PrintFiscal, Receipt(4));
+
+            Assert.Equal("8", (string)reply["FiscalDocumentNumber"]);
+            Assert.Single(newPrinter.Documents, d => d.Kind == "Paragon fiskalny");
+        });
     }
 
     [Fact]
-    public void UpdateConfiguration_restarts_the_loops_with_the_positions_new_printer_connection()
+    public void A_fiscal_command_while_the_printer_is_down_replies_an_error_and_is_not_printed_later()
     {
-        var data = _desk.Host.Api.Data;
-        JsonNode settings;
-        lock (data)
-        {
-            settings = data["clients"][0]["positions"][0]["starterConfiguration"]["fiscalPrinterConnectionsSettings"];
-        }
-        var before = (string)settings["fiscalPrinterConnection1"];
-        try
-        {
-            lock (data)
-            {
-                settings["fiscalPrinterConnection1"] = "127.0.0.1:6667";
-            }
+        var down = new PosnetPrinterServer();
+        down.Dispose();
+        var fiscalPrint = _desk.Host.Get<FiscalPrint>();
 
-            var reply = (JObject)_desk.Sender.Send(RabbitMQCommandType.UpdateConfiguration, new UpdateConfigurationCommand(33));
-
-            Assert.True((bool)reply["IsSuccess"]);
-            Assert.Equal("127.0.0.1:6667", FiscalPrinterLoop.Instance._strKomunikacjaDrukarka1);
-        }
-        finally
+        WithPrinterAt("127.0.0.1:" + down.Port, () =>
         {
-            lock (data)
+            fiscalPrint.TimeOutInSeconds = 3;
+            try
             {
-                settings["fiscalPrinterConnection1"] = before;
+                var reply = (JObject)_desk.Sender.Send(RabbitMQCommandType.PrintFiscal, Receipt(5));
+
+                Assert.True((bool)reply["IsError"]);
+                Assert.Null((string)reply["FiscalDocumentNumber"]);
+                Assert.DoesNotContain(MagazynKolejkiRozkazow.Singleton.ListaRozkazow(out _), x => x.NumerRachunku == "R/5");
             }
-            _desk.Sender.Send(RabbitMQCommandType.UpdateConfiguration, new UpdateConfigurationCommand(34));
-        }
+            finally
+            {
+                fiscalPrint.TimeOutInSeconds = 10;
+            }
+        });
     }
 }

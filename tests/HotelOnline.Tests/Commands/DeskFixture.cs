@@ -8,6 +8,7 @@ using NLog;
 using RabbitMQ.Client;
 using RabbitMQCommunication.Commands;
 using RabbitMQCommunication.Common;
+using Stubs.PosnetPrinter;
 using Xunit;
 
 namespace HotelOnline.Tests.Commands;
@@ -50,10 +51,12 @@ public sealed class DeskFixture : IDisposable
 {
     public AppHost Host { get; }
     public TestCommandSender Sender { get; }
+    public PosnetPrinterServer Printer { get; } = new PosnetPrinterServer(0, receiptsSoFar: 99);
 
     public DeskFixture()
     {
         Host = new AppHost();
+        SetPrinterConnection("127.0.0.1:" + Printer.Port);
         Host.LoginAtPosition().GetAwaiter().GetResult();
         Sender = new TestCommandSender(Host.Configuration, "hotel-pod-lipami", AppHost.Position);
         Sender.PurgeDeskQueue();
@@ -62,11 +65,21 @@ public sealed class DeskFixture : IDisposable
         MauiProgram.StartDeviceLoop(Host.Services).GetAwaiter().GetResult();
     }
 
+    /// <summary>The position's fiscal printer connection in the HotelOnline stand-in's data</summary>
+    public void SetPrinterConnection(string connection)
+    {
+        lock (Host.Api.Data)
+        {
+            Host.Api.Data["clients"][0]["positions"][0]["starterConfiguration"]["fiscalPrinterConnectionsSettings"]["fiscalPrinterConnection1"] = connection;
+        }
+    }
+
     public void Dispose()
     {
         Host.Get<RabbitMQService>().CloseRabbitChanel();
         Host.Get<MainDeviceLoopManager>().Stop();
         Sender.Dispose();
         Host.Dispose();
+        Printer.Dispose();
     }
 }
