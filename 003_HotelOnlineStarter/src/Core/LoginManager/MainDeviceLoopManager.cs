@@ -4,12 +4,13 @@ using CommonDeviceCommunication.CardReader;
 using CommonDeviceCommunication.DrukarkaFiskalna;
 using CommonDeviceCommunication.Enums;
 using HotelOnlineStarter.Core.Configuration;
+using HotelOnlineStarter.Core.Terminal;
 using NLog;
 
 namespace HotelOnlineStarter.Core.LoginManager
 {
     /// <summary>
-    ///     The desk's device loops (fiscal printers, card reader), started from the StarterConfiguration of the
+    ///     The desk's device loops (fiscal printers, card reader) and payment terminal, started from the StarterConfiguration of the
     ///     desk's position after login and stopped on logout or a configuration change.
     /// </summary>
     public class MainDeviceLoopManager
@@ -17,14 +18,16 @@ namespace HotelOnlineStarter.Core.LoginManager
         private readonly StarterConfigurationService _starterConfigurationService;
         private readonly HotelOnlineInternalApiClient _hotelOnlineInternalApiClient;
         private readonly VatRatesService _vatRatesService;
+        private readonly TerminalService _terminalService;
         private readonly ILogger _logger;
 
         public MainDeviceLoopManager(StarterConfigurationService starterConfigurationService, HotelOnlineInternalApiClient hotelOnlineInternalApiClient,
-            VatRatesService vatRatesService, ILogger logger)
+            VatRatesService vatRatesService, TerminalService terminalService, ILogger logger)
         {
             _starterConfigurationService = starterConfigurationService;
             _hotelOnlineInternalApiClient = hotelOnlineInternalApiClient;
             _vatRatesService = vatRatesService;
+            _terminalService = terminalService;
             _logger = logger;
         }
 
@@ -68,11 +71,15 @@ namespace HotelOnlineStarter.Core.LoginManager
                 _logger.Info($"CardReaderLoop started: {cardReader.CardReader} {cardReader.Connection}");
             }
 
+            _terminalService.Start(StarterConfiguration.TerminalConfiguration);
+
             return true;
         }
 
         public void Stop()
         {
+            _terminalService.Stop();
+
             FiscalPrinterLoop.Instance?.Stop();
             FiscalPrinterLoop.Instance = null;
 
