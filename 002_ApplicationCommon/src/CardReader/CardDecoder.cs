@@ -44,14 +44,15 @@ namespace ApplicationCommon.CardReader
             {
                 byte[] _byteNumber = CardDecoder.StringToByteArray(System.Text.Encoding.ASCII.GetString(_cardData));
 
-                if (endian == EnumEndian.LowEndian)
+                if (endian == EnumEndian.BigEndian)
                 {
                     Array.Reverse(_byteNumber);
                 }
+                Array.Resize(ref _byteNumber, 4);
 
                 if (complementToMaximumUnsignedInteger)
                 {
-                    RetVal = string.Format("{0}", UInt32.MaxValue + BitConverter.ToInt32(_byteNumber) + 1).PadLeft(_cardData.Length, '0');
+                    RetVal = string.Format("{0}", BitConverter.ToUInt32(_byteNumber)).PadLeft(_cardData.Length, '0');
                 }
                 else
                 {

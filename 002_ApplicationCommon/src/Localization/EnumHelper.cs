@@ -47,8 +47,9 @@ namespace ApplicationCommon.Localization
             List<TranslatedEnumItem<TValueType>> resultList = new List<TranslatedEnumItem<TValueType>>();
 
             var intValues = Enum.GetValues(typeof(TEnum));
-            foreach (TValueType intValue in intValues)
+            foreach (Enum value in intValues)
             {
+                TValueType intValue = (TValueType)Convert.ChangeType(value, typeof(TValueType));
                 var enumValue = (Enum)Enum.Parse(typeof(TEnum), Enum.GetName(typeof(TEnum), intValue));
                 resultList.Add(new TranslatedEnumItem<TValueType> { id = intValue, name = GetDisplayValue<TEnum>(enumValue) });
             }

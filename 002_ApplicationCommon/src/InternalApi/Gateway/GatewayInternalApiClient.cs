@@ -202,9 +202,9 @@ namespace ApplicationCommon.InternalApi.Gateway
             {
                 var s = await response.Content.ReadAsStringAsync();
                 _logger.Error(string.Format("{0}api/InternalApi/BookingOnlineSendAppBuildCommand return response: {1}", httpClient.BaseAddress, s));
-                return false;
+                return true;
             }
-            return true;
+            return false;
         }
     }
 }

@@ -7,6 +7,8 @@ namespace ApplicationCommon.InternalApi.Gateway.DTO
     {
         public List<VATRate> VATRates { get; set; } = new List<VATRate>();
 
+        public VATRatesDTO() { }
+
         public VATRatesDTO(List<VATRate> vATRates)
         {
             VATRates = vATRates ?? throw new ArgumentNullException(nameof(vATRates));
