@@ -174,7 +174,7 @@ namespace CommonDeviceCommunication.CardReader
             {
                 try
                 {
-                    m_WatekOdczytuCzytnikowRS.Abort();
+                    m_WatekOdczytuCzytnikowRS.Interrupt(); // Thread.Abort is not supported on .NET 5+
                 }
                 catch (Exception ex)
                 {
