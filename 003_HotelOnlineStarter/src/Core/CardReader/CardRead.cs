@@ -17,8 +17,8 @@ namespace HotelOnlineStarter.Core.CardReader
             RepeatCount = 3;
             TimeOutInSeconds = 30;
         }
-        private int RepeatCount { get; set; } 
-        private int TimeOutInSeconds { get; set; } 
+        internal int RepeatCount { get; set; } 
+        internal int TimeOutInSeconds { get; set; } 
         private string _data;
         private string _errorMessage;
         private bool? _isSuccess;
@@ -39,7 +39,7 @@ namespace HotelOnlineStarter.Core.CardReader
 
                 if (CardReaderLoop.Instance == null)
                 {
-                    return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.CardReadResult, new ResultDTO(readCommand.CommandId, false,"Czytnik kart nie dziala", null, null))
+                    return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.ReadCardResult, new ResultDTO(readCommand.CommandId, false,"Czytnik kart nie dziala", null, null))
                             .Serialize();
                 }
 
@@ -65,25 +65,26 @@ namespace HotelOnlineStarter.Core.CardReader
                     {
                         _cardReaderLogger.Info($"karta odczytana | Id : "+ readCommand.CommandId + " data : "+ readCommand.Data);
                         CardReaderLoop.Instance._onOdebranoCzytnikRS -= Instance_OnReadedByCardReader;
-                        return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.CardReadResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, null, _data))
+                        return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.ReadCardResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, null, _data))
                                 .Serialize();
                     }
 
                     if ((!_isSuccess.Value && i < (RepeatCount - 1)))
                     {
                         _cardReaderLogger.Info("Nieudało się odczytać kartę | Id : " + readCommand.CommandId);
+                        _isSuccess = null;
                     }
                     else
                     {
                         _cardReaderLogger.Info("Nieudało się odczytać kartę | Id : " + readCommand.CommandId);
                         CardReaderLoop.Instance._onOdebranoCzytnikRS -= Instance_OnReadedByCardReader;
-                       return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.CardReadResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, null, _data))
+                       return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.ReadCardResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, null, _data))
                                 .Serialize();
                     }
 
                 }
                 CardReaderLoop.Instance._onOdebranoCzytnikRS -= Instance_OnReadedByCardReader;
-                return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.CardReadResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, _data, null))
+                return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.ReadCardResult, new ResultDTO(readCommand.CommandId, _isSuccess.Value, _errorMessage, null, _data))
                         .Serialize();
             }
             catch (System.Exception )
@@ -91,7 +92,7 @@ namespace HotelOnlineStarter.Core.CardReader
                 CardReaderLoop.Instance._onOdebranoCzytnikRS -= Instance_OnReadedByCardReader;
                 string clientToken = message.Value.ClientToken;
                 string positionToken = message.Value.PositionToken;
-                return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.CardReadResult, new ResultDTO(0, false, "Exception", _data, null))
+                return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.ReadCardResult, new ResultDTO(0, false, "Exception", null, _data))
                         .Serialize();
             }
 
