@@ -132,7 +132,16 @@ public class LoginPage : ContentPage
         _loadingIndicator.ScaleTo(2, 250);
 
         _grid.Add(_loadingIndicator, 0, 0);
-        Content = _grid;
+
+        // Loader over the whole page (ShowLoader / HideLoader)
+        _overlayGrid = new Grid
+        {
+            IsVisible = false,
+            BackgroundColor = Color.FromRgba(0, 0, 0, 0.5),
+            Children = { new ActivityIndicator { IsRunning = true, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center } }
+        };
+
+        Content = new Grid { Children = { _grid, _overlayGrid } };
         LoadTranslationContent();
     }
 
@@ -402,7 +411,7 @@ public class LoginPage : ContentPage
             throw;
         }
     }
-    private void ShowLoader()
+    internal void ShowLoader()
     {
         Application.Current.Dispatcher.Dispatch(() =>
         {
@@ -411,7 +420,7 @@ public class LoginPage : ContentPage
         });
     }
 
-    private void HideLoader()
+    internal void HideLoader()
     {
         Application.Current.Dispatcher.Dispatch(() =>
         {

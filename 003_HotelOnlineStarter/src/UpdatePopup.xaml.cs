@@ -260,7 +260,7 @@ public class UpdatePopup : ContentPage
                 }
                 else
                 {
-                    Updater.UpdateApp();
+                    Updater.UpdateApp(this, EventArgs.Empty);
                 }
 
                 _hideLoader?.Invoke();

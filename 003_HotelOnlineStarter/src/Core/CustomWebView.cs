@@ -31,8 +31,12 @@ public class CustomWebView : WebView
         OnMessage?.Invoke(args.TryGetWebMessageAsString());
     }
 
-    private void WebView_NavigationCompleted(Microsoft.UI.Xaml.Controls.WebView2 sender, CoreWebView2NavigationCompletedEventArgs args)
+    private async void WebView_NavigationCompleted(Microsoft.UI.Xaml.Controls.WebView2 sender, CoreWebView2NavigationCompletedEventArgs args)
     {
+        // The session cookies of the HotelOnline web app, for the downloads the app makes itself (PdfPrinterService)
+        var cookies = await sender.CoreWebView2.CookieManager.GetCookiesAsync(sender.CoreWebView2.Source);
+        MauiProgram.WindowsCookies.Clear();
+        MauiProgram.WindowsCookies.AddRange(cookies);
     }
 
     private void WebView_NavigationStarting(Microsoft.UI.Xaml.Controls.WebView2 sender, CoreWebView2NavigationStartingEventArgs args)

@@ -5,9 +5,7 @@ using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Layouts;
 using Microsoft.Maui;
-using HotelOnlineStarter.Core.Services;
 using HotelOnlineStarter;
-using HotelOnlineStarter.ViewModels;
 
 namespace HotelOnlineStarter.Core.WebViewTab
 {
