@@ -2,7 +2,6 @@ using CommunityToolkit.Maui.Storage;
 using ApplicationCommon.InternalApi.Gateway;
 using ApplicationCommon.InternalApi.HotelOnline;
 using ApplicationCommon.Localization;
-using ApplicationCommon.Localization.DTO;
 using ApplicationCommon.StarterConfiguration;
 using ApplicationCommon.Translations;
 using HotelOnlineStarter.Core;
