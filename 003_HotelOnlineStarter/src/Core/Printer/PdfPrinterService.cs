@@ -3,7 +3,6 @@ using HotelOnlineStarter.Core.StatusBar;
 using ApplicationCommon.InternalApi.HotelOnline;
 using ApplicationCommon.Localization;
 using ApplicationCommon.Translations;
-using Microsoft.Maui.Controls;
 using NLog;
 using RabbitMQCommunication.Commands;
 using RabbitMQCommunication.Common;
@@ -27,7 +26,6 @@ namespace HotelOnlineStarter.Core.Printer
         private readonly StarterConfigurationService _starterConfigurationService;
         private readonly ICustomStringLocalizer _customStringLocalizer;
         private readonly StatusBarService _statusBarService;
-        private readonly INavigation _navigation;
         private readonly HotelOnlineInternalApiClient _hotelOnlineInternalApiClient;
         private readonly NLog.ILogger _logger = LogManager.GetCurrentClassLogger();
         public event EventHandler<string> OnlPagesPrinting;
@@ -152,7 +150,7 @@ namespace HotelOnlineStarter.Core.Printer
             }
             else
             {
-                _pageXprintedResult.Add(pageIndex, true);
+                _pageXprintedResult.Add(pageIndex, reesult);
             }
         }
 
@@ -162,12 +160,12 @@ namespace HotelOnlineStarter.Core.Printer
             try
             {
                 this._printResult = await this.PrinPdf(printPdfCommand.Data);
-                return new RabbitMQMessage<PrintPdfCommand>(message.Value.ClientToken, message.Value.PositionToken, RabbitMQCommandType.PrintPdf, printPdfCommand).Serialize();
+                return new RabbitMQMessage<ResultDTO>(message.Value.ClientToken, message.Value.PositionToken, RabbitMQCommandType.PrintPdfResult, new ResultDTO(printPdfCommand.CommandId, this._printResult)).Serialize();
             }
             catch (Exception ex)
             {
                 _logger.Error(ex);
-                return new RabbitMQMessage<ResultDTO>(message.Value.ClientToken, message.Value.PositionToken, RabbitMQCommandType.PrintPdfRes,
+                return new RabbitMQMessage<ResultDTO>(message.Value.ClientToken, message.Value.PositionToken, RabbitMQCommandType.PrintPdfResult,
                                     new ResultDTO(printPdfCommand.CommandId, this._printResult, "Error during printing")).Serialize();
             }
             
