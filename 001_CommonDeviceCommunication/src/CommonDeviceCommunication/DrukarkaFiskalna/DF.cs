@@ -1,4 +1,3 @@
-using CommonDeviceCommunication.DrukarkaFiskalna.DfFactory;
 using Newtonsoft.Json;
 using Narzedzia;
 using System;
@@ -14,7 +13,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Globalization;
-using WelsaZoDevices.CommonDeviceCommunication.DrukarkaFiskalna;
 using System.IO;
 
 namespace CommonDeviceCommunication.DrukarkaFiskalna
@@ -772,6 +770,10 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                             }
                         }
                     }
+                    else if (!RaportDobowy())
+                    {
+                        ZapiszDoLogu("Błąd raportu dobwego " + KomunikatBledu + "[" + BladWykonaniaRozkazu.ToString() + "]");
+                    }
 
                     DaneParagonu.ZapiszDFN(EnumStatusParagonu.Wydrukowany);
                     return true;
@@ -811,12 +813,12 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                     ZapiszDoLogu("Wydruk kopii paragonu numer " + NumerDokumentu.ToString());
                     if (WydrukKopiiDokumentuZPamieciFiskalnej(NumerDokumentu, true, DaneParagonu.OdDaty, DaneParagonu.DoDaty))
                     {
-                        OnFiscalDocumentCopyPrinted.Invoke(this, true);
+                        OnFiscalDocumentCopyPrinted?.Invoke(this, true);
                         DaneParagonu.ZapiszDFN(EnumStatusParagonu.Wydrukowany);
                         return true;
                     }
 
-                    OnFiscalDocumentCopyPrinted.Invoke(this, true);
+                    OnFiscalDocumentCopyPrinted?.Invoke(this, true);
                     DaneParagonu.ZapiszDFN(EnumStatusParagonu.BladWydruku);
                     return false;
 
@@ -1442,6 +1444,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                     return true;
 
                 case EnumRodzajOperacji.Zamowienie:
+                case EnumRodzajOperacji.RaportKoncaDniaTerminal:
                     ZapiszDoLogu("Start zamówienia");
                     if (NumerUnikatowy.Trim().Length == 0)
                     {
