@@ -7,11 +7,13 @@ using HotelOnlineStarter.Core.Configuration;
 using HotelOnlineStarter.Core.FiscalPrinter;
 using HotelOnlineStarter.Core.Localization;
 using HotelOnlineStarter.Core.LoginManager;
+using HotelOnlineStarter.Core.Printer;
 using HotelOnlineStarter.Core.RabbitMQ;
 using HotelOnlineStarter.Core.RabbitMQProviding;
 using HotelOnlineStarter.Core.StatusBar;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Web.WebView2.Core;
 using NLog;
 using System.Globalization;
 using System.Text;
@@ -26,6 +28,9 @@ public static partial class MauiProgram
 
     /// <summary>The HotelOnline page the gateway gave at login (InitHotelOnlineUrl)</summary>
     public static string HotelOnlineUrl { get; private set; }
+
+    /// <summary>The web view's cookies (filled by the Windows web view), sent with the PDF downloads</summary>
+    public static List<CoreWebView2Cookie> WindowsCookies { get; set; } = new List<CoreWebView2Cookie>();
 
     /// <summary>appsettings.json beside the program</summary>
     public static IConfiguration BuildConfiguration()
@@ -66,6 +71,7 @@ public static partial class MauiProgram
         services.AddSingleton<DeviceConfigurationUpdateService>();
         services.AddSingleton<FiscalPrint>();
         services.AddSingleton<CardRead>();
+        services.AddSingleton<PdfPrinterService>();
         services.AddSingleton<RabbitMqEventHandlers>();
         services.AddSingleton<RabbitMQService>();
     }

@@ -2,6 +2,7 @@
 using HotelOnlineStarter.Core.CardReader;
 using HotelOnlineStarter.Core.Configuration;
 using HotelOnlineStarter.Core.FiscalPrinter;
+using HotelOnlineStarter.Core.Printer;
 using NLog;
 using RabbitMQ.Client.Events;
 using RabbitMQCommunication.Common;
@@ -17,13 +18,15 @@ public class RabbitMqEventHandlers
 {
     private readonly FiscalPrint _fiscalPrint;
     private readonly CardRead _cardRead;
+    private readonly PdfPrinterService _pdfPrinterService;
     private readonly DeviceConfigurationUpdateService _deviceConfigurationUpdateService;
 
-    public RabbitMqEventHandlers(FiscalPrint fiscalPrint, CardRead cardRead, DeviceConfigurationUpdateService deviceConfigurationUpdateService)
+    public RabbitMqEventHandlers(FiscalPrint fiscalPrint, CardRead cardRead, DeviceConfigurationUpdateService deviceConfigurationUpdateService, PdfPrinterService pdfPrinterService)
     {
         _fiscalPrint = fiscalPrint;
         _cardRead = cardRead;
         _deviceConfigurationUpdateService = deviceConfigurationUpdateService;
+        _pdfPrinterService = pdfPrinterService;
     }
 
     public async Task<byte[]> Consumer_Received(object sender, BasicDeliverEventArgs ea, ILogger logger)
@@ -62,6 +65,9 @@ public class RabbitMqEventHandlers
 
             case RabbitMQCommandType.ReadCard:
                 return await _cardRead.ReadAsync(message);
+
+            case RabbitMQCommandType.PrintPdf:
+                return await _pdfPrinterService.PrinPdf(message);
 
             default:
                 return null;
