@@ -2,7 +2,6 @@ using CommunityToolkit.Maui.Storage;
 using ApplicationCommon.InternalApi.Gateway;
 using ApplicationCommon.InternalApi.HotelOnline;
 using ApplicationCommon.Localization;
-using ApplicationCommon.Localization.DTO;
 using ApplicationCommon.StarterConfiguration;
 using ApplicationCommon.Translations;
 using HotelOnlineStarter.Core;
@@ -132,7 +131,16 @@ public class LoginPage : ContentPage
         _loadingIndicator.ScaleTo(2, 250);
 
         _grid.Add(_loadingIndicator, 0, 0);
-        Content = _grid;
+
+        // Loader over the whole page (ShowLoader / HideLoader)
+        _overlayGrid = new Grid
+        {
+            IsVisible = false,
+            BackgroundColor = Color.FromRgba(0, 0, 0, 0.5),
+            Children = { new ActivityIndicator { IsRunning = true, HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center } }
+        };
+
+        Content = new Grid { Children = { _grid, _overlayGrid } };
         LoadTranslationContent();
     }
 
@@ -402,7 +410,7 @@ public class LoginPage : ContentPage
             throw;
         }
     }
-    private void ShowLoader()
+    internal void ShowLoader()
     {
         Application.Current.Dispatcher.Dispatch(() =>
         {
@@ -411,7 +419,7 @@ public class LoginPage : ContentPage
         });
     }
 
-    private void HideLoader()
+    internal void HideLoader()
     {
         Application.Current.Dispatcher.Dispatch(() =>
         {

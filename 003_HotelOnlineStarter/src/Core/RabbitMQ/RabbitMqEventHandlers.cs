@@ -2,6 +2,7 @@
 using HotelOnlineStarter.Core.CardReader;
 using HotelOnlineStarter.Core.Configuration;
 using HotelOnlineStarter.Core.FiscalPrinter;
+using HotelOnlineStarter.Core.Printer;
 using HotelOnlineStarter.Core.Terminal;
 using NLog;
 using RabbitMQ.Client.Events;
@@ -18,15 +19,17 @@ public class RabbitMqEventHandlers
 {
     private readonly FiscalPrint _fiscalPrint;
     private readonly CardRead _cardRead;
+    private readonly PdfPrinterService _pdfPrinterService;
     private readonly DeviceConfigurationUpdateService _deviceConfigurationUpdateService;
     private readonly TerminalService _terminalService;
 
-    public RabbitMqEventHandlers(FiscalPrint fiscalPrint, CardRead cardRead, DeviceConfigurationUpdateService deviceConfigurationUpdateService,
+    public RabbitMqEventHandlers(FiscalPrint fiscalPrint, CardRead cardRead, DeviceConfigurationUpdateService deviceConfigurationUpdateService, PdfPrinterService pdfPrinterService,
         TerminalService terminalService)
     {
         _fiscalPrint = fiscalPrint;
         _cardRead = cardRead;
         _deviceConfigurationUpdateService = deviceConfigurationUpdateService;
+        _pdfPrinterService = pdfPrinterService;
         _terminalService = terminalService;
     }
 
@@ -66,6 +69,9 @@ public class RabbitMqEventHandlers
 
             case RabbitMQCommandType.ReadCard:
                 return await _cardRead.ReadAsync(message);
+
+            case RabbitMQCommandType.PrintPdf:
+                return await _pdfPrinterService.PrinPdf(message);
 
             case RabbitMQCommandType.PaymentCharge:
                 return await _terminalService.PaymentChargeAsync(message);
