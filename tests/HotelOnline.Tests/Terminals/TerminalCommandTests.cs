@@ -61,15 +61,17 @@ public class TerminalCommandTests : IClassFixture<DeskFixture>
         Assert.True(SpinWait.SpinUntil(() => terminal.DaysClosed == 1, 2000));
     }
 
-    [Fact]
-    public void A_decline_fails_with_a_reason_and_an_unknown_reversal_does_not_reach_the_terminal()
+    [Theory]
+    [InlineData(EnumPaymentTerminalsType.PayOne, "Declined")]
+    [InlineData(EnumPaymentTerminalsType.PolCard, "ODMOWA")]
+    public void A_decline_fails_with_the_terminals_reason_and_an_unknown_reversal_does_not_reach_the_terminal(EnumPaymentTerminalsType type, string reason)
     {
-        using var terminal = new FirstData422Server(limit: 100m);
-        UseTerminal(EnumPaymentTerminalsType.PolCard, terminal);
+        using TerminalServer terminal = type == EnumPaymentTerminalsType.PayOne ? new ZvtServer(limit: 100m) : new FirstData422Server(limit: 100m);
+        UseTerminal(type, terminal);
 
         var charge = Send(RabbitMQCommandType.PaymentCharge, new PaymentChargeCommand(Guid.NewGuid().ToString(), 150m));
         Assert.False((bool)charge["IsSuccess"]);
-        Assert.False(string.IsNullOrEmpty((string)charge["ErrorMessage"]));
+        Assert.Equal(reason, (string)charge["ErrorMessage"]);
         Assert.Empty(terminal.Transactions);
 
         int connections = terminal.Connections;

@@ -236,6 +236,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                                         break;
                                     case nameof(ZvtModels.Abort):
                                         _logger.LogInformation("ABORT");
+                                        OnMessageFromTerminal?.Invoke(this, new TerminalMessage(false, (ProcData.Response as ZvtModels.Abort).ErrorMessage ?? "ABORT"));
                                         OnResponseFromTerminal?.Invoke(this, TerminalResponseStatus.Abort);
                                         continueReceiving = true;
                                         return;

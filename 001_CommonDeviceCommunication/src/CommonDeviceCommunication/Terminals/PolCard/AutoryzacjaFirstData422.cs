@@ -1593,6 +1593,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                             {
                                 case "ODMOWA":
                                 case "AUTORYZACJA NIEMOZLIWA":
+                                    OnMessageFromTerminal?.Invoke(this, new TerminalMessage(false, jakiWyswietlic));
                                     OnResponseFromTerminal.Invoke(this, TerminalResponseStatus.Abort);
                                     _logger.LogInformation(jakiWyswietlic);
                                     break;
