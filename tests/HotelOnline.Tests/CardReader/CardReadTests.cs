@@ -1,7 +1,9 @@
 using System.Text;
 using CommonDeviceCommunication.CardReader;
 using CommonDeviceCommunication.Enums;
+using HotelOnline.Tests.Commands;
 using HotelOnlineStarter.Core.CardReader;
+using Newtonsoft.Json.Linq;
 using RabbitMQCommunication.Commands;
 using RabbitMQCommunication.Common;
 using RabbitMQCommunication.DTOs;
@@ -41,18 +43,6 @@ public class CardReadTests
     }
 
     [Fact]
-    public async Task ReadCard_replies_the_card_bytes_as_Base64()
-    {
-        var reply = await ReadCardOnReader("0012345678", 1);
-
-        Assert.Equal(RabbitMQCommandType.ReadCardResult, reply.CommandType);
-        Assert.Equal("desk", reply.PositionToken);
-        Assert.True(reply.Object.IsSuccess);
-        Assert.Equal(17, reply.Object.CommandId);
-        Assert.Equal(Convert.ToBase64String(Encoding.ASCII.GetBytes("0012345678")), reply.Object.Data);
-    }
-
-    [Fact]
     public async Task A_card_presented_after_the_first_timeout_is_still_read()
     {
         var reply = await ReadCardOnReader(null, 3, reader => { Thread.Sleep(1200); reader.Present("0012345678"); });
@@ -71,5 +61,36 @@ public class CardReadTests
         var noReader = await ReadCard(1);
         Assert.False(noReader.Object.IsSuccess);
         Assert.Equal("Czytnik kart nie dziala", noReader.Object.ErrorMessage);
+    }
+}
+
+// ReadCard over RabbitMQ to a desk started as the program starts it, its reader (a stand-in) in the position's configuration.
+public class ReadCardCommandTests : IClassFixture<DeskFixture>
+{
+    private readonly DeskFixture _desk;
+
+    public ReadCardCommandTests(DeskFixture desk)
+    {
+        _desk = desk;
+    }
+
+    [Fact]
+    public void ReadCard_replies_the_card_bytes_as_Base64()
+    {
+        using var pty = new PtyPair();
+        using var reader = new NetronixReader(pty.ReaderEnd, "0012345678");
+        lock (_desk.Host.Api.Data)
+        {
+            _desk.Host.Api.Data["clients"][0]["positions"][0]["starterConfiguration"]["cardReaderSettings"] =
+                System.Text.Json.JsonSerializer.SerializeToNode(new { cardReader = (int)EnumCardReader.Netronic, connection = pty.DeskEnd + ",9600,8,N,1" });
+        }
+        Assert.True((bool)((JObject)_desk.Sender.Send(RabbitMQCommandType.UpdateConfiguration, new UpdateConfigurationCommand(33)))["IsSuccess"]);
+        _desk.Host.Get<CardRead>().TimeOutInSeconds = 5;
+
+        var reply = (JObject)_desk.Sender.Send(RabbitMQCommandType.ReadCard, new CardReadCommand(17));
+
+        Assert.True((bool)reply["IsSuccess"], (string)reply["ErrorMessage"]);
+        Assert.Equal(17, (int)reply["CommandId"]);
+        Assert.Equal(Convert.ToBase64String(Encoding.ASCII.GetBytes("0012345678")), (string)reply["Data"]);
     }
 }
