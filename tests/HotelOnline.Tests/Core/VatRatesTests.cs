@@ -17,4 +17,20 @@ public class VatRatesTests
         var exempt = table.Rows.Cast<System.Data.DataRow>().Single(r => (string)r["VAT_Nr"] == "5");
         Assert.Equal("True", exempt["VAT_CzyZwolniona"]);
     }
+
+    [Fact]
+    public async Task A_change_for_tomorrow_is_reported_only_when_the_servers_rates_differ_from_the_loaded_ones()
+    {
+        using var host = new AppHost();
+        await host.LoginAtPosition();
+        var service = host.Get<VatRatesService>();
+        await service.GetVatRates();
+        Assert.False(await service.IsVatRatesWillBeChangedTomorow());
+
+        lock (host.Api.Data) host.Api.Data["vatRates"][0]["VAT_Procent"] = 24.0;
+        Assert.True(await service.IsVatRatesWillBeChangedTomorow());
+
+        lock (host.Api.Data) host.Api.Data["vatRates"][0]["VAT_Procent"] = 23.0;
+        Assert.True(await service.IsVatRatesWillBeChangedTomorow());
+    }
 }

@@ -29,9 +29,9 @@ namespace HotelOnlineStarter.Core.Configuration
                 {
                     _internalApiClient.UpdateClientApiToken();
                     VATRatesDTO vats = await _internalApiClient.GetVatRatesAsync(clientConfiguaiton.ClientToken);
-                    _vats = new KeyValuePair<DateTime, List<VATRatesDTO.VATRate>>(DateTime.Now.Date, vats.VATRates);
                     DataSet currentVats = GenerateDataset(vats.VATRates);
-                    _isTomoroVatsWillChange = new KeyValuePair<DateTime, bool?>(DateTime.Now.Date.AddDays(1).Date, currentVats.GetHashCode() != GetVatRates().GetHashCode());
+                    _isTomoroVatsWillChange = new KeyValuePair<DateTime, bool?>(DateTime.Now.Date.AddDays(1).Date, currentVats.GetXml() != (await GetVatRates()).GetXml());
+                    _vats = new KeyValuePair<DateTime, List<VATRatesDTO.VATRate>>(DateTime.Now.Date, vats.VATRates);
                     return true;
                 }
                 return false;
