@@ -1,3 +1,4 @@
+using ApplicationCommon.InstallHelper;
 using ApplicationCommon.InternalApi.Gateway;
 using ApplicationCommon.InternalApi.HotelOnline;
 using ApplicationCommon.Localization;
@@ -48,6 +49,7 @@ public static partial class MauiProgram
         Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 
         IsProduction = configuration.GetValue<bool>("IsProduction");
+        StarterInstallHelper.SetWebInstallerHost(configuration.GetValue<string>("InstallerHost"));
 
         services.AddSingleton(configuration);
         services.AddSingleton<ILogger>(LogManager.GetLogger("HotelOnlineStarter"));

@@ -11,8 +11,8 @@ namespace ApplicationCommon.InstallHelper
 {
     public static class StarterInstallHelper
     {
-        private static readonly String _webInstallerHost ;
-        private static readonly String _androidInstallerHost;
+        private static String _webInstallerHost ;
+        private static String _androidInstallerHost;
 
         static StarterInstallHelper()
         {
@@ -27,6 +27,11 @@ namespace ApplicationCommon.InstallHelper
 
             _androidInstallerHost = _webInstallerHost + "/HotelOnlineStarterAndroid";
          
+        }
+        public static void SetWebInstallerHost(String webInstallerHost)
+        {
+            _webInstallerHost = webInstallerHost;
+            _androidInstallerHost = _webInstallerHost + "/HotelOnlineStarterAndroid";
         }
         public static String GetWebInstallerHost()
         {
