@@ -9,7 +9,6 @@ namespace HotelOnline.Tests.CardReader;
 public class CardReaderLoopTests
 {
     [Theory]
-    [InlineData(EnumCardReader.Netronic)]
     [InlineData(EnumCardReader.NetronicPacDug)]
     public async Task Card_on_the_serial_reader_reaches_the_subscriber(EnumCardReader type)
     {

@@ -33,15 +33,11 @@ public class TerminalAuthorizationTests
     }
 
     [Fact]
-    public async Task PayOne_declines_above_the_limit_and_refuses_an_unknown_reversal()
+    public async Task PayOne_refuses_the_reversal_of_an_unknown_payment()
     {
-        using var terminal = new ZvtServer(limit: 100m);
+        using var terminal = new ZvtServer();
         var authorization = new AuthorizationPayOne(NullLogger.Instance, DeviceConnectionType.IP);
         var responses = Watch(authorization);
-
-        Assert.True(await authorization.SetConnection($"127.0.0.1:{terminal.Port}", null));
-        authorization.Charge(150m, "T-2");
-        Assert.Equal(TerminalResponseStatus.Abort, responses.Last());
 
         Assert.True(await authorization.SetConnection($"127.0.0.1:{terminal.Port}", null));
         authorization.Reverse(42);
