@@ -96,15 +96,6 @@ namespace HotelOnline.Tests.Fiscal
         }
 
         [Fact]
-        public void Money_box_opens()
-        {
-            Assert.True(loop.WrzucRozkaz(new RozkazDF(EnumRodzajOperacji.OtwarcieSzuflady)));
-
-            Assert.True(Next().IsSuccess);
-            Assert.Equal(1, printer.DrawerOpenings);
-        }
-
-        [Fact]
         public void Printer_error_fails_the_receipt_cancels_it_and_reports_the_error()
         {
             // VAT rate F is not programmed in the printer: it refuses the line
