@@ -1,10 +1,8 @@
 using ApplicationCommon.StarterConfiguration;
+using HotelOnline.Tests.Commands;
 using HotelOnline.Tests.Core;
-using HotelOnlineStarter.Core.RabbitMQ;
 using HotelOnlineStarter.DB;
 using Newtonsoft.Json.Linq;
-using NLog;
-using RabbitMQ.Client.Events;
 using RabbitMQCommunication.Commands;
 using RabbitMQCommunication.Common;
 using System.Net;
@@ -15,19 +13,20 @@ using Xunit;
 namespace HotelOnline.Tests.Printer;
 
 /// <summary>
-///     PrintPdf (11) as the desk's queue hands it to RabbitMqEventHandlers: the PDF at the command's URL (served here)
-///     printed page by page on the desk's printer (the stand-in printer's folder), replied PrintPdfResult (12).
+///     PrintPdf (11) over RabbitMQ to a desk started as the program starts it: the PDF at the command's URL (served
+///     here) printed page by page on the desk's printer (the stand-in printer's folder), replied PrintPdfResult (12).
 /// </summary>
-public sealed class PdfPrintTests : IDisposable
+public sealed class PdfPrintTests : IClassFixture<DeskFixture>, IDisposable
 {
     private const string DeskPrinter = "Recepcja-PDF";
-    private readonly AppHost _host = new AppHost();
+    private readonly DeskFixture _desk;
     private readonly HttpListener _web = new HttpListener();
     private readonly string _printers = Directory.CreateTempSubdirectory("printers").FullName;
     private readonly string _url;
 
-    public PdfPrintTests()
+    public PdfPrintTests(DeskFixture desk)
     {
+        _desk = desk;
         Environment.SetEnvironmentVariable("STANDIN_PRINTERS_DIR", _printers);
 
         var port = new TcpListener(IPAddress.Loopback, 0);
@@ -80,23 +79,20 @@ public sealed class PdfPrintTests : IDisposable
         return Encoding.ASCII.GetBytes(pdf.ToString());
     }
 
-    private async Task<JObject> PrintPdf(string url)
+    private JObject PrintPdf(string url)
     {
         // the desk's stored configuration names its printer (the store is machine-wide: written just before use)
         Assert.True(new MainLiteDBOos().Create(new ClientConfiguration("hotel-pod-lipami", "Pod Lipami", AppHost.Position, "Recepcja", DeskPrinter, "pl-PL", "token")));
-        var command = new RabbitMQMessage<PrintPdfCommand>("hotel-pod-lipami", AppHost.Position, RabbitMQCommandType.PrintPdf, new PrintPdfCommand(url, 11)).Serialize();
-        var reply = new RabbitMQMessage<object>(await _host.Get<RabbitMqEventHandlers>()
-            .Consumer_Received(this, new BasicDeliverEventArgs { Body = command }, LogManager.GetLogger("PdfPrintTests")));
+        var reply = (JObject)_desk.Sender.Send(RabbitMQCommandType.PrintPdf, new PrintPdfCommand(url, 11));
 
-        Assert.Equal(RabbitMQCommandType.PrintPdfResult, reply.Value.CommandType);
-        Assert.Equal(11, (int)((JObject)reply.Value.Object)["CommandId"]);
-        return (JObject)reply.Value.Object;
+        Assert.Equal(11, (int)reply["CommandId"]);
+        return reply;
     }
 
     [Fact]
-    public async Task PrintPdf_prints_both_pages_on_the_desks_printer_and_replies_success()
+    public void PrintPdf_prints_both_pages_on_the_desks_printer_and_replies_success()
     {
-        var reply = await PrintPdf(_url + "document.pdf");
+        var reply = PrintPdf(_url + "document.pdf");
 
         Assert.True((bool)reply["IsSuccess"]);
         var printed = Directory.GetFiles(Path.Combine(_printers, DeskPrinter)).Order().Select(File.ReadAllText);
@@ -104,9 +100,9 @@ public sealed class PdfPrintTests : IDisposable
     }
 
     [Fact]
-    public async Task PrintPdf_of_a_url_that_answers_404_replies_failure()
+    public void PrintPdf_of_a_url_that_answers_404_replies_failure()
     {
-        var reply = await PrintPdf(_url + "missing.pdf");
+        var reply = PrintPdf(_url + "missing.pdf");
 
         Assert.False((bool)reply["IsSuccess"]);
         Assert.False(Directory.Exists(Path.Combine(_printers, DeskPrinter)));
@@ -115,7 +111,6 @@ public sealed class PdfPrintTests : IDisposable
     public void Dispose()
     {
         _web.Close();
-        _host.Dispose();
         Environment.SetEnvironmentVariable("STANDIN_PRINTERS_DIR", null);
         Directory.Delete(_printers, true);
     }
