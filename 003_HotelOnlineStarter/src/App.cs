@@ -1,5 +1,6 @@
 using ApplicationCommon.InstallHelper;
 using ApplicationCommon.Localization;
+using HotelOnlineStarter.Core.AppUpdate;
 using Microsoft.Maui.ApplicationModel;
 using NLog;
 
@@ -43,7 +44,10 @@ public class App : Application
     protected override Window CreateWindow(IActivationState activationState)
     {
         _loginPage = _services.GetRequiredService<LoginPage>();
-        return new Window(new NavigationPage(_loginPage));
+        var window = new Window(new NavigationPage(_loginPage));
+        // an update downloaded for later (UpdatePopup, option 3) installs when the app is closed
+        window.Destroying += Updater.UpdateApp;
+        return window;
     }
 
     // Update check at start: a newer installation package offers the update (UpdatePopup) over the login page.

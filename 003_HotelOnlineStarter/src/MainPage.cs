@@ -142,7 +142,11 @@ public class MainPage : ContentPage
             if (string.IsNullOrEmpty(clientConfiguration.PositionToken))
             {
                 var positions = await _hotelOnlineInternalApiClient.GetPositionsInfoAsync(clientConfiguration.ClientToken);
-                var positionName = await DisplayActionSheetAsync(_customStringLocalizer.GetString(Translations.Stanowisko), null, null, positions.Values.ToArray());
+                string positionName;
+                do // a sheet closed without a choice (a click outside it, Esc) is asked again
+                {
+                    positionName = await DisplayActionSheetAsync(_customStringLocalizer.GetString(Translations.Stanowisko), null, null, positions.Values.ToArray());
+                } while (positionName == null || !positions.ContainsValue(positionName));
                 var position = positions.First(p => p.Value == positionName);
 
                 if (!_starterConfigurationService.SetPosition(position.Key, position.Value))

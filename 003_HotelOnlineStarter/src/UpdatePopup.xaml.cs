@@ -107,7 +107,7 @@ public class UpdatePopup : ContentPage
             Margin = new Microsoft.Maui.Thickness(20),
             BackgroundColor = Application.Current.RequestedTheme == AppTheme.Light
                 ? Microsoft.Maui.Graphics.Color.FromRgba(255, 255, 255, 0.9)
-                : Microsoft.Maui.Graphics.Color.FromRgba(30, 30, 30, 0.9),
+                : Microsoft.Maui.Graphics.Color.FromRgba(30, 30, 30, 230),
             StrokeThickness = 2,
             Stroke = Application.Current.RequestedTheme == AppTheme.Light 
                 ? Microsoft.Maui.Graphics.Color.FromRgba(0, 0, 0, 0.1) 
@@ -219,6 +219,17 @@ public class UpdatePopup : ContentPage
         border.GestureRecognizers.Add(pointerGesture);
 
         return border;
+    }
+
+    // The option's clickable layer: a transparent button in the option border's grid cell
+    private Button CreateOptionButton()
+    {
+        return new Button
+        {
+            BackgroundColor = Microsoft.Maui.Graphics.Colors.Transparent,
+            BorderColor = Microsoft.Maui.Graphics.Colors.Transparent,
+            BorderWidth = 0
+        };
     }
      
 

@@ -8,6 +8,8 @@ using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Web;
+using Microsoft.AspNetCore.WebUtilities;
+using Microsoft.Net.Http.Headers;
 
 namespace Stubs.HotelOnlineApi
 {
@@ -71,13 +73,10 @@ namespace Stubs.HotelOnlineApi
             var response = context.Response;
             try
             {
-                string body;
-                using (var reader = new StreamReader(context.Request.InputStream))
-                {
-                    body = reader.ReadToEnd();
-                }
+                var body = new MemoryStream();
+                context.Request.InputStream.CopyTo(body);
                 var form = context.Request.ContentType?.StartsWith("application/x-www-form-urlencoded") == true
-                    ? HttpUtility.ParseQueryString(body) : new NameValueCollection();
+                    ? HttpUtility.ParseQueryString(Encoding.UTF8.GetString(body.ToArray())) : new NameValueCollection();
                 var token = context.Request.Headers["API_CLIENT_TOKEN"];
                 var parts = context.Request.Url.AbsolutePath.Trim('/').Split('/');
                 var action = parts.Length == 3 && parts[0] == "api" ? parts[2] : string.Empty;
@@ -86,7 +85,7 @@ namespace Stubs.HotelOnlineApi
                 lock (Data)
                 {
                     result = parts.Length == 3 && parts[1] == "InternalApi" ? Gateway(action, form, token, context.Request.Url)
-                        : parts.Length == 3 && parts[1] == "ExternalApi" ? HotelOnline(action, form, token, body)
+                        : parts.Length == 3 && parts[1] == "ExternalApi" ? HotelOnline(action, form, token, UploadedFile(context.Request.ContentType, body))
                         : (404, null);
                 }
 
@@ -226,7 +225,29 @@ namespace Stubs.HotelOnlineApi
         private static JsonNode Position(JsonNode client, string positionToken) =>
             client["positions"].AsArray().FirstOrDefault(p => (string)p["positionToken"] == positionToken);
 
-        private (int, object) HotelOnline(string action, NameValueCollection form, string token, string body)
+        /// <summary>The file part of a multipart/form-data request (its name and bytes), null when there is none</summary>
+        private static JsonObject UploadedFile(string contentType, MemoryStream body)
+        {
+            if (!MediaTypeHeaderValue.TryParse(contentType, out var type) || type.MediaType != "multipart/form-data")
+            {
+                return null;
+            }
+            body.Position = 0;
+            var reader = new MultipartReader(HeaderUtilities.RemoveQuotes(type.Boundary).Value, body);
+            for (var section = reader.ReadNextSectionAsync().Result; section != null; section = reader.ReadNextSectionAsync().Result)
+            {
+                var disposition = section.GetContentDispositionHeader();
+                if (disposition != null && disposition.IsFileDisposition())
+                {
+                    var content = new MemoryStream();
+                    section.Body.CopyTo(content);
+                    return new JsonObject { ["fileName"] = HeaderUtilities.RemoveQuotes(disposition.FileName).Value, ["content"] = Convert.ToBase64String(content.ToArray()) };
+                }
+            }
+            return null;
+        }
+
+        private (int, object) HotelOnline(string action, NameValueCollection form, string token, JsonObject file)
         {
             var client = Clients.FirstOrDefault(c => !string.IsNullOrEmpty(token) && (string)c["apiClientToken"] == token);
             if (client == null)
@@ -258,7 +279,13 @@ namespace Stubs.HotelOnlineApi
                     return (200, new { vatRates = rates });
                 }
                 case "BookingOnlineUploadApplication":
-                    return client["onlineBookingID"] == null || body.Length == 0 ? (400, null) : (200, "uploaded");
+                    if (client["onlineBookingID"] == null || file == null)
+                    {
+                        return (400, null);
+                    }
+                    // kept for the client, as the booking engine's build takes it
+                    client["uploadedApplication"] = file;
+                    return (200, "uploaded");
                 default:
                     return (404, null);
             }

@@ -90,7 +90,7 @@ namespace Stubs.PaymentTerminals
         {
             string amountDigits = ((long)(amount * 100)).ToString().PadLeft(12, '0');
             var tags = new StringBuilder()
-                .Append(Tag2("1A04", "VISA"))
+                .Append(Tag2("1A04", CardName))
                 .Append(Tag2("1A05", MaskedCard))
                 .Append(Tag2("1A07", "1"))
                 .Append(Tag1("9F02", amountDigits))

@@ -46,6 +46,10 @@ namespace Stubs.PaymentTerminals
         /// <summary>Sends each reply in two parts, 50 ms apart (as a slow network does).</summary>
         public bool SplitWrites { get; set; }
 
+        /// <summary>The card's name by its first digits: 4 VISA, 51-55 and 2221-2720 MASTERCARD, else a plain name.</summary>
+        protected string CardName => CardNumber.StartsWith('4') ? "VISA"
+            : int.TryParse(CardNumber.PadRight(4, '0')[..4], out int prefix) && (prefix >= 5100 && prefix <= 5599 || prefix >= 2221 && prefix <= 2720) ? "MASTERCARD" : "KARTA";
+
         protected string MaskedCard => new string('*', Math.Max(0, CardNumber.Length - 4)) + CardNumber.Substring(Math.Max(0, CardNumber.Length - 4));
 
         protected Transaction Approve(string kind, decimal amount)

@@ -90,7 +90,7 @@ namespace Stubs.PaymentTerminals
             status.Add(0x8A);
             status.Add(0x0A);
             status.Add(0x8B);
-            status.AddRange(LlVar(Encoding.ASCII.GetBytes("VISA")));
+            status.AddRange(LlVar(Encoding.ASCII.GetBytes(CardName)));
             status.Add(0x22);
             status.AddRange(LlVar(Enumerable.Range(0, pan.Length / 2).Select(i => (byte)((Hex(pan[2 * i]) << 4) | Hex(pan[2 * i + 1]))).ToArray()));
             status.Add(0x3B);

@@ -65,5 +65,9 @@ public sealed class ApiClientsTests : IDisposable
         var hotelOnline = await LoggedInHotelOnline();
 
         Assert.True(await hotelOnline.BookingOnlineUploadApplication(_host.Api.Address, new MemoryStream(Encoding.ASCII.GetBytes("msix")), "BookingOnline.msix"));
+
+        var uploaded = _host.Api.Data["clients"][0]["uploadedApplication"];
+        Assert.Equal("BookingOnline.msix", (string)uploaded["fileName"]);
+        Assert.Equal("msix", Encoding.ASCII.GetString(Convert.FromBase64String((string)uploaded["content"])));
     }
 }

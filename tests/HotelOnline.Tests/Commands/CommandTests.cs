@@ -69,6 +69,20 @@ public class CommandTests : IClassFixture<DeskFixture>
     }
 
     [Fact]
+    public void After_a_failed_fiscal_command_the_loop_carries_out_the_next_one()
+    {
+        var empty = new PrintFiscalDocumentCommand(EnumRodzajOperacji.Paragon, 39) { NumerRachunku = "R/39" };
+        var failed = (JObject)_desk.Sender.Send(RabbitMQCommandType.PrintFiscal, empty);
+        var openings = _desk.Printer.DrawerOpenings;
+
+        var reply = (JObject)_desk.Sender.Send(RabbitMQCommandType.OpenMoneyBox, new OpenMoneyBoxCommand(EnumRodzajOperacji.OtwarcieSzuflady, 40));
+
+        Assert.True((bool)failed["IsError"]);
+        Assert.True((bool)reply["IsSuccess"], (string)reply["ErrorMessage"]);
+        Assert.Equal(openings + 1, _desk.Printer.DrawerOpenings);
+    }
+
+    [Fact]
     public void UpdateVatRates_loads_the_days_rates_into_the_fiscal_loop()
     {
         FiscalPrinterLoop.Instance.WartosciStawekVAT.Clear();

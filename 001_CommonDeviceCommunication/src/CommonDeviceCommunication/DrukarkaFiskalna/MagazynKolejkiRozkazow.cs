@@ -39,7 +39,7 @@ public class MagazynKolejkiRozkazow
                 return [];
             }
 
-            return KolekcjaRozkazow;
+            return KolekcjaRozkazow.ToList();
         }
         catch (Exception x)
         {

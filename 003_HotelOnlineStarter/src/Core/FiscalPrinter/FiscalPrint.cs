@@ -121,6 +121,8 @@ namespace HotelOnlineStarter.Core.FiscalPrinter
             try
             {
                 _fiscalLogger.Info($"Rozkaz {command.Rozkaz} | Rachunek : {command.NumerRachunku}");
+                // a failed command is taken off the queue by the loop itself: its error is replied, it is not printed later
+                command.CzyUsunacRozkazZKolejki = true;
                 if (!loop.WrzucRozkaz(command, false))
                 {
                     return "Nie udało się przekazać rozkazu do drukarki fiskalnej";
@@ -135,7 +137,6 @@ namespace HotelOnlineStarter.Core.FiscalPrinter
 
                 if (!completion.Task.Result)
                 {
-                    MagazynKolejkiRozkazow.Singleton.Usun(command);
                     return string.IsNullOrEmpty(command.Wynik) ? "Błąd drukarki fiskalnej" : command.Wynik;
                 }
 
