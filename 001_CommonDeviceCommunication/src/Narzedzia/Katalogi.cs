@@ -84,7 +84,7 @@ namespace Narzedzia
                             throw ex;
                         }
                     }
-                    m_strTemp = System.IO.Path.Combine(System.IO.Path.GetTempPath(), NAZWAPODKATALOGU);
+                    m_strTemp = System.IO.Path.Combine(System.IO.Path.GetTempPath(), NAZWAPODKATALOGU + "\\" + LokalnyKatalog);
                 }
                 return m_strTemp;
             }

@@ -180,6 +180,9 @@ namespace Narzedzia
             if (St == "Decimal")
                 return Convert.ToDecimal(Weszlo).ToString().Trim().Replace(',', '.');
 
+            if (St == "Double" || St == "Single" || St == "UInt16" || St == "UInt32" || St == "UInt64" || St == "SByte")
+                return Convert.ToString(Weszlo).Trim().Replace(',', '.');
+
             return string.Empty;
         }
 

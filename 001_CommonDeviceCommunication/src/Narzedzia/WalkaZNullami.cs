@@ -6,6 +6,9 @@ namespace Narzedzia
     {
         public static string UniwersalnyString(Object Weszlo)
         {
+            if (Weszlo == null)
+                return "";
+
             String St = Weszlo.GetType().Name;
 
             if (St == "DBNull")
@@ -40,6 +43,9 @@ namespace Narzedzia
 
             if (St == "Decimal")
                 return Convert.ToDecimal(Weszlo).ToString().Trim().Replace(',', '.');
+
+            if (St == "Double" || St == "Single" || St == "UInt16" || St == "UInt32" || St == "UInt64" || St == "SByte")
+                return Convert.ToString(Weszlo).Trim().Replace(',', '.');
 
             return "";
         }

@@ -48,6 +48,7 @@ namespace Narzedzia
 
             if (Dana.Length < 2)
                 Dana = "0" + Dana;
+            Dana = Dana.ToUpperInvariant();
 
             switch (Dana[1])
             {

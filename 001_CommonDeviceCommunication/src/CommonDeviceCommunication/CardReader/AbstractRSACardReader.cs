@@ -86,6 +86,7 @@ namespace CommonDeviceCommunication.CardReader
         public void Dispose()
         {
             m_PortRS?.Dispose();
+            RozlaczTCP();
             m_strKomunikatBledu = string.Empty;
 
         }
@@ -168,6 +169,8 @@ namespace CommonDeviceCommunication.CardReader
                     catch (Exception Wyjatek)
                     {
                         WyslijKomunikatBledu("ORS2" + Wyjatek.Message);
+                        if (!czyBylOtwarty)
+                            m_PortRS.Close();
                         return new byte[] { };
                     }
 
@@ -379,7 +382,7 @@ namespace CommonDeviceCommunication.CardReader
                     switch (strOpis[4].Trim())
                     {
                         case "0":
-                            p_port.StopBits = StopBits.None;
+                            p_port.StopBits = StopBits.One;
                             break;
                         case "1":
                             p_port.StopBits = StopBits.One;
@@ -503,6 +506,7 @@ namespace CommonDeviceCommunication.CardReader
             {
                 if (!m_tcpClient.Connected)
                 {
+                    RozlaczTCP();
                     m_tcpClient = new TcpClient();
                     m_tcpClient.SendBufferSize = 512;
                     m_tcpClient.ReceiveBufferSize = 512;

@@ -65,8 +65,8 @@ namespace CommonDeviceCommunication.LockCoder
             string Param = isObslugaKoderowPause;
             if (!string.IsNullOrEmpty(Param))
             {
-                Int32.TryParse(Param, out Int32 obslugaKoderowPause);
-                Pause = obslugaKoderowPause;
+                if (Int32.TryParse(Param, out Int32 obslugaKoderowPause))
+                    Pause = obslugaKoderowPause;
             }
 
             CzyAktywny = true;
@@ -94,7 +94,7 @@ namespace CommonDeviceCommunication.LockCoder
         /// <param name="isObslugaKoderowPause">Przerwa między kolejnymi przebiegami w milisekundach</param>
         public static void Start(string isObslugaKoderowPause)
         {
-            if (Watek != null)
+            if (Watek != null && Watek.IsAlive)
                 return;
 
             if (global::Narzedzia.Parametry.ZATID == 0)

@@ -209,7 +209,6 @@ namespace CommonDeviceCommunication.Locks
         {
             lock (m_strNumerZapisuDoLogu)
             {
-                m_strNumerZapisuDoLogu = "gsfdasfdas";
                 if (m_iPlikLogu.Length == 0) UstawPlikLogu();
                 StreamWriter SWSW = null;
                 for (int i = 5; SWSW == null && i > 0; i--)
@@ -362,6 +361,7 @@ namespace CommonDeviceCommunication.Locks
             {
                 if (Inicjalizuj)
                 {
+                    RozlaczTCP();
                     m_tcpClient = new TcpClient();
                     m_tcpClient.SendBufferSize = 512;
                     m_tcpClient.ReceiveBufferSize = 512;
@@ -468,10 +468,11 @@ namespace CommonDeviceCommunication.Locks
                 WynikOperacjiHTTP = ResponseHttp.StatusCode;
                 StreamReader StrumienOdczytu = new StreamReader(ResponseStream);
                 string Wynik = StrumienOdczytu.ReadToEnd();
-                StrumienOdczytu.Close(); ResponseHttp.Close();
+                StrumienOdczytu.Close();
                 ZapiszDoLogu("Status odpowiedzi :" + ResponseHttp.StatusDescription);
                 ZapiszDoLogu("Odpowiedź :" + Wynik);
                 if (Wynik.Length == 0) Wynik = ResponseHttp.StatusDescription;
+                ResponseHttp.Close();
                 return Wynik;
             }
             catch (WebException ex)
@@ -480,12 +481,15 @@ namespace CommonDeviceCommunication.Locks
                 HttpWebResponse responseHttp = ex.Response as HttpWebResponse;
                 if (responseHttp != null)
                 {
+                    WynikOperacjiHTTP = responseHttp.StatusCode;
                     Stream ResponseStream = responseHttp.GetResponseStream();
                     if (ResponseStream != null)
                     {
                         StreamReader StrumienOdczytu = new StreamReader(ResponseStream);
                         Wynik = StrumienOdczytu.ReadToEnd();
+                        StrumienOdczytu.Close();
                     }
+                    responseHttp.Close();
                 }
                 if (Wynik.Length > 0)
                 {
@@ -688,7 +692,7 @@ namespace CommonDeviceCommunication.Locks
         /// </summary>
         public int PobierzRMKID(string KodKarty)
         {
-            return Karty.Where(x => x.KodKarty == KodKarty)?.FirstOrDefault()?.RMK_ID;
+            return Karty.Where(x => x.KodKarty == KodKarty)?.FirstOrDefault()?.RMK_ID ?? 0;
         }
 
         public virtual void DisposeResources() { }
