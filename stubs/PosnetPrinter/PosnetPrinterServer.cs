@@ -222,6 +222,7 @@ namespace Stubs.PosnetPrinter
 
                 case "trinit":
                     if (state != State.Idle) return ErrState;
+                    if (f.Any(x => x.Key != "bm")) return ErrParam;
                     Open(State.Receipt, "Paragon fiskalny", receipts + cancelled + 1);
                     return 0;
                 case "trfvinit":

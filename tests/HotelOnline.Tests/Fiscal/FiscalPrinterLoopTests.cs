@@ -2,6 +2,7 @@ using System.Collections.Concurrent;
 using System.Text;
 using CommonDeviceCommunication.DrukarkaFiskalna;
 using CommonDeviceCommunication.Enums;
+using Narzedzia;
 using Stubs.PosnetPrinter;
 using Xunit;
 
@@ -11,7 +12,7 @@ namespace HotelOnline.Tests.Fiscal
     public class FiscalPrinterLoopTests : IDisposable
     {
         readonly PosnetPrinterServer printer = new PosnetPrinterServer(0, receiptsSoFar: 41, invoicesSoFar: 6);
-        readonly FiscalPrinterLoop loop = new FiscalPrinterLoop();
+        FiscalPrinterLoop loop = new FiscalPrinterLoop();
         readonly BlockingCollection<FiscalPrinterLoop.OnCommandCompletionEventArgs> completed = new();
 
         public FiscalPrinterLoopTests()
@@ -35,6 +36,16 @@ namespace HotelOnline.Tests.Fiscal
         {
             Assert.True(completed.TryTake(out var e, TimeSpan.FromSeconds(30)), "no OnCommandCompletion");
             return e;
+        }
+
+        // the position has only the second fiscal printer (the stand-in)
+        void OnlySecondPrinter()
+        {
+            loop.Stop();
+            loop = new FiscalPrinterLoop();
+            FiscalPrinterLoop.Instance = loop;
+            loop.OnCommandCompletion += (s, e) => completed.Add(e);
+            Assert.True(loop.Start((int)FiscalPrinterType.None, (int)FiscalPrinterType.POSNETProtocol, string.Empty, "127.0.0.1:" + printer.Port));
         }
 
         static RozkazDF Paragon(params RozkazDFLinijka[] linijki)
@@ -110,6 +121,71 @@ namespace HotelOnline.Tests.Fiscal
             Assert.Equal(EnumStatusParagonu.BladWydruku, e.RozkazDF.StatusParagonu);
             Assert.DoesNotContain(printer.Documents, d => d.Kind == "Paragon fiskalny");
             Assert.Contains("ANULOWANO", printer.PrintedLines);
+        }
+
+        [Fact]
+        public void Receipt_after_the_goods_check_starts_with_its_own_fields_only()
+        {
+            Parametry.CzyKontrolaSchodkaPodatkowego = true;
+            try
+            {
+                Assert.True(loop.WrzucRozkaz(Paragon(new RozkazDFLinijka("Nocleg", "", 1, 200m, 200m, 1, 1, false))));
+
+                Assert.True(Next().IsSuccess);
+                Assert.Single(printer.Documents, d => d.Kind == "Paragon fiskalny");
+            }
+            finally
+            {
+                Parametry.CzyKontrolaSchodkaPodatkowego = false;
+            }
+        }
+
+        [Fact]
+        public void Only_the_second_printer_a_receipt_for_it_prints_and_reports_its_command()
+        {
+            OnlySecondPrinter();
+            var r = Paragon(new RozkazDFLinijka("Nocleg", "", 1, 200m, 200m, 2, 1, false));
+            Assert.True(loop.WrzucRozkaz(r));
+
+            var e = Next();
+            Assert.True(e.IsSuccess);
+            Assert.Equal(r.ID, e.RozkazDF.ID);
+            var receipt = Assert.Single(printer.Documents, d => d.Kind == "Paragon fiskalny");
+            Assert.Equal(receipt.Number, r.NumerParagonu);
+        }
+
+        [Fact]
+        public void Only_the_second_printer_a_display_text_does_not_stop_the_loop()
+        {
+            OnlySecondPrinter();
+            loop.WyslijDoWyswietlaczaDrukarki("Witamy");
+            Assert.True(loop.WrzucRozkaz(Paragon(new RozkazDFLinijka("Parking", "", 1, 30m, 30m, 2, 1, false))));
+
+            Assert.True(Next().IsSuccess);
+            Assert.Single(printer.Documents, d => d.Kind == "Paragon fiskalny");
+        }
+
+        [Fact]
+        public void Only_the_second_printer_a_command_for_the_first_fails_and_leaves_the_queue()
+        {
+            OnlySecondPrinter();
+            Assert.True(loop.WrzucRozkaz(new RozkazDF(EnumRodzajOperacji.OtwarcieSzuflady)));
+
+            var e = Next();
+            Assert.False(e.IsSuccess);
+            Assert.StartsWith("Błąd:", e.RozkazDF.Wynik);
+            Assert.Empty(MagazynKolejkiRozkazow.Singleton.ListaRozkazow(out _));
+            Assert.Equal(0, printer.DrawerOpenings);
+        }
+
+        [Fact]
+        public void Printer_on_the_network_disposes_without_a_serial_port()
+        {
+            var df = new DFPOSNETONLINEEthernet();
+            df.UstawKomunikacje("127.0.0.1:" + printer.Port, 5);
+            Assert.True(df.OdczytajStatusSzybko());
+
+            df.Dispose();
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Xml.Linq;
 using CommonDeviceCommunication.DrukarkaFiskalna;
 using Xunit;
 
@@ -110,6 +111,10 @@ namespace HotelOnline.Tests.Fiscal
                 var display = received.Take(new CancellationTokenSource(5000).Token);
                 Assert.Equal("<pakiet><sterowanie akcja=\"wysw_klienta\" tekst=\"Dzień dobry\"></sterowanie></pakiet>", cp1250.GetString(display));
                 Assert.Contains((byte)0xF1, display); // ń in cp1250
+
+                df.WyslanieDoWyswietlacza("Kowalski & Syn <VIP>");
+                var escaped = cp1250.GetString(received.Take(new CancellationTokenSource(5000).Token));
+                Assert.Equal("Kowalski & Syn <VIP>", XDocument.Parse(escaped).Root.Element("sterowanie").Attribute("tekst").Value);
 
                 paperOut = true;
                 Assert.False(df.OdczytajStatusSzybko());

@@ -818,7 +818,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                         return true;
                     }
 
-                    OnFiscalDocumentCopyPrinted?.Invoke(this, true);
+                    OnFiscalDocumentCopyPrinted?.Invoke(this, false);
                     DaneParagonu.ZapiszDFN(EnumStatusParagonu.BladWydruku);
                     return false;
 
@@ -1188,6 +1188,8 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                                 {
                                     ZapiszDoLogu("Błąd wydruku kaucji");
                                     AnulujParagon();
+                                    DaneParagonu.ZapiszDFN(EnumStatusParagonu.BladWydruku);
+                                    return false;
                                 }
                             }
 
@@ -1589,7 +1591,8 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 		public void Dispose()
         {
             DaneParagonu = null;
-            PortRS.Dispose();
+            PortRS?.Dispose();
+            Rozlacz();
             KomunikatBledu = string.Empty;
             OdczytanyKomunikat = string.Empty;
             Komunikacja = string.Empty;
@@ -1771,7 +1774,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 Wynik = UstawPortRSPodstawowe(OpisPortu);
                 if (Wynik == false)
                 {
-                    PortRS.Dispose();
+                    PortRS?.Dispose();
                     Thread.Sleep(500);
                 }
 
@@ -1793,14 +1796,14 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             {
                 KomunikatBledu = EX.Message;
                 WyslijKomunikatBledu(KomunikatBledu);
-                PortRS.Dispose();
+                PortRS?.Dispose();
                 return false;
             }
             catch (Exception EX)
             {
                 KomunikatBledu = EX.Message;
                 WyslijKomunikatBledu(KomunikatBledu);
-                PortRS.Dispose();
+                PortRS?.Dispose();
                 return false;
             }
 

@@ -282,7 +282,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 byte[] BajtyObsugi = new byte[0];
                 int MaksymalnaIloscBajtow = 2000;
                 if (ObiektXML == null) return false;
-                var s = WebUtility.HtmlDecode(ObiektXML.InnerXml);
+                var s = ObiektXML.InnerXml;
                 BajtyWyslania = _encoding.GetBytes(s);
                 while (N < BajtyWyslania.Length)
                 {

@@ -215,7 +215,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
                                     var xAdresWgOdpowiedzi = false;
                                     Port = 6666;
-                                    Ping Skaner = new Ping();
+                                    using Ping Skaner = new Ping();
                                     PingOptions Opcje = new PingOptions();
                                     Opcje.DontFragment = true;
                                     byte[] DaneDoSprawdzenia = new byte[32];
@@ -270,6 +270,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                     }
                 }
 
+                AdresIP = string.Empty;
                 return;
             }
 

@@ -727,7 +727,6 @@ public class DFProtokolPOSNET : DF
     {
       return "";
     }
-    WersjaDrukarki="1.01";
     if (p_sOdpowiedziDrukarki.Length>2)
     {
       NumerUnikatowy=p_sOdpowiedziDrukarki[^3][2..];
@@ -1006,6 +1005,7 @@ public class DFProtokolPOSNET : DF
           KomunikatBledu+=p_Wyjatek.Message;
           return false;
         }
+      return false;
     }
     #endregion
     #region Zaczynamy właściwy wydruk
@@ -1172,6 +1172,7 @@ public class DFProtokolPOSNET : DF
   {
     CzyWydrukOnline = CzyOnline;
     string[] p_sOdpowiedziDrukarki = [];
+    ObiektRozkazuPosnet=new RozkazPOSNET();
     ObiektRozkazuPosnet.Parametry.Add(new ParametrPOSNET("bm",3,"",0,default,CzyOnline,DateTime.Now));
     if (!KomendaProtokolPOSNET("trinit",ObiektRozkazuPosnet,ref p_sOdpowiedziDrukarki,10))
     {
@@ -1260,6 +1261,7 @@ public class DFProtokolPOSNET : DF
       }
     }
 
+    ObiektRozkazuPosnet=new RozkazPOSNET();
     if (!KomendaProtokolPOSNET("scnt",ObiektRozkazuPosnet,ref p_sOdpowiedziDrukarki))
     {
       ZapiszDoLogu("Błąd podsumowania - odczyt totalizerów");

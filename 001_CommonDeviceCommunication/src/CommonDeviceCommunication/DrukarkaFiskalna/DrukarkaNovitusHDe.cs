@@ -147,6 +147,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             if (OdebraneDaneS.Length > 5)
             {
                 OdebraneDaneS = OdebraneDaneS.Substring(5); // ucinamy echo
+                BladWykonaniaRozkazu = 250;
 
                 string[] OdebraneDaneT = OdebraneDaneS.Split(';', '/');
                 if (OdebraneDaneT.Length > 3)

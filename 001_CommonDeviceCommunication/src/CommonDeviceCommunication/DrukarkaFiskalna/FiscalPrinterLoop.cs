@@ -632,7 +632,11 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                         case EnumRodzajOperacji.Paragon:
 
                             if (R9.Linijki.Count == 0)
+                            {
                                 MagazynKolejkiRozkazow.Singleton.Usun(R9);
+                                OnCommandCompletion?.Invoke(this, new OnCommandCompletionEventArgs(R9, false));
+                                break;
+                            }
                             if (Drukarka2 != null || Parametry.CzyOsobneParagonyNaKazdaStawkeVAT)
                             {
                                 DrukarkaParagon = new SortedList<int, RozkazDF>();
@@ -656,6 +660,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                                     if (!DrukarkaParagon.TryGetValue(Identyfikator4, out R10))
                                     {
                                         R10 = new RozkazDF(EnumRodzajOperacji.Brak);
+                                        R10.ID = R9.ID;
                                         R10.PobierzNaglowek(R9);
                                         R10.KwotaZaplacona = 0;
 
@@ -692,7 +697,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                             {
                                 MagazynKolejkiRozkazow.Singleton.Usun(R9);
                             }
-                            if (Drukarka1.CzyZyje())
+                            if (Drukarka1 != null && Drukarka1.CzyZyje())
                             {
                                 Drukarka1.WyslanieDoWyswietlacza(R9.Opis);
                             }
@@ -773,6 +778,13 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                             }
                         }
                     }
+                    else if (ListaDrukarkaDwa2.Count > 0)
+                    {
+                        CzyBladKrytyczny = true;
+                        R5.Wynik = "Błąd: brak pierwszej drukarki fiskalnej";
+                        MagazynKolejkiRozkazow.Singleton.Usun(R5);
+                        OnCommandCompletion?.Invoke(this, new OnCommandCompletionEventArgs(R5, false));
+                    }
                     if (Drukarka2 != null && !CzyBladKrytyczny)
                     {
                        pierwszaIteracja = true;
@@ -796,6 +808,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                                     {
                                         ZapiszWykonanieRozkazu(R5, false);
                                     }
+                                    OnCommandCompletion?.Invoke(this, new OnCommandCompletionEventArgs(X, false));
                                     break;
                                 }
 
@@ -819,6 +832,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                                 {
                                     MagazynKolejkiRozkazow.Singleton.Usun(R5);
                                 }
+                                OnCommandCompletion?.Invoke(this, new OnCommandCompletionEventArgs(X, true));
                             }
                         }
                     }
