@@ -18,6 +18,9 @@ namespace Stubs.PaymentTerminals
         {
         }
 
+        /// <summary>The card's currency when the cardholder pays in it (currency conversion): the reply then names it (tag 1A0B).</summary>
+        public string DccCurrency { get; set; }
+
         protected override void Serve(NetworkStream stream)
         {
             while (true)
@@ -95,6 +98,8 @@ namespace Stubs.PaymentTerminals
                 .Append(Tag2("1A07", "1"))
                 .Append(Tag1("9F02", amountDigits))
                 .Append(Tag1("9C", kind == "refund" ? "20" : "00"));
+            if (DccCurrency != null)
+                tags.Append(Tag2("1A0B", DccCurrency));
             if (number > 0)
             {
                 tags.Append(Tag2("1A08", (100000 + number).ToString()))

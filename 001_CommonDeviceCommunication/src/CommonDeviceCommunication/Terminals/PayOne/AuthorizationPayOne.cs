@@ -33,6 +33,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
         protected byte[] OdpowiedzOK = new byte[3] { 0x80, 0x00, 0x00 };
 
         protected ReceiveHandler _receiveHandler;
+        private Task _reconnectTask;
 
         private event Action<ZvtModels.ReceiptInfo> _receiptReceived;
 
@@ -274,6 +275,8 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                         }
                     }
                 }
+                if (!continueReceiving)
+                    OnResponseFromTerminal?.Invoke(this, TerminalResponseStatus.Abort);
             }
             catch (Exception ex)
             {
@@ -399,7 +402,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
 
         public override Task<bool> CloseDay()
         {
-            if (!int.TryParse(Haslo, out int terminalPassword))
+            if (!int.TryParse(Haslo, out int terminalPassword) || !Connect())
                 return Task.FromResult(false);
             List<byte> data = new List<byte>();
             data.AddRange(terminalPassword.IntToBcd(3));
@@ -516,7 +519,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                             Thread.Sleep(5000);
                         }
                     });
-                    return false;
+                    return await UstawParametryKomunikacji(adresIp, port, dodatkowe, CzyWydrukiNaWlasnejDrukarce);
                 }
             }
             catch (Exception ex)
@@ -577,8 +580,8 @@ namespace CommonDeviceCommunication.Terminals.PayOne
             if (_deviceConnectionType == Enums.DeviceConnectionType.IP)
             {
                 ConnectionResult = ConnectTCP();
-                if (!ConnectionResult)
-                    Task.Run(() =>
+                if (!ConnectionResult && (_reconnectTask == null || _reconnectTask.IsCompleted))
+                    _reconnectTask = Task.Run(() =>
                     {
                         Disconnect();
                         ConnectionTcp?.Dispose();
@@ -612,6 +615,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                 {
                     if (ConnectionTcp != null && ConnectionTcp.Connected)
                         return true;
+                    ConnectionTcp?.Close();
                     ConnectionTcp = new TcpClient();
                     ConnectionTcp.SendTimeout = 10000;
                     ConnectionTcp.ReceiveTimeout = 10000;

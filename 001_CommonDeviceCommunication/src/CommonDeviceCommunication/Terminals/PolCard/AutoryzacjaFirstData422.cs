@@ -39,10 +39,10 @@ namespace CommonDeviceCommunication.Terminals.PolCard
             List<System.Collections.Generic.KeyValuePair<string, string>> platnoscTags = new List<System.Collections.Generic.KeyValuePair<string, string>>();
             if (string.IsNullOrEmpty(text)) return platnoscTags;
             
-            foreach (var tag in _tags)
+            for (int pos = 0; pos < text.Length; pos++)
             {
-                int pos = text.IndexOf(tag.Key);
-                if (pos != -1)
+                var tag = _tags.FirstOrDefault(t => string.CompareOrdinal(text, pos, t.Key, 0, t.Key.Length) == 0);
+                if (tag.Key != null)
                 {
                     int startPos = pos + tag.Key.Length;
                     if (startPos + (tag.Value == 1 ? 2 : 4) <= text.Length)
@@ -65,8 +65,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                             if (_czyPelnyLog) _logger.LogInformation("Odczytano " + tag.Key + " = " + info);
                             platnoscTags.Add(new System.Collections.Generic.KeyValuePair<string, string>(tag.Key, info));
                             
-                            int count = startPos - pos + (length * 2);
-                            text = text.Remove(pos, count);
+                            pos = startPos + (length * 2) - 1;
                         }
                     }
                 }
@@ -236,6 +235,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
         private string _amount = string.Empty;
         protected string NumerRachunku;
         private readonly List<string> _otrzymaneKomunikaty = new List<string>();
+        private Task _ponowneLaczenie;
 
 
 
@@ -447,6 +447,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                 {
                     if (ConnectionTcp != null && ConnectionTcp.Connected) return true;
 
+                    ConnectionTcp?.Close();
                     ConnectionTcp = new TcpClient();
                     ConnectionTcp.SendTimeout = 10000;
                     ConnectionTcp.ReceiveTimeout = 10000;
@@ -506,7 +507,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
             if (_deviceConnectionType == DeviceConnectionType.IP)
             {
                 korekta = ConnectTCP();
-                if (!korekta) _ = Task.Run(() =>
+                if (!korekta && (_ponowneLaczenie == null || _ponowneLaczenie.IsCompleted)) _ponowneLaczenie = Task.Run(() =>
                  {
                      Rozlacz();
                      ConnectionTcp?.Dispose();
@@ -1117,6 +1118,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
             catch (Exception e)
             {
                 _logger.LogError(e, e.Message);
+                throw e;
             }
         }
 
@@ -1309,7 +1311,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                         {
                             if (data.Length > 5)
                             {
-                                poszczegolne = Encoding.UTF8.GetString(data.ToArray()).Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
+                                poszczegolne = Encoding.UTF8.GetString(data.ToArray()).Split(new char[] { '|', '\x02' }, StringSplitOptions.RemoveEmptyEntries);
                                 if (poszczegolne.Length > 0)
                                 {
                                     if (!poszczegolne[0].Contains("2810200"))
@@ -1389,12 +1391,13 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                 if ((DateTime.Now.Subtract(KiedyOstatnioKomenda).TotalSeconds) > 130)
                 {
                     _logger.LogInformation("Przekroczono czas sesji - anulowano");
+                    OnResponseFromTerminal?.Invoke(this, TerminalResponseStatus.Abort);
                     return;
 
                 }
                 if (ConnectionTcp == null)
                 {
-                    if ((ConnectionCom == null) || (ConnectionCom.BytesToRead == 0))
+                    if (ConnectionCom == null)
                     {
                         _logger.LogInformation("Brak skonfigurowanego połączenia z urządzeniem");
                         OnMessageFromTerminal?.Invoke(this, new TerminalMessage(false, "Brak skonfigurowanego połączenia z urządzeniem", null, false, false));
@@ -1654,7 +1657,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                 var daneWTagach = PodzielNaTagiPlatnosc(argumenty[6]);
                 foreach (var elTagi in daneWTagach)
                 {
-                    daneWPytaniu.Add(elTagi.Key, elTagi.Value);
+                    daneWPytaniu.TryAdd(elTagi.Key, elTagi.Value);
                 }
             }
 

@@ -26,7 +26,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
 			DCC_Overhead = keyValuePairs.GetValueOrDefault("1B05");
 			DCC_Course = keyValuePairs.GetValueOrDefault("1A0A");
 			ATC = keyValuePairs.GetValueOrDefault("9F36");
-			DCC_Currency = keyValuePairs.GetValueOrDefault("A0B");
+			DCC_Currency = keyValuePairs.GetValueOrDefault("1A0B");
 			int commissionResult;
 			if (keyValuePairs.ContainsKey("1A0C") && int.TryParse(keyValuePairs["1A0C"], out commissionResult))
 			{
