@@ -134,7 +134,7 @@ namespace Stubs.HotelOnlineApi
                     {
                         return (404, null);
                     }
-                    var path = Encoding.UTF8.GetString(Convert.FromBase64String((form["path"] ?? string.Empty).Replace(' ', '+')));
+                    var path = Encoding.UTF8.GetString(Convert.FromBase64String(form["path"] ?? string.Empty));
                     var baseUrl = (string)client["hotelOnlineUrl"] ?? $"http://{url.Authority}/";
                     return (200, baseUrl + path.TrimStart('/'));
                 }

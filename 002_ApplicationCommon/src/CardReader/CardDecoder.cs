@@ -61,18 +61,18 @@ namespace ApplicationCommon.CardReader
             }
             else if (enumNumbering == EnumNumbering.Hex)
             {
-                UInt32 _wynik = 0;
+                Int64 _wynik = 0;
 
                 if (endian == EnumEndian.LowEndian)
                 {
                     Array.Reverse(_cardData);
                 }
 
-                if (UInt32.TryParse(System.Text.Encoding.ASCII.GetString(_cardData), out _wynik))
+                if (Int64.TryParse(System.Text.Encoding.ASCII.GetString(_cardData), out _wynik) && _wynik <= UInt32.MaxValue && _wynik >= (complementToMaximumUnsignedInteger ? Int32.MinValue : 0))
                 {
                     if (complementToMaximumUnsignedInteger)
                     {
-                        RetVal = (UInt32.MaxValue + _wynik + 1).ToString("X").PadLeft(_cardData.Length, '0');
+                        RetVal = (_wynik < 0 ? UInt32.MaxValue + _wynik + 1 : _wynik).ToString("X").PadLeft(_cardData.Length, '0');
                     }
                     else
                     {

@@ -136,7 +136,7 @@ namespace ApplicationCommon.InstallHelper
 
 
 
-                return directorys.OrderBy((x) => x.Key.Major).ThenBy((x) => x.Key.Minor).Last();
+                return directorys.OrderBy((x) => x.Key).Last();
 
 
 

@@ -55,10 +55,12 @@ namespace ApplicationCommon.Localization
             if (LanguageTranslations.Keys.Contains(language.TwoLetterISOLanguageName))
             {
                 var culture = LanguageTranslations[language.TwoLetterISOLanguageName];
+                // readers may be going through the culture's resources: new texts go to a copy, swapped in at the end
+                var resources = culture.Resources.ToList();
 
                 foreach (var translatedText in translatedTexts)
                 {
-                    var resource = culture.Resources.FirstOrDefault(x => x.IdentityName == translatedText.IdentityName);
+                    var resource = resources.FirstOrDefault(x => x.IdentityName == translatedText.IdentityName);
                     if (resource != null)
                     {
                         resource.Text_0 = translatedText.Text_0;
@@ -66,7 +68,7 @@ namespace ApplicationCommon.Localization
                         resource.Text_2 = translatedText.Text_2;                       
                     }
                     else
-                        culture.Resources.Add(new Resource()
+                        resources.Add(new Resource()
                         {
                             IdentityName = translatedText.IdentityName,
                             Text_0 = translatedText.Text_0,
@@ -75,6 +77,7 @@ namespace ApplicationCommon.Localization
                         });
                 }
 
+                culture.Resources = resources;
                 LanguageTranslations.AddOrUpdate(language.TwoLetterISOLanguageName, culture, (k, v) => culture);
             }
             else

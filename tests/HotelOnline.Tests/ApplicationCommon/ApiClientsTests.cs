@@ -44,6 +44,13 @@ public sealed class ApiClientsTests : IDisposable
     }
 
     [Fact]
+    public async Task HotelOnline_url_keeps_a_path_whose_base64_has_a_plus()
+    {
+        // "/Raporty/Zestawienie~2024" is L1JhcG9ydHkvWmVzdGF3aWVuaWV+MjAyNA== in base64
+        Assert.Equal(_host.Api.Address + "Raporty/Zestawienie~2024", await Gateway.GetHotelOnlineUrlAsync(Client, "recepcja-1", "/Raporty/Zestawienie~2024"));
+    }
+
+    [Fact]
     public async Task App_build_command_reports_success_on_200_and_failure_otherwise()
     {
         Assert.True(await Gateway.BookingOnlineSendAppBuildCommand(Client));

@@ -34,6 +34,14 @@ public class CardDecoderTests
     }
 
     [Fact]
+    public void Hex_complement_takes_a_negative_number_as_unsigned()
+    {
+        Assert.Equal("000AACD9E8F", Decode("-1429365105", EnumNumbering.Hex, EnumEndian.BigEndian, true));
+        Assert.Equal("0FF", Decode("255", EnumNumbering.Hex, EnumEndian.BigEndian, true));
+        Assert.Equal("ERROR1", Decode("-1429365105", EnumNumbering.Hex, EnumEndian.BigEndian));
+    }
+
+    [Fact]
     public void None_returns_the_chosen_bytes_as_text()
     {
         Assert.Equal("ab12", Decode("ab12", EnumNumbering.None, EnumEndian.LowEndian));

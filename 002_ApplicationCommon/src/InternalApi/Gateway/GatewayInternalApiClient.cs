@@ -53,8 +53,9 @@ namespace ApplicationCommon.InternalApi.Gateway
                 }
                 return await responseMessage.Content.ReadAsStringAsync();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                _logger.Error(ex);
                 return "ERROR";
             }
 
@@ -66,7 +67,7 @@ namespace ApplicationCommon.InternalApi.Gateway
             try
             {
                 string encodedPath = Convert.ToBase64String(Encoding.UTF8.GetBytes(path));
-                var content = new StringContent("clientToken=" + clientToken + "&positionToken=" + positionToken + "&path=" + encodedPath, Encoding.UTF8, "application/x-www-form-urlencoded");
+                var content = new StringContent("clientToken=" + Uri.EscapeDataString(clientToken ?? string.Empty) + "&positionToken=" + Uri.EscapeDataString(positionToken ?? string.Empty) + "&path=" + Uri.EscapeDataString(encodedPath), Encoding.UTF8, "application/x-www-form-urlencoded");
                 Uri uri = new Uri(string.Format("{0}api/InternalApi/GetHotelOnlineUrl", httpClient.BaseAddress));
                 HttpResponseMessage responseMessage =null;
                 try

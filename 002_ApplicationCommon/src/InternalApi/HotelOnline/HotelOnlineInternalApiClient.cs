@@ -42,7 +42,7 @@ public class HotelOnlineInternalApiClient : InternalApiClient
             };
         }
 
-        var content = new StringContent("positionToken=" + positionToken, Encoding.UTF8, "application/x-www-form-urlencoded");
+        var content = new StringContent("positionToken=" + Uri.EscapeDataString(positionToken), Encoding.UTF8, "application/x-www-form-urlencoded");
         HttpResponseMessage response;
 
         try
