@@ -49,14 +49,15 @@ namespace RabbitMQCommunication.Common
             {
                 _logger.Info($"sendCommandAndWait with commandType: {commandType}");
 
-                IModel syncChannel = _rabbitMqConnectionProvider.GetConnectionAsync().GetAwaiter().GetResult().CreateModel();
-                syncChannel.QueueDeclare(_syncReplyChannel, durable: false, exclusive: true, autoDelete: true, arguments: null);
+                using IModel syncChannel = _rabbitMqConnectionProvider.GetConnectionAsync().GetAwaiter().GetResult().CreateModel();
+                // a reply queue of this call's own: a reply taken by another call's consumer would be lost
+                string syncReplyChannel = syncChannel.QueueDeclare(_syncReplyChannel + "_" + Guid.NewGuid().ToString("N"), durable: false, exclusive: true, autoDelete: true, arguments: null).QueueName;
 
                 RabbitMQMessage<T> message = new RabbitMQMessage<T>(_queueNameCompositor.ClientToken, _queueNameCompositor.PositionToken, commandType, commandObject);
 
                 var props = syncChannel.CreateBasicProperties();
                 props.CorrelationId = Guid.NewGuid().ToString();
-                props.ReplyTo = _syncReplyChannel;
+                props.ReplyTo = syncReplyChannel;
 
                 byte[] messageBytes = message.Serialize();
 
@@ -82,12 +83,13 @@ namespace RabbitMQCommunication.Common
                     }
                 };
 
-                syncChannel.BasicConsume(queue: _syncReplyChannel, autoAck: true, consumer: consumer);
+                syncChannel.BasicConsume(queue: syncReplyChannel, autoAck: true, consumer: consumer);
 
                 syncChannel.BasicPublish(exchange: string.Empty, routingKey: _queueNameCompositor.ComposeQueueName(commandType), basicProperties: props, body: messageBytes);
 
                 while (!isReceived)
                 {
+                    cancellationToken.ThrowIfCancellationRequested();
                     Thread.Sleep(100);
                 }
 

@@ -54,7 +54,15 @@ namespace RabbitMQCommunication.Common
             {
                 try
                 {
-                    _connection = _cf.CreateConnection(DomainName + "_" + Environment.MachineName);
+                    lock (_cf)
+                    {
+                        if (_connection == null || _connection.IsOpen == false)
+                        {
+                            var oldConnection = _connection;
+                            _connection = _cf.CreateConnection(DomainName + "_" + Environment.MachineName);
+                            oldConnection?.Dispose();
+                        }
+                    }
                 }
                 catch (System.Exception ex)
                 {
