@@ -36,20 +36,19 @@ public sealed class RabbitMqCommandHelperTests : IDisposable
     }
 
     [Fact]
-    public void Waiting_for_a_reply_ends_when_the_caller_cancels()
+    public async Task Waiting_for_a_reply_ends_when_the_caller_cancels()
     {
         using var cancellation = new CancellationTokenSource(TimeSpan.FromSeconds(1));
 
         var sending = Task.Run(() => _sender.sendCommandAndWait(RabbitMQCommandType.ReadCard, new CardReadCommand(), cancellation.Token));
 
-        Assert.True(sending.Wait(TimeSpan.FromSeconds(10)), "still waiting after the cancellation");
-        Assert.Null(sending.Result);
+        Assert.Null(await sending.WaitAsync(TimeSpan.FromSeconds(10)));
     }
 
     [Fact]
-    public void Two_commands_sent_at_once_each_get_their_own_reply()
+    public async Task Two_commands_sent_at_once_each_get_their_own_reply()
     {
-        using var desk = _provider.GetConnectionAsync().GetAwaiter().GetResult().CreateModel();
+        using var desk = (await _provider.GetConnectionAsync()).CreateModel();
         var queue = desk.QueueDeclare(_client + "_desk", durable: false, exclusive: true, autoDelete: true).QueueName;
         var commands = new BlockingCollection<IBasicProperties>();
         var consumer = new EventingBasicConsumer(desk);
@@ -68,8 +67,8 @@ public sealed class RabbitMqCommandHelperTests : IDisposable
             desk.BasicPublish(string.Empty, command.ReplyTo, props, new RabbitMQMessage<object>(_client, "desk", RabbitMQCommandType.ReadCardResult, answer).Serialize());
         }
 
-        Assert.True(Task.WaitAll(new Task[] { first, second }, TimeSpan.FromSeconds(10)), "a reply went to the other command");
-        Assert.Equal("first", first.Result);
-        Assert.Equal("second", second.Result);
+        await Task.WhenAll(first, second).WaitAsync(TimeSpan.FromSeconds(10));
+        Assert.Equal("first", await first);
+        Assert.Equal("second", await second);
     }
 }
