@@ -20,7 +20,7 @@ public class RabbitMQService
 {
     public delegate void FiscalBillPrinted();
 
-    private void onShutdown(object sender, ShutdownEventArgs e)
+    private async void onShutdown(object sender, ShutdownEventArgs e)
     {
         if (e.Initiator == ShutdownInitiator.Application)
         {
@@ -32,7 +32,7 @@ public class RabbitMQService
             _logger.Info($"Shutdown RabbitMQ");
             CloseRabbitChanel();
             _rabbitMqConnectionProvider.ClearConnection();
-            StartRabbitMQ(QeueNameCompositor.Compose(_starterConfigurationService.GetClientConfiguration()));
+            await StartRabbitMQ(QeueNameCompositor.Compose(_starterConfigurationService.GetClientConfiguration()));
         }
         catch (Exception exception)
         {
@@ -87,25 +87,26 @@ public class RabbitMQService
         _channel.BasicQos(0, 1, false);
 
         _consumer = new EventingBasicConsumer(_channel);
-        _channel.BasicConsume(chanelName, false, _consumer);
 
         _consumer.Shutdown += onShutdown;
 
+        // the channel the message came on: its delivery tag is acked there, not on a channel a reconnection made since
+        var channel = _channel;
         _consumer.Received += async (model, ea) =>
         {
             var props = ea.BasicProperties;
-            var replyProps = _channel.CreateBasicProperties();
+            var replyProps = channel.CreateBasicProperties();
             replyProps.CorrelationId = props.CorrelationId;
             try
             {
                 var result = await _rabbitMqEventHandlers.Consumer_Received(model, ea, _logger);
                 if (result is not null)
                 {
-                    _channel.BasicPublish(string.Empty, props.ReplyTo, replyProps, result);
+                    channel.BasicPublish(string.Empty, props.ReplyTo, replyProps, result);
                 }
                 else
                 {
-                    _channel.BasicPublish(string.Empty, props.ReplyTo, replyProps, Encoding.UTF8.GetBytes("Command not handled"));
+                    channel.BasicPublish(string.Empty, props.ReplyTo, replyProps, Encoding.UTF8.GetBytes("Command not handled"));
                 }
             }
             catch (Exception e)
@@ -114,13 +115,23 @@ public class RabbitMQService
 
                 var messageBack = new RabbitMQMessage<ErrorCommand>(null, null, default(RabbitMQCommandType), new ErrorCommand("Error"));
                 var messageByteBack = messageBack.Serialize();
-                _channel.BasicPublish(string.Empty, props.ReplyTo, replyProps, messageByteBack);
+                if (channel.IsOpen)
+                {
+                    channel.BasicPublish(string.Empty, props.ReplyTo, replyProps, messageByteBack);
+                }
             }
             finally
             {
-                _channel.BasicAck(ea.DeliveryTag, false);
+                // a closed channel's unacked messages go back to the queue and come again on the new channel
+                if (channel.IsOpen)
+                {
+                    channel.BasicAck(ea.DeliveryTag, false);
+                }
             }
         };
+
+        // consumed once its handlers are set: a message waiting in the queue is delivered at once
+        _channel.BasicConsume(chanelName, false, _consumer);
     }
 
     internal void CloseRabbitChanel()

@@ -47,6 +47,8 @@ namespace HotelOnlineStarter.Core.RabbitMQProviding
 
         public void ClearConnection()
         {
+            // closed and disposed, else its own recovery brings it back beside the new connection
+            this._connection?.Dispose();
             this._connection = null;
         }
 
