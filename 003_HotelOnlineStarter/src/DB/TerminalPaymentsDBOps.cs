@@ -66,6 +66,28 @@ namespace HotelOnlineStarter.DB
             }
         }
 
+        /// <summary>
+        ///     A reversed payment: no longer to reverse
+        /// </summary>
+        internal bool Delete(StoredPayment item)
+        {
+            try
+            {
+                using (var db = new LiteDatabase(GetliteDbConnectionString()))
+                {
+                    var deleted = db.GetCollection<StoredPayment>().Delete(item.Id);
+
+                    db.Commit();
+
+                    return deleted;
+                }
+            }
+            catch (Exception _)
+            {
+                return false;
+            }
+        }
+
         internal bool RemoveOld()
         {
             try

@@ -1,5 +1,7 @@
 using CommonDeviceCommunication.Enums;
 using HotelOnline.Tests.Commands;
+using HotelOnline.Tests.Core;
+using HotelOnlineStarter.Core.Terminal;
 using Newtonsoft.Json.Linq;
 using RabbitMQCommunication.Commands;
 using RabbitMQCommunication.Commands.Therminal;
@@ -78,6 +80,37 @@ public class TerminalCommandTests : IClassFixture<DeskFixture>
         var reverse = Send(RabbitMQCommandType.Reverse, new ReverseCommand(Guid.NewGuid().ToString()));
         Assert.False((bool)reverse["IsSuccess"]);
         Assert.Equal(connections, terminal.Connections);
+    }
+
+    [Fact]
+    public void A_reversed_payment_is_not_reversed_again()
+    {
+        using var terminal = new FirstData422Server();
+        UseTerminal(EnumPaymentTerminalsType.PolCard, terminal);
+        var transactionId = Guid.NewGuid().ToString();
+        Assert.True((bool)Send(RabbitMQCommandType.PaymentCharge, new PaymentChargeCommand(transactionId, 12.34m))["IsSuccess"]);
+        Assert.True((bool)Send(RabbitMQCommandType.Reverse, new ReverseCommand(transactionId))["IsSuccess"]);
+
+        int connections = terminal.Connections;
+        var again = Send(RabbitMQCommandType.Reverse, new ReverseCommand(transactionId));
+        Assert.False((bool)again["IsSuccess"]);
+        Assert.Equal(connections, terminal.Connections);
+    }
+
+    // The desk's queue hands one command at a time; two at once come when a reconnection brings back a running one
+    [Fact]
+    public async Task Of_two_charges_at_once_the_first_keeps_its_card_receipt()
+    {
+        using var terminal = new FirstData422Server();
+        UseTerminal(EnumPaymentTerminalsType.PolCard, terminal, printOnFiscalPrinter: true);
+        var service = _desk.Host.Get<TerminalService>();
+        RabbitMQMessage<object> Charge(decimal amount) => new RabbitMQMessage<object>(new RabbitMQMessage<PaymentChargeCommand>(
+            "hotel-pod-lipami", AppHost.Position, RabbitMQCommandType.PaymentCharge, new PaymentChargeCommand(Guid.NewGuid().ToString(), amount)).Serialize());
+
+        var replies = await Task.WhenAll(service.PaymentChargeAsync(Charge(11.11m)), service.PaymentChargeAsync(Charge(22.22m)));
+
+        Assert.All(replies, reply => Assert.True((bool)((JObject)new RabbitMQMessage<object>(reply).Value.Object)["IsSuccess"]));
+        Assert.True(SpinWait.SpinUntil(() => _desk.Printer.PrintedLines.Any(l => l.EndsWith(":11.11")), 10000), string.Join("\n", _desk.Printer.PrintedLines));
     }
 
     [Fact]

@@ -98,16 +98,24 @@ namespace HotelOnlineStarter.Core.Terminal
             var command = JsonConvert.DeserializeObject<PreAuthorizationCommand>(message.Value.Object.ToString());
             _terminalLogger.Info($"Preautoryzacja {command.TransactionId} {command.Amount}");
 
-            var isSuccess = await RunAsync(a => a.PreAuthorization(command.Amount, command.TransactionId));
-            var paymentId = PaymentId(out _);
-            if (isSuccess)
+            await _terminalLock.WaitAsync();
+            try
             {
-                _terminalPaymentsDBOps.Create(new StoredPayment(command.TransactionId, paymentId, (int)RabbitMQCommandType.PreAuthorization, true, command.Amount));
-                PrintReceipt(command.CommandId, false);
-            }
+                var isSuccess = await RunAsync(a => a.PreAuthorization(command.Amount, command.TransactionId));
+                var paymentId = PaymentId(out _);
+                if (isSuccess)
+                {
+                    _terminalPaymentsDBOps.Create(new StoredPayment(command.TransactionId, paymentId, (int)RabbitMQCommandType.PreAuthorization, true, command.Amount));
+                    PrintReceipt(command.CommandId, false);
+                }
 
-            return Reply(message, RabbitMQCommandType.PreAuthorizationResult,
-                new PreAuthorizationResultDTO(command.CommandId, isSuccess, paymentId, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
+                return Reply(message, RabbitMQCommandType.PreAuthorizationResult,
+                    new PreAuthorizationResultDTO(command.CommandId, isSuccess, paymentId, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
+            }
+            finally
+            {
+                _terminalLock.Release();
+            }
         }
 
         public Task<byte[]> ReverseAsync(RabbitMQMessage<object> message)
@@ -125,14 +133,22 @@ namespace HotelOnlineStarter.Core.Terminal
             var command = JsonConvert.DeserializeObject<RefundCommand>(message.Value.Object.ToString());
             _terminalLogger.Info($"Zwrot {command.TransactionId} {command.Amount}");
 
-            var isSuccess = await RunAsync(a => a.Refund(command.Amount));
-            if (isSuccess)
+            await _terminalLock.WaitAsync();
+            try
             {
-                PrintReceipt(command.CommandId, false);
-            }
+                var isSuccess = await RunAsync(a => a.Refund(command.Amount));
+                if (isSuccess)
+                {
+                    PrintReceipt(command.CommandId, false);
+                }
 
-            return Reply(message, RabbitMQCommandType.RefundResult,
-                new RefundResultDTO(command.CommandId, isSuccess, PaymentId(out _), _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
+                return Reply(message, RabbitMQCommandType.RefundResult,
+                    new RefundResultDTO(command.CommandId, isSuccess, PaymentId(out _), _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
+            }
+            finally
+            {
+                _terminalLock.Release();
+            }
         }
 
         public async Task<byte[]> CloseDayAsync(RabbitMQMessage<object> message)
@@ -140,10 +156,18 @@ namespace HotelOnlineStarter.Core.Terminal
             var command = JsonConvert.DeserializeObject<CloseDayCommand>(message.Value.Object.ToString());
             _terminalLogger.Info("Zamknięcie dnia");
 
-            bool isSuccess = false;
-            await RunAsync(async a => isSuccess = await a.CloseDay());
+            await _terminalLock.WaitAsync();
+            try
+            {
+                bool isSuccess = false;
+                await RunAsync(async a => isSuccess = await a.CloseDay());
 
-            return Reply(message, RabbitMQCommandType.CloseDayResult, new ResultDTO(command.CommandId, isSuccess, ErrorMessage(isSuccess)));
+                return Reply(message, RabbitMQCommandType.CloseDayResult, new ResultDTO(command.CommandId, isSuccess, ErrorMessage(isSuccess)));
+            }
+            finally
+            {
+                _terminalLock.Release();
+            }
         }
 
         #endregion
@@ -153,16 +177,24 @@ namespace HotelOnlineStarter.Core.Terminal
             var command = JsonConvert.DeserializeObject<PaymentChargeCommand>(message.Value.Object.ToString());
             _terminalLogger.Info($"Płatność {command.TransactionId} {command.Amount}");
 
-            var isSuccess = await RunAsync(a => a.Charge(command.Amount, command.TransactionId));
-            var paymentId = PaymentId(out var authenticationType);
-            if (isSuccess)
+            await _terminalLock.WaitAsync();
+            try
             {
-                _terminalPaymentsDBOps.Create(new StoredPayment(command.TransactionId, paymentId, (int)RabbitMQCommandType.PaymentCharge, true, command.Amount));
-                PrintReceipt(command.CommandId, isOnSign);
-            }
+                var isSuccess = await RunAsync(a => a.Charge(command.Amount, command.TransactionId));
+                var paymentId = PaymentId(out var authenticationType);
+                if (isSuccess)
+                {
+                    _terminalPaymentsDBOps.Create(new StoredPayment(command.TransactionId, paymentId, (int)RabbitMQCommandType.PaymentCharge, true, command.Amount));
+                    PrintReceipt(command.CommandId, isOnSign);
+                }
 
-            return Reply(message, resultType,
-                new PaymentChargeResultDTO(command.CommandId, isSuccess, paymentId, authenticationType, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
+                return Reply(message, resultType,
+                    new PaymentChargeResultDTO(command.CommandId, isSuccess, paymentId, authenticationType, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
+            }
+            finally
+            {
+                _terminalLock.Release();
+            }
         }
 
         private async Task<byte[]> ReverseAsync(RabbitMQMessage<object> message, RabbitMQCommandType resultType)
@@ -170,24 +202,36 @@ namespace HotelOnlineStarter.Core.Terminal
             var command = JsonConvert.DeserializeObject<ReverseCommand>(message.Value.Object.ToString());
             _terminalLogger.Info($"Storno {command.TransactionId}");
 
-            if (!_terminalPaymentsDBOps.IsReversePossible(command.TransactionId))
+            await _terminalLock.WaitAsync();
+            try
             {
-                _terminalLogger.Info($"Brak płatności {command.TransactionId} do stornowania");
-                return Reply(message, resultType, new ReverseResultDTO(command.CommandId, false, 0, null, "Brak płatności do stornowania", command.TransactionId));
-            }
+                if (!_terminalPaymentsDBOps.IsReversePossible(command.TransactionId))
+                {
+                    _terminalLogger.Info($"Brak płatności {command.TransactionId} do stornowania");
+                    return Reply(message, resultType, new ReverseResultDTO(command.CommandId, false, 0, null, "Brak płatności do stornowania", command.TransactionId));
+                }
 
-            var payment = _terminalPaymentsDBOps.GetPaymant(command.TransactionId);
-            var isSuccess = await RunAsync(a => a.Reverse(payment.PaymentId, payment.Amount));
-            if (isSuccess)
+                var payment = _terminalPaymentsDBOps.GetPaymant(command.TransactionId);
+                var isSuccess = await RunAsync(a => a.Reverse(payment.PaymentId, payment.Amount));
+                if (isSuccess)
+                {
+                    _terminalPaymentsDBOps.Delete(payment);
+                    PrintReceipt(command.CommandId, false);
+                }
+
+                return Reply(message, resultType,
+                    new ReverseResultDTO(command.CommandId, isSuccess, payment.PaymentId, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
+            }
+            finally
             {
-                PrintReceipt(command.CommandId, false);
+                _terminalLock.Release();
             }
-
-            return Reply(message, resultType,
-                new ReverseResultDTO(command.CommandId, isSuccess, payment.PaymentId, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
         }
 
-        /// <summary>Connects the terminal (SetConnection) and runs the command; true when the terminal completed it.</summary>
+        /// <summary>
+        ///     Connects the terminal (SetConnection) and runs the command; true when the terminal completed it. The caller
+        ///     holds _terminalLock until it has read the command's results.
+        /// </summary>
         private Task<bool> RunAsync(Action<AbstractAuthorization> command)
         {
             return RunAsync(a =>
@@ -199,7 +243,6 @@ namespace HotelOnlineStarter.Core.Terminal
 
         private async Task<bool> RunAsync(Func<AbstractAuthorization, Task> command)
         {
-            await _terminalLock.WaitAsync();
             try
             {
                 _lastResponse = null;
@@ -225,10 +268,6 @@ namespace HotelOnlineStarter.Core.Terminal
                 _terminalLogger.Error(ex);
                 _lastMessage = ex.Message;
                 return false;
-            }
-            finally
-            {
-                _terminalLock.Release();
             }
         }
 
