@@ -13,6 +13,12 @@ namespace HotelOnlineStarter.Core
             _originalUrl = url;
             _urlParts = url.Split('.');
 
+            if (_urlParts.Length < 2)
+            {
+                UrlAction = Core.UrlAction.None;
+                return;
+            }
+
             if (_urlParts[1].ToLower().Contains("downloadfile"))
             {
                 UrlAction = Core.UrlAction.DownloadFile;

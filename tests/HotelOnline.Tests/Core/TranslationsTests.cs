@@ -45,4 +45,26 @@ public class TranslationsTests
         Assert.Equal("Anmelden", localizer.GetString(Translations.LoginWindowLogin));
         Assert.Equal("LoginWindowPassword", localizer.GetString(Translations.LoginWindowPassword));
     }
+
+    [Fact]
+    public async Task Texts_a_failed_request_missed_come_with_the_next_synchronisation()
+    {
+        using var host = new AppHost();
+        var service = new SystemLanguageService(host.Get<NLog.ILogger>(), host.Get<GatewayInternalApiClient>());
+        await service.SynchronizeTranlsationsLanguages();
+        var stamp = DateTime.UtcNow.Ticks;
+        // a record the stand-in cannot read: it answers GetTranslatedTexts with an error
+        var unreadable = new JsonObject { ["languageSymbol"] = 1, ["timestamp"] = stamp };
+        lock (host.Api.Data)
+        {
+            host.Api.Data["texts"].AsArray().Add(new JsonObject { ["languageSymbol"] = "PL", ["IdentityName"] = "Error", ["Text_0"] = "Błąd", ["timestamp"] = stamp });
+            host.Api.Data["texts"].AsArray().Add(unreadable);
+        }
+        await service.SynchronizeTranlsationsTexts();
+
+        lock (host.Api.Data) host.Api.Data["texts"].AsArray().Remove(unreadable);
+        await service.SynchronizeTranlsationsTexts();
+
+        Assert.Contains(LanguagesTranslationsStore.LanguageTranslations["pl"].Resources, x => x.IdentityName == "Error" && x.Text_0 == "Błąd");
+    }
 }

@@ -37,6 +37,10 @@ namespace HotelOnlineStarter.Core.Localization
             var updated = false;
 
             long remoteLastTimestamp = await getRemoteLastTimestamp(SynchronizableTableNames.TranslationLanguage);
+            if (remoteLastTimestamp == 0)
+            {
+                return false; // no timestamp (a failed request, no network): the last one is kept
+            }
             var translationLanguages = await getRemoteRecords<TranslationLanguage>(lastTimeStampTranslationsLanguages, remoteLastTimestamp, "GetTranslationsLanguagesRecords");
 
             if (translationLanguages != null)
@@ -65,7 +69,11 @@ namespace HotelOnlineStarter.Core.Localization
         public async Task<bool> SynchronizeTranlsationsTexts()
         {
             long remoteLastTimestamp = await getRemoteLastTimestamp(SynchronizableTableNames.TranslatedText);
-          
+            if (remoteLastTimestamp == 0)
+            {
+                return false; // no timestamp (a failed request, no network): the last one is kept
+            }
+
             try
             {
                 foreach (var lang in LanguagesTranslationsStore.Languages)
@@ -76,6 +84,10 @@ namespace HotelOnlineStarter.Core.Localization
                         };
 
                     var translatedTexts = await getRemoteRecords<TranslatedText>(lastTimeStampTranslationsTexts, remoteLastTimestamp, "GetTranslatedTexts", parameters);
+                    if (translatedTexts == null)
+                    {
+                        return false; // not fetched: the timestamp stays, so the next synchronisation asks for these texts again
+                    }
 
                     if (translatedTexts != null && translatedTexts.Count > 0)
                     {
