@@ -211,7 +211,6 @@ public class LoginPage : ContentPage
         {
             Style = ResourceAccessor.GetResourceValue<Style>(ResourceKeys.Backgrounds.ButtonDefoult),
             ItemDisplayBinding = new Binding("TwoLetterISOLanguageName", stringFormat: "{0}"),  // Only display TwoLetterISOLanguageName
-            SelectedItem = languages.FirstOrDefault(x => x.TwoLetterISOLanguageName == Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName)
         };
 
         _ErrorLabel = new Label
@@ -222,6 +221,8 @@ public class LoginPage : ContentPage
         };
         _languagePicker.ItemsSource = languages;
         _languagePicker.SelectedIndexChanged += _languagePicker_SelectedIndexChanged;
+        // chosen among the items, so set after them
+        _languagePicker.SelectedItem = languages.FirstOrDefault(x => x.TwoLetterISOLanguageName == Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName);
 
         _loginButton.Clicked += OnLoginButtonClicked;
 
@@ -268,16 +269,21 @@ public class LoginPage : ContentPage
         // Dodanie komponentów do strony
         _grid.Children.Clear();
         _grid.Add(loginFrame, 0, 0);
+        _loadingIndicator.IsVisible = false; // shown again while logging in (OnLoginButtonClicked)
+        _grid.Add(_loadingIndicator, 0, 1);
 
         if (OperatingSystem.IsWindows() || OperatingSystem.IsMacOS())
         {
-            this.HandlerChanged += (s, e) =>
+            // the page's platform view (a panel on Windows); the page has it already when the form is built
+            EventHandler wireEnterKey = (s, e) =>
             {
-                if (this.Handler?.PlatformView is Microsoft.UI.Xaml.Controls.Page nativeView)
+                if (this.Handler?.PlatformView is Microsoft.UI.Xaml.UIElement nativeView)
                 {
                     nativeView.PreviewKeyDown += NativeView_PreviewKeyDown;
                 }
             };
+            this.HandlerChanged += wireEnterKey;
+            wireEnterKey(this, EventArgs.Empty);
         }
     }
 

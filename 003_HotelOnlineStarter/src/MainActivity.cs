@@ -17,7 +17,9 @@ public class MainActivity : MauiAppCompatActivity
 		
 		if ((int)global::Android.OS.Build.VERSION.SdkInt >= 19)
 		{
-			WebView.SetWebContentsDebuggingEnabled(true);
+#if DEBUG
+			WebView.SetWebContentsDebuggingEnabled(true); // debug builds only: it opens the web content to a debugger
+#endif
 			WindowCompat.SetDecorFitsSystemWindows(Window, false);
 			var world = new WindowInsetsControllerCompat(Window, Window.DecorView);
 			world.Hide(WindowInsetsCompat.Type.SystemBars());

@@ -142,6 +142,13 @@ public class MainPage : ContentPage
             if (string.IsNullOrEmpty(clientConfiguration.PositionToken))
             {
                 var positions = await _hotelOnlineInternalApiClient.GetPositionsInfoAsync(clientConfiguration.ClientToken);
+                if (positions.Count == 0)
+                {
+                    // nothing to choose: the desk does not go on without a position
+                    _logger.Error($" MainPage -> OnAppearing : the client has no positions");
+                    await _statusBarService.ShowMessageOnStatusBar(_customStringLocalizer.GetString(Translations.StanowiskoJestWymagane), false);
+                    return;
+                }
                 string positionName;
                 do // a sheet closed without a choice (a click outside it, Esc) is asked again
                 {

@@ -181,7 +181,7 @@ public class UpdatePopup : ContentPage
         var label = new Label
         {
             Text = text,
-            TextColor = Application.Current.RequestedTheme == AppTheme.Light ? darkThemeColor : lightThemeColor,
+            TextColor = Application.Current.RequestedTheme == AppTheme.Light ? lightThemeColor : darkThemeColor,
             HorizontalOptions = LayoutOptions.Start,
             VerticalOptions = LayoutOptions.Center,
             FontAttributes = FontAttributes.Bold
@@ -267,7 +267,7 @@ public class UpdatePopup : ContentPage
 
                 if (!await Updater.DownloadUpdate())
                 {
-                    await DisplayAlert(_customStringLocalizer.GetString(Translations.Error), _customStringLocalizer.GetString(Translations.MissingUpdateUrl), "OK");
+                    await Application.Current.Windows[0].Page.DisplayAlert(_customStringLocalizer.GetString(Translations.Error), _customStringLocalizer.GetString(Translations.MissingUpdateUrl), "OK");
                 }
                 else
                 {
@@ -284,7 +284,7 @@ public class UpdatePopup : ContentPage
                     {
                         Application.Current.Dispatcher.Dispatch(async () =>
                         {
-                            await DisplayAlert(_customStringLocalizer.GetString(Translations.Error), _customStringLocalizer.GetString(Translations.MissingUpdateUrl), "OK");
+                            await Application.Current.Windows[0].Page.DisplayAlert(_customStringLocalizer.GetString(Translations.Error), _customStringLocalizer.GetString(Translations.MissingUpdateUrl), "OK");
                         });
                         return;
                     }

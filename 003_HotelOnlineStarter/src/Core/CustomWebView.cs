@@ -42,7 +42,7 @@ public class CustomWebView : WebView
     private void WebView_NavigationStarting(Microsoft.UI.Xaml.Controls.WebView2 sender, CoreWebView2NavigationStartingEventArgs args)
     {
         //Onemoguceno vracanje nazad na browseru
-        if (sender.CanGoBack)
+        if (args.NavigationKind == CoreWebView2NavigationKind.BackOrForward)
         {
             //disable the back button in the WebView
             args.Cancel = true;

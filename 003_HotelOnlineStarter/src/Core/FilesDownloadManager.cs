@@ -30,7 +30,7 @@ namespace HotelOnlineStarter.Core
         {
             try
             {
-                byte[] byteData = await (await _hotelOnlineInternalApiClient.httpClient.PostAsync(url, null)).Content.ReadAsByteArrayAsync();
+                byte[] byteData = await (await _hotelOnlineInternalApiClient.httpClient.PostAsync(url, null)).EnsureSuccessStatusCode().Content.ReadAsByteArrayAsync();
 
                 if (byteData == null || byteData.Length == 0)
                 {

@@ -50,6 +50,7 @@ public class Updater
         }
         catch (Exception e)
         {
+            LogManager.GetCurrentClassLogger().Error(e);
             VirtualEnvironmentVariables.IsPendingUpdate = false;
             return false;
         }

@@ -89,7 +89,10 @@ namespace HotelOnlineStarter.Core.CardReader
             }
             catch (System.Exception )
             {
-                CardReaderLoop.Instance._onOdebranoCzytnikRS -= Instance_OnReadedByCardReader;
+                if (CardReaderLoop.Instance != null)
+                {
+                    CardReaderLoop.Instance._onOdebranoCzytnikRS -= Instance_OnReadedByCardReader;
+                }
                 string clientToken = message.Value.ClientToken;
                 string positionToken = message.Value.PositionToken;
                 return new RabbitMQMessage<ResultDTO>(clientToken, positionToken, RabbitMQCommandType.ReadCardResult, new ResultDTO(0, false, "Exception", null, _data))

@@ -68,12 +68,12 @@ namespace HotelOnlineStarter.Core.Printer
                 {
                     BaseAddress = baseUrl,
                 };
-                var response = await _httpClient.GetAsync(path);
+                using var response = await _httpClient.GetAsync(path);
 
 
                 if (response.IsSuccessStatusCode)
                 {
-                    var stream = await response.Content.ReadAsStreamAsync();
+                    using var stream = await response.Content.ReadAsStreamAsync();
                     var doc = new PdfDocument(stream);
                     int pageToPrint = doc.Pages.Count;
                     for (int i = 0; i < pageToPrint; i++)
@@ -122,6 +122,7 @@ namespace HotelOnlineStarter.Core.Printer
             }
             catch (Exception ex)
             {
+                _logger.Error(ex);
                 return false;
             }
         }
