@@ -98,24 +98,17 @@ namespace HotelOnlineStarter.Core.Terminal
             var command = JsonConvert.DeserializeObject<PreAuthorizationCommand>(message.Value.Object.ToString());
             _terminalLogger.Info($"Preautoryzacja {command.TransactionId} {command.Amount}");
 
-            await _terminalLock.WaitAsync();
-            try
+            using var terminal = await LockTerminalAsync();
+            var isSuccess = await RunAsync(a => a.PreAuthorization(command.Amount, command.TransactionId));
+            var paymentId = PaymentId(out _);
+            if (isSuccess)
             {
-                var isSuccess = await RunAsync(a => a.PreAuthorization(command.Amount, command.TransactionId));
-                var paymentId = PaymentId(out _);
-                if (isSuccess)
-                {
-                    _terminalPaymentsDBOps.Create(new StoredPayment(command.TransactionId, paymentId, (int)RabbitMQCommandType.PreAuthorization, true, command.Amount));
-                    PrintReceipt(command.CommandId, false);
-                }
+                _terminalPaymentsDBOps.Create(new StoredPayment(command.TransactionId, paymentId, (int)RabbitMQCommandType.PreAuthorization, true, command.Amount));
+                PrintReceipt(command.CommandId, false);
+            }
 
-                return Reply(message, RabbitMQCommandType.PreAuthorizationResult,
-                    new PreAuthorizationResultDTO(command.CommandId, isSuccess, paymentId, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
-            }
-            finally
-            {
-                _terminalLock.Release();
-            }
+            return Reply(message, RabbitMQCommandType.PreAuthorizationResult,
+                new PreAuthorizationResultDTO(command.CommandId, isSuccess, paymentId, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
         }
 
         public Task<byte[]> ReverseAsync(RabbitMQMessage<object> message)
@@ -133,22 +126,15 @@ namespace HotelOnlineStarter.Core.Terminal
             var command = JsonConvert.DeserializeObject<RefundCommand>(message.Value.Object.ToString());
             _terminalLogger.Info($"Zwrot {command.TransactionId} {command.Amount}");
 
-            await _terminalLock.WaitAsync();
-            try
+            using var terminal = await LockTerminalAsync();
+            var isSuccess = await RunAsync(a => a.Refund(command.Amount));
+            if (isSuccess)
             {
-                var isSuccess = await RunAsync(a => a.Refund(command.Amount));
-                if (isSuccess)
-                {
-                    PrintReceipt(command.CommandId, false);
-                }
+                PrintReceipt(command.CommandId, false);
+            }
 
-                return Reply(message, RabbitMQCommandType.RefundResult,
-                    new RefundResultDTO(command.CommandId, isSuccess, PaymentId(out _), _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
-            }
-            finally
-            {
-                _terminalLock.Release();
-            }
+            return Reply(message, RabbitMQCommandType.RefundResult,
+                new RefundResultDTO(command.CommandId, isSuccess, PaymentId(out _), _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
         }
 
         public async Task<byte[]> CloseDayAsync(RabbitMQMessage<object> message)
@@ -156,18 +142,11 @@ namespace HotelOnlineStarter.Core.Terminal
             var command = JsonConvert.DeserializeObject<CloseDayCommand>(message.Value.Object.ToString());
             _terminalLogger.Info("Zamknięcie dnia");
 
-            await _terminalLock.WaitAsync();
-            try
-            {
-                bool isSuccess = false;
-                await RunAsync(async a => isSuccess = await a.CloseDay());
+            using var terminal = await LockTerminalAsync();
+            bool isSuccess = false;
+            await RunAsync(async a => isSuccess = await a.CloseDay());
 
-                return Reply(message, RabbitMQCommandType.CloseDayResult, new ResultDTO(command.CommandId, isSuccess, ErrorMessage(isSuccess)));
-            }
-            finally
-            {
-                _terminalLock.Release();
-            }
+            return Reply(message, RabbitMQCommandType.CloseDayResult, new ResultDTO(command.CommandId, isSuccess, ErrorMessage(isSuccess)));
         }
 
         #endregion
@@ -177,24 +156,17 @@ namespace HotelOnlineStarter.Core.Terminal
             var command = JsonConvert.DeserializeObject<PaymentChargeCommand>(message.Value.Object.ToString());
             _terminalLogger.Info($"Płatność {command.TransactionId} {command.Amount}");
 
-            await _terminalLock.WaitAsync();
-            try
+            using var terminal = await LockTerminalAsync();
+            var isSuccess = await RunAsync(a => a.Charge(command.Amount, command.TransactionId));
+            var paymentId = PaymentId(out var authenticationType);
+            if (isSuccess)
             {
-                var isSuccess = await RunAsync(a => a.Charge(command.Amount, command.TransactionId));
-                var paymentId = PaymentId(out var authenticationType);
-                if (isSuccess)
-                {
-                    _terminalPaymentsDBOps.Create(new StoredPayment(command.TransactionId, paymentId, (int)RabbitMQCommandType.PaymentCharge, true, command.Amount));
-                    PrintReceipt(command.CommandId, isOnSign);
-                }
+                _terminalPaymentsDBOps.Create(new StoredPayment(command.TransactionId, paymentId, (int)RabbitMQCommandType.PaymentCharge, true, command.Amount));
+                PrintReceipt(command.CommandId, isOnSign);
+            }
 
-                return Reply(message, resultType,
-                    new PaymentChargeResultDTO(command.CommandId, isSuccess, paymentId, authenticationType, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
-            }
-            finally
-            {
-                _terminalLock.Release();
-            }
+            return Reply(message, resultType,
+                new PaymentChargeResultDTO(command.CommandId, isSuccess, paymentId, authenticationType, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
         }
 
         private async Task<byte[]> ReverseAsync(RabbitMQMessage<object> message, RabbitMQCommandType resultType)
@@ -202,35 +174,43 @@ namespace HotelOnlineStarter.Core.Terminal
             var command = JsonConvert.DeserializeObject<ReverseCommand>(message.Value.Object.ToString());
             _terminalLogger.Info($"Storno {command.TransactionId}");
 
+            using var terminal = await LockTerminalAsync();
+            if (!_terminalPaymentsDBOps.IsReversePossible(command.TransactionId))
+            {
+                _terminalLogger.Info($"Brak płatności {command.TransactionId} do stornowania");
+                return Reply(message, resultType, new ReverseResultDTO(command.CommandId, false, 0, null, "Brak płatności do stornowania", command.TransactionId));
+            }
+
+            var payment = _terminalPaymentsDBOps.GetPaymant(command.TransactionId);
+            var isSuccess = await RunAsync(a => a.Reverse(payment.PaymentId, payment.Amount));
+            if (isSuccess)
+            {
+                _terminalPaymentsDBOps.Delete(payment);
+                PrintReceipt(command.CommandId, false);
+            }
+
+            return Reply(message, resultType,
+                new ReverseResultDTO(command.CommandId, isSuccess, payment.PaymentId, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
+        }
+
+        /// <summary>
+        ///     The terminal for one command at a time: the handler holds it until it has read the command's results
+        ///     (the fields the terminal's events set), released when the returned object is disposed.
+        /// </summary>
+        private async Task<IDisposable> LockTerminalAsync()
+        {
             await _terminalLock.WaitAsync();
-            try
-            {
-                if (!_terminalPaymentsDBOps.IsReversePossible(command.TransactionId))
-                {
-                    _terminalLogger.Info($"Brak płatności {command.TransactionId} do stornowania");
-                    return Reply(message, resultType, new ReverseResultDTO(command.CommandId, false, 0, null, "Brak płatności do stornowania", command.TransactionId));
-                }
+            return new TerminalLock(_terminalLock);
+        }
 
-                var payment = _terminalPaymentsDBOps.GetPaymant(command.TransactionId);
-                var isSuccess = await RunAsync(a => a.Reverse(payment.PaymentId, payment.Amount));
-                if (isSuccess)
-                {
-                    _terminalPaymentsDBOps.Delete(payment);
-                    PrintReceipt(command.CommandId, false);
-                }
-
-                return Reply(message, resultType,
-                    new ReverseResultDTO(command.CommandId, isSuccess, payment.PaymentId, _authorization?.AuthorizatioDescription, ErrorMessage(isSuccess), command.TransactionId));
-            }
-            finally
-            {
-                _terminalLock.Release();
-            }
+        private sealed class TerminalLock(SemaphoreSlim semaphore) : IDisposable
+        {
+            public void Dispose() => semaphore.Release();
         }
 
         /// <summary>
         ///     Connects the terminal (SetConnection) and runs the command; true when the terminal completed it. The caller
-        ///     holds _terminalLock until it has read the command's results.
+        ///     holds the terminal (LockTerminalAsync) until it has read the command's results.
         /// </summary>
         private Task<bool> RunAsync(Action<AbstractAuthorization> command)
         {
