@@ -206,15 +206,15 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
         public bool ZapiszStatusWydrukuParagonu(RozkazDF R, bool Wynik)
         {
 
-            List<Int64> Listy2 = new List<Int64>();
+            List<Int64> ListaDSLID = new List<Int64>();
             string ListaDSL = string.Empty;
             foreach (RozkazDFLinijka X in R.Linijki)
             {
                 foreach (RozkazDFPowiazanie P in X.Powiazania)
                 {
-                    if (!Listy2.Contains(P.DSLID))
+                    if (!ListaDSLID.Contains(P.DSLID))
                     {
-                        Listy2.Add(P.DSLID);
+                        ListaDSLID.Add(P.DSLID);
                         ListaDSL += $"{SqlKonw.Lon(P.DSLID)}|";
                     }
                 }
@@ -238,16 +238,16 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 m_strKomunikatPowitalny = Kodowanie.ZmienKodowanieCiaguZnakow(Parametry.TekstReklamowy1, EnumKodowanieZnakow.WindowsPL, EnumKodowanieZnakow.ASCII) + DaneStale.LF.ToString() + Kodowanie.ZmienKodowanieCiaguZnakow(Parametry.TekstReklamowy2, EnumKodowanieZnakow.WindowsPL, EnumKodowanieZnakow.ASCII);
             }
             SortedList<int, RozkazDF> DrukarkaParagon = new SortedList<int, RozkazDF>();
-            List<RozkazDF> ListaDrukarkaUno = new List<RozkazDF>();
+            List<RozkazDF> ListaDoWykonania = new List<RozkazDF>();
             List<RozkazDF> ListaDrukarkaDwa = new List<RozkazDF>();
-            List<RozkazDF> ListaDrukarkaDwa2 = new List<RozkazDF>();
+            List<RozkazDF> ListaDrukarkaJeden = new List<RozkazDF>();
 
             RozkazDF R9 = new RozkazDF(EnumRodzajOperacji.Brak);
             RozkazDF R10 = new RozkazDF(EnumRodzajOperacji.Brak);
             int IloscProbDF = 0;
             string Identyfikator = "";
             m_bStop = false;
-            switch ((FiscalPrinterType)(byte)m_iTypDrukarki1)
+            switch ((FiscalPrinterType)m_iTypDrukarki1)
             {
                 case FiscalPrinterType.None:
                     ZapiszDoLogu("Brak pierwszej drukarki fiskalnej");
@@ -278,7 +278,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             }
 
 
-            switch ((FiscalPrinterType)(byte)m_iTypDrukarki2)
+            switch ((FiscalPrinterType)m_iTypDrukarki2)
             {
                 case FiscalPrinterType.None:
                     ZapiszDoLogu("Brak drugiej drukarki fiskalnej");
@@ -358,7 +358,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                             ZapiszDoLogu("ustawienie komunikacji " + ex.Message);
                         }
                         ZapiszDoLogu("Ustawienie komunikacji zakończone");
-                        if ((byte)m_iTypDrukarki1 != 1 && (byte)m_iTypDrukarki1 != 3 && (byte)m_iTypDrukarki1 != 5)
+                        if ((FiscalPrinterType)m_iTypDrukarki1 != FiscalPrinterType.ElzabSTX && (FiscalPrinterType)m_iTypDrukarki1 != FiscalPrinterType.POSNETProtocol && (FiscalPrinterType)m_iTypDrukarki1 != FiscalPrinterType.NovitusXML)
                         {
                             TimeOutComm1 = 10;
                             while (Drukarka1.PortRS == null && TimeOutComm1 > 0)
@@ -444,7 +444,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                             ZapiszDoLogu("ustawienie komunikacji " + ex.Message);
                         }
                         ZapiszDoLogu("ustawienie komunikacji zakończone");
-                        if ((byte)m_iTypDrukarki2 != 1 && (byte)m_iTypDrukarki2 != 3 && (byte)m_iTypDrukarki2 != 5)
+                        if ((FiscalPrinterType)m_iTypDrukarki2 != FiscalPrinterType.ElzabSTX && (FiscalPrinterType)m_iTypDrukarki2 != FiscalPrinterType.POSNETProtocol && (FiscalPrinterType)m_iTypDrukarki2 != FiscalPrinterType.NovitusXML)
                         {
                             TimeOutComm1 = 10;
                             while (Drukarka2.PortRS == null && TimeOutComm1 > 0)
@@ -508,36 +508,36 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             ZapiszDoLogu("Badanie drugiej drukarki drukarki zakończone" + (m_bStop ? "STOP" : ""));
             m_bCzyDFStartuje = false;
             m_bCzyPracujeDF = true;
-            DateTime m_dtOstatniBladKomunikacjiZDFCzasowo = DateTime.MinValue;
-            int Identyfikator4 = 0;
+            DateTime dtOstatniBladKomunikacjiZDFCzasowo = DateTime.MinValue;
+            int KluczParagonu = 0;
             RozkazDF R5 = null;
             List<RozkazDF> ListaWNA = null;
-            bool m_bCzyZyje = true;
-            bool m_bOstatnioZyla = false;
-            bool m_bOstatnioNiezyla = false;
+            bool bCzyZyje = true;
+            bool bOstatnioZyla = false;
+            bool bOstatnioNiezyla = false;
             while (!m_bStop)
             {
-                m_bOstatnioNiezyla = false;
-                if (!m_bOstatnioZyla)
+                bOstatnioNiezyla = false;
+                if (!bOstatnioZyla)
                 {
-                    m_bOstatnioZyla = CzyDrukarkiZyja;
-                    if (!m_bOstatnioZyla)
+                    bOstatnioZyla = CzyDrukarkiZyja;
+                    if (!bOstatnioZyla)
                     {
                         Thread.Sleep(2000);
-                        m_bCzyZyje = m_bOstatnioZyla;
-                        if (DateTime.Now.Subtract(m_dtOstatniBladKomunikacjiZDFCzasowo).TotalMinutes > 3)
+                        bCzyZyje = bOstatnioZyla;
+                        if (DateTime.Now.Subtract(dtOstatniBladKomunikacjiZDFCzasowo).TotalMinutes > 3)
                         {
                             ZapiszDoLogu("Błąd drukarek fiskalnych");
 
-                            m_dtOstatniBladKomunikacjiZDFCzasowo = DateTime.Now;
+                            dtOstatniBladKomunikacjiZDFCzasowo = DateTime.Now;
                         }
                         continue;
                     }
                 }
-                ListaDrukarkaUno = null;
-                Identyfikator4 = 0;
-                ListaWNA = MagazynKolejkiRozkazow.Singleton.ListaRozkazow(out var BladSQL1);
-                if (BladSQL1)
+                ListaDoWykonania = null;
+                KluczParagonu = 0;
+                ListaWNA = MagazynKolejkiRozkazow.Singleton.ListaRozkazow(out var CzyBladPobrania);
+                if (CzyBladPobrania)
                 {
                     OnFiscalBillPrintError?.Invoke("FiscalBillPrint",
                         new OnFiscalBillPrintErrorEventArgs("Bląd pod czas wykonania rozkazu : " +
@@ -560,40 +560,40 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                             ListaWNA.RemoveAll(X => X.Rozkaz == EnumRodzajOperacji.OtwarcieSzuflady && X != Polecenie);
                         }
                     }
-                    m_bOstatnioZyla = CzyDrukarkiZyja;
+                    bOstatnioZyla = CzyDrukarkiZyja;
 
-                    if (m_bOstatnioZyla)
+                    if (bOstatnioZyla)
                     {
 
-                        if (!m_bCzyZyje)
+                        if (!bCzyZyje)
                         {
-                            m_bCzyZyje = m_bOstatnioZyla;
-                            m_bOstatnioNiezyla = true;
+                            bCzyZyje = bOstatnioZyla;
+                            bOstatnioNiezyla = true;
 
                         }
                         R5 = ListaWNA.OrderBy(R => R.IloscProbWykonaniaRozkazu).FirstOrDefault();
-                        if ((R5.IloscProbWykonaniaRozkazu <= 3 || ((DateTime.Now.Subtract(R5.OstatniaProbaWydruku).TotalSeconds >= 30))) || m_bOstatnioNiezyla)
+                        if ((R5.IloscProbWykonaniaRozkazu <= 3 || ((DateTime.Now.Subtract(R5.OstatniaProbaWydruku).TotalSeconds >= 30))) || bOstatnioNiezyla)
                         {
-                            if (m_bOstatnioNiezyla)
+                            if (bOstatnioNiezyla)
                             {
                                 R5.IloscProbWykonaniaRozkazu = 0;
                             }
                             R5.OdbierzPoZapisie();
-                            ListaDrukarkaUno = new List<RozkazDF> { R5 };
+                            ListaDoWykonania = new List<RozkazDF> { R5 };
                         }
 
 
                     }
                 }
                 m_strKomunikatBledu = string.Empty;
-                if (ListaDrukarkaUno != null)
+                if (ListaDoWykonania != null)
                 {
                     m_bTrwaObslugaRozkazu = true;
                     IloscProbDF = 0;
 
-                    R9 = ListaDrukarkaUno[0];
+                    R9 = ListaDoWykonania[0];
                     ListaDrukarkaDwa = new List<RozkazDF>();
-                    ListaDrukarkaDwa2 = new List<RozkazDF>();
+                    ListaDrukarkaJeden = new List<RozkazDF>();
 
                     switch (R9.Rozkaz)
                     {
@@ -620,12 +620,12 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                                 }
                                 else
                                 {
-                                    ListaDrukarkaDwa2.Add(R9);
+                                    ListaDrukarkaJeden.Add(R9);
                                 }
                             }
                             else
                             {
-                                ListaDrukarkaDwa2.Add(R9);
+                                ListaDrukarkaJeden.Add(R9);
                             }
                             break;
 
@@ -645,26 +645,26 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
                                     if (Drukarka2 != null)
                                     {
-                                        Identyfikator4 = 1000000 * ((X.NumerDF == 2) ? 2 : 1);
+                                        KluczParagonu = 1000000 * ((X.NumerDF == 2) ? 2 : 1);
 
                                     }
                                     else
                                     {
-                                        Identyfikator4 = 1000000;
+                                        KluczParagonu = 1000000;
                                     }
                                     if (Parametry.CzyOsobneParagonyNaKazdaStawkeVAT)
                                     {
-                                        Identyfikator4 += X.StawkaVAT;
+                                        KluczParagonu += X.StawkaVAT;
                                     }
 
-                                    if (!DrukarkaParagon.TryGetValue(Identyfikator4, out R10))
+                                    if (!DrukarkaParagon.TryGetValue(KluczParagonu, out R10))
                                     {
                                         R10 = new RozkazDF(EnumRodzajOperacji.Brak);
                                         R10.ID = R9.ID;
                                         R10.PobierzNaglowek(R9);
                                         R10.KwotaZaplacona = 0;
 
-                                        DrukarkaParagon.Add(Identyfikator4, R10);
+                                        DrukarkaParagon.Add(KluczParagonu, R10);
                                     }
 
                                     R10.Linijki.Add(X);
@@ -678,9 +678,9 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                                     }
                                     else
                                     {
-                                        if (!ListaDrukarkaDwa2.Contains(R10))
+                                        if (!ListaDrukarkaJeden.Contains(R10))
                                         {
-                                            ListaDrukarkaDwa2.Add(R10);
+                                            ListaDrukarkaJeden.Add(R10);
                                         }
                                     }
 
@@ -688,7 +688,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                             }
                             else
                             {
-                                ListaDrukarkaDwa2.Add(R9);
+                                ListaDrukarkaJeden.Add(R9);
                             }
                             break;
 
@@ -708,7 +708,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                         case EnumRodzajOperacji.WyslanieStawekVAT:
                         case EnumRodzajOperacji.UstawienieCzasu:
                         case EnumRodzajOperacji.Status:
-                            ListaDrukarkaDwa2.Add(R9);
+                            ListaDrukarkaJeden.Add(R9);
                             if (Drukarka2 != null)
                             {
                                 ListaDrukarkaDwa.Add(R9);
@@ -722,7 +722,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                     if (Drukarka1 != null)
                     {
                         pierwszaIteracja = true;
-                        foreach (RozkazDF X in ListaDrukarkaDwa2)
+                        foreach (RozkazDF X in ListaDrukarkaJeden)
                         {
                             if (pierwszaIteracja) pierwszaIteracja = false;
                             else Thread.Sleep(Drukarka1.CzasOpoznieniaPrzedKolejnymRozkazemMilisekund);
@@ -778,7 +778,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                             }
                         }
                     }
-                    else if (ListaDrukarkaDwa2.Count > 0)
+                    else if (ListaDrukarkaJeden.Count > 0)
                     {
                         CzyBladKrytyczny = true;
                         R5.Wynik = "Błąd: brak pierwszej drukarki fiskalnej";
@@ -943,7 +943,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 }
             }
 
-            List<Int64> Listy3 = new List<Int64>();
+            List<Int64> DodaneID = new List<Int64>();
 
             ZapiszDoLogu("Wrzucanie rozkazu " + Polecenie.ID + " " + Polecenie.Rozkaz);
             if (Polecenie == null)
@@ -961,7 +961,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                         ZapiszDoLogu("Nieudane wrzucanie rozkazu do bazy lokalnej");
                         return false;
                     }
-                    Listy3.Add(Polecenie.ID);
+                    DodaneID.Add(Polecenie.ID);
                 }
                 catch (Exception ex)
                 {
@@ -1001,7 +1001,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                             ZapiszDoLogu("Nieudane wrzucanie rozkazu do bazy lokalnej podzielone");
                             return false;
                         }
-                        Listy3.Add(Polecenie.ID);
+                        DodaneID.Add(Polecenie.ID);
 
                     }
                     catch (Exception ex)
@@ -1021,13 +1021,13 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             if (Parametry.PAR_CzasOczekiwaniaNaOdpowiedzDF > 0 && Polecenie.Rozkaz==EnumRodzajOperacji.Paragon)
             {
 
-                int Identyfikator4 = 0;
+                int SekundyOczekiwania = 0;
                 bool CzyWykonanePolecenie = true;
 
-                while (Identyfikator4 < Parametry.PAR_CzasOczekiwaniaNaOdpowiedzDF)
+                while (SekundyOczekiwania < Parametry.PAR_CzasOczekiwaniaNaOdpowiedzDF)
                 {
                     CzyWykonanePolecenie = true;
-                    foreach (long Id in Listy3)
+                    foreach (long Id in DodaneID)
                     {
                         if (MagazynKolejkiRozkazow.Singleton.CzyJest(Id))
                         {
@@ -1041,10 +1041,10 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                         break;
                     }
 
-                    Identyfikator4++;
+                    SekundyOczekiwania++;
                     Thread.Sleep(1000);
                 }
-                if (Identyfikator4 >= Parametry.PAR_CzasOczekiwaniaNaOdpowiedzDF)
+                if (SekundyOczekiwania >= Parametry.PAR_CzasOczekiwaniaNaOdpowiedzDF)
                 {
                     return false;
                 }
