@@ -101,7 +101,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
 		public string WyslijZadanieDoSerweraIPobierzOdpowiedz(string AdresMetody, object p_DaneDoWyslania, EnumRodzajKomunikacji RodzajKomunikacji)
 		{
-			if (RodzajKomunikacji == 0)
+			if (RodzajKomunikacji == EnumRodzajKomunikacji.Brak)
 			{
 				StatusKomendy = HttpStatusCode.BadRequest;
 				return string.Empty;
@@ -126,11 +126,10 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 				}
 
 				System.Uri Address = null;
-				var address = AdresMetody;
-				if (!Uri.TryCreate(address, UriKind.Absolute, out Address))
+				if (!Uri.TryCreate(AdresMetody, UriKind.Absolute, out Address))
 				{
 					StatusKomendy = HttpStatusCode.BadRequest;
-					KodBledu = "Error in Address " + address;
+					KodBledu = "Error in Address " + AdresMetody;
 					return string.Empty;
 				}
 
@@ -140,7 +139,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 				if (Request == null)
 				{
 					StatusKomendy = HttpStatusCode.BadRequest;
-					KodBledu = "Error in Address " + address;
+					KodBledu = "Error in Address " + AdresMetody;
 					return string.Empty;
 				}
 
@@ -257,13 +256,13 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
         public bool CzyTablicaBajtowZawieraZnak(byte[] Tablica, byte Znak)
         {
-            var XXX = from X in Tablica where X == Znak select X;
-            if (XXX == null)
+            var Trafienia = from X in Tablica where X == Znak select X;
+            if (Trafienia == null)
             {
                 return false;
             }
 
-            return XXX.Count() > 0;
+            return Trafienia.Count() > 0;
         }
 
         /// <summary>
@@ -465,9 +464,9 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             return true;
         }
 
-        protected byte[] OdczytajOdpowiedzTCP(int m_iOpoznienieOdczytu)
+        protected byte[] OdczytajOdpowiedzTCP(int OpoznienieOdczytu)
         {
-            Thread.Sleep(m_iOpoznienieOdczytu);
+            Thread.Sleep(OpoznienieOdczytu);
             if (!PolaczZSerwerem())
             {
                 if (!Parametry.CzySzybkiWydrukParagonow)
@@ -651,7 +650,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 ZapiszDoLogu("Wstawiono pusty wiersz - rozkaz=null");
             }
 
-            if (DaneParagonu.Rozkaz == 0)
+            if (DaneParagonu.Rozkaz == EnumRodzajOperacji.Brak)
             {
                 DaneParagonu = new RozkazDF(EnumRodzajOperacji.Status);
                 ZapiszDoLogu("Wstawiono pusty wiersz - brak nagłowka");
@@ -1548,10 +1547,10 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 return -1.0M;
             }
 
-            var XX = StawkiVAT.Find(delegate (OpisStawkiVAT X) { return X.VAT_Nr == Stawka; });
-            if (XX != null)
+            var OpisStawki = StawkiVAT.Find(delegate (OpisStawkiVAT X) { return X.VAT_Nr == Stawka; });
+            if (OpisStawki != null)
             {
-                return XX.VAT_Procent;
+                return OpisStawki.VAT_Procent;
             }
             else
             {
@@ -1697,8 +1696,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
         protected bool WyslijRS(string Dane)
         {
-            var FFF = Encoding.UTF8.GetBytes(Dane);
-            return WyslijRS(FFF);
+            return WyslijRS(Encoding.UTF8.GetBytes(Dane));
         }
 
         protected bool WyslijRS(byte[] Dane)
@@ -2244,7 +2242,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 bPozwolNaUjemneOpakowania = false;
             }
 
-            var XXX = Dane.Linijki.FindAll(delegate (RozkazDFLinijka X)
+            var LinijkiUjemne = Dane.Linijki.FindAll(delegate (RozkazDFLinijka X)
             {
                 if (X.CenaBrutto <= 0 || X.Ilosc <= 0)
                 {
@@ -2258,18 +2256,18 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             }
             );
 
-            if (XXX == null)
+            if (LinijkiUjemne == null)
             {
                 return Dane;
             }
 
-            if (XXX.Count() == 0)
+            if (LinijkiUjemne.Count() == 0)
             {
                 return Dane;
             }
 
             var Ujemne = new RozkazDF(EnumRodzajOperacji.Brak);
-            Ujemne.Linijki.AddRange(XXX);
+            Ujemne.Linijki.AddRange(LinijkiUjemne);
             Dane.Linijki.RemoveAll(delegate (RozkazDFLinijka X)
             {
                 return ((X.CenaBrutto <= 0 || X.Ilosc <= 0) && (!X.CzyOpakowanieZwrotne || !bPozwolNaUjemneOpakowania));
@@ -2437,7 +2435,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
         public bool WydrukujDuzyNumer(int Numer)
         {
-            var XXX = new List<string>();
+            var Linie = new List<string>();
 
             var NR = Numer.ToString().Trim();
             if (NR.Length > this.MaksymalnaDlugoscDuzegoNumerka)
@@ -2635,7 +2633,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             }
 
             var RM = string.Empty;
-            XXX.Add(string.Empty);
+            Linie.Add(string.Empty);
 
             for (int i = 0; i < 7; i++)
             {
@@ -2655,11 +2653,11 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 }
 
                 RM = RM.Substring(0, j2);
-                XXX.Add(RM);
+                Linie.Add(RM);
             }
 
-            XXX.Add(string.Empty);
-            return WydrukujDuzyNumerWnetrze(XXX, NR);
+            Linie.Add(string.Empty);
+            return WydrukujDuzyNumerWnetrze(Linie, NR);
         }
         protected virtual bool WydrukujDuzyNumerWnetrze(List<string> X, string NR)
         {
@@ -2671,15 +2669,15 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             // Obsługa kuponów niefiskalnych jakby tak ktoś chciał
 
             var X = new RozkazDF(EnumRodzajOperacji.Zamowienie); // Niefiskalny
-            var XXX = p_strTresc.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
-            if (XXX.Length == 0)
+            var Linie = p_strTresc.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
+            if (Linie.Length == 0)
             {
                 return true;
             }
 
-            for (int i = 0; i < XXX.Length; i++)
+            for (int i = 0; i < Linie.Length; i++)
             {
-                X.Linijki.Add(new RozkazDFLinijka(XXX[i], 1));
+                X.Linijki.Add(new RozkazDFLinijka(Linie[i], 1));
             }
 
             return FiscalPrinterLoop.Instance.WrzucRozkaz(X);

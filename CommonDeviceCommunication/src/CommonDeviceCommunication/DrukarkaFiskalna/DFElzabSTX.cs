@@ -275,17 +275,17 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             var _Data = new byte[0];
             var Polecenie = "FTW" + GS + "A";
             OpisStawkiVAT Stawka = null;
-            IEnumerable<OpisStawkiVAT> ENUMERABLE = null;
+            IEnumerable<OpisStawkiVAT> StawkiLitery = null;
             bool Pierwsza = true;
             for (var Kod = 'A'; Kod <= 'G'; Kod++)
             {
                 Stawka = null;
-                ENUMERABLE = this.StawkiVAT.Where(ST => ST.Litera == Kod);
-                if (ENUMERABLE != null)
+                StawkiLitery = this.StawkiVAT.Where(ST => ST.Litera == Kod);
+                if (StawkiLitery != null)
                 {
-                    if (ENUMERABLE.Count() > 0)
+                    if (StawkiLitery.Count() > 0)
                     {
-                        Stawka = ENUMERABLE.First();
+                        Stawka = StawkiLitery.First();
                     }
                 }
                 if (Pierwsza)
@@ -619,10 +619,10 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             {
                 return false;
             }
-            BitArray TT = new BitArray(BitConverter.GetBytes(Liczba));
-            if (!TT[0])
+            BitArray BityStatusu = new BitArray(BitConverter.GetBytes(Liczba));
+            if (!BityStatusu[0])
             {
-                return TT[9];
+                return BityStatusu[9];
             }
             else
             {

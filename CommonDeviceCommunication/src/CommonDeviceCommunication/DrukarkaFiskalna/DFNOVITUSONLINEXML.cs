@@ -28,19 +28,19 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
             XmlNode XMLPozycja = ObiektXML.CreateElement("sterowanie");
             XMLPozycja.InnerText = string.Empty;
-            XmlAttribute XMLSprzedaz = ObiektXML.CreateAttribute("akcja");
-            XMLSprzedaz.Value = "wysw_klienta";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("tekst");
-            string TMPKDWtekst = TekstDoWyslania.Replace("\n", "").Replace("\"", "").Trim();
+            XmlAttribute XMLAtrybut = ObiektXML.CreateAttribute("akcja");
+            XMLAtrybut.Value = "wysw_klienta";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("tekst");
+            string Tekst = TekstDoWyslania.Replace("\n", "").Replace("\"", "").Trim();
 
             int II = 0;
-            for (; II < TMPKDWtekst.Length && ((TMPKDWtekst[II] == '.' || TMPKDWtekst[II] == ':') && TMPKDWtekst.Length > 0); TMPKDWtekst = TMPKDWtekst.Substring(1)) ;
+            for (; II < Tekst.Length && ((Tekst[II] == '.' || Tekst[II] == ':') && Tekst.Length > 0); Tekst = Tekst.Substring(1)) ;
 
-            for (II = TMPKDWtekst.Length - 1; II >= 0 && ((TMPKDWtekst[II] == '.' || TMPKDWtekst[II] == ':') && TMPKDWtekst.Length > 0); TMPKDWtekst = TMPKDWtekst.Substring(0, TMPKDWtekst.Length - 1), II = TMPKDWtekst.Length - 1) ;
+            for (II = Tekst.Length - 1; II >= 0 && ((Tekst[II] == '.' || Tekst[II] == ':') && Tekst.Length > 0); Tekst = Tekst.Substring(0, Tekst.Length - 1), II = Tekst.Length - 1) ;
 
-            XMLSprzedaz.Value = TMPKDWtekst;
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
+            XMLAtrybut.Value = Tekst;
+            XMLPozycja.Attributes.Append(XMLAtrybut);
             Glowny.AppendChild(XMLPozycja);
             KomendaNovitus(false);
         }
@@ -49,63 +49,63 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
         // tu rozpoczyna się obsługa przygotowania fakury
         protected override bool WydrukujNaglowekFaktury()
         {
-            int TMPKDWilIloscKopii;
+            int IloscKopii;
 
             if (!PoczatekDokumentu())
                 return false;
 
 
-            TMPKDWilIloscKopii = DaneParagonu.IloscKopii - 1; // sterownik dodaje jeszcze jeden za dużo
-            if (TMPKDWilIloscKopii < 0)
-                TMPKDWilIloscKopii = 0;
+            IloscKopii = DaneParagonu.IloscKopii - 1; // sterownik dodaje jeszcze jeden za dużo
+            if (IloscKopii < 0)
+                IloscKopii = 0;
 
             XmlNode XMLPozycja = ObiektXML.CreateElement("faktura");
             XMLPozycja.InnerText = string.Empty;
-            XmlAttribute XMLSprzedaz = ObiektXML.CreateAttribute("akcja");
-            XMLSprzedaz.Value = "poczatek";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("numer");
-            XMLSprzedaz.Value = DaneParagonu.NumerFaktury.Trim();
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("nip");
-            XMLSprzedaz.Value = DaneParagonu.NIP;
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("opis");
-            XMLSprzedaz.Value = "obie";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("nazwa_platnosci");
-            XMLSprzedaz.Value = DaneParagonu.FormaPlatnosci.Trim() + " " + DaneParagonu.DrugaFormaPlatnosci.Trim();
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("data_platnosci");
-            XMLSprzedaz.Value = DaneParagonu.Termin.ToString("dd-MM-yyyy");
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("odbiorca");
-            XMLSprzedaz.Value = string.Empty;
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("wystawiajacy");
-            XMLSprzedaz.Value = string.Empty;
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("ilosc_kopii");
-            XMLSprzedaz.Value = TMPKDWilIloscKopii == 0 ? "255" : (TMPKDWilIloscKopii - 1).ToString() + "";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("marginesy");
-            XMLSprzedaz.Value = "nie";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("miejsca_na_podpis");
-            XMLSprzedaz.Value = "tak";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("opcje_nazwy_kupujacego");
-            XMLSprzedaz.Value = "informacja";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("opcje_nazwy_sprzedajacego");
-            XMLSprzedaz.Value = "brak";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("zaplacono");
-            XMLSprzedaz.Value = string.Empty;
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("data_sprzedazy");
-            XMLSprzedaz.Value = DaneParagonu.DataWystawienia.ToString("dd-MM-yyyy");
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
+            XmlAttribute XMLAtrybut = ObiektXML.CreateAttribute("akcja");
+            XMLAtrybut.Value = "poczatek";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("numer");
+            XMLAtrybut.Value = DaneParagonu.NumerFaktury.Trim();
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("nip");
+            XMLAtrybut.Value = DaneParagonu.NIP;
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("opis");
+            XMLAtrybut.Value = "obie";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("nazwa_platnosci");
+            XMLAtrybut.Value = DaneParagonu.FormaPlatnosci.Trim() + " " + DaneParagonu.DrugaFormaPlatnosci.Trim();
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("data_platnosci");
+            XMLAtrybut.Value = DaneParagonu.Termin.ToString("dd-MM-yyyy");
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("odbiorca");
+            XMLAtrybut.Value = string.Empty;
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("wystawiajacy");
+            XMLAtrybut.Value = string.Empty;
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("ilosc_kopii");
+            XMLAtrybut.Value = IloscKopii == 0 ? "255" : (IloscKopii - 1).ToString() + "";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("marginesy");
+            XMLAtrybut.Value = "nie";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("miejsca_na_podpis");
+            XMLAtrybut.Value = "tak";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("opcje_nazwy_kupujacego");
+            XMLAtrybut.Value = "informacja";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("opcje_nazwy_sprzedajacego");
+            XMLAtrybut.Value = "brak";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("zaplacono");
+            XMLAtrybut.Value = string.Empty;
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("data_sprzedazy");
+            XMLAtrybut.Value = DaneParagonu.DataWystawienia.ToString("dd-MM-yyyy");
+            XMLPozycja.Attributes.Append(XMLAtrybut);
 
             // a tu nastepuje podpinanie nagłówków faktury
             XmlNode XMLPozycjaInfo;
@@ -137,21 +137,21 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 XMLPozycja.AppendChild(XMLPozycjaInfo);
             }
             XMLPozycjaInfo = ObiektXML.CreateElement("opcja");
-            XMLSprzedaz = ObiektXML.CreateAttribute("identyfikator");
-            XMLSprzedaz.Value = "1";
-            XMLPozycjaInfo.Attributes.Append(XMLSprzedaz);
+            XMLAtrybut = ObiektXML.CreateAttribute("identyfikator");
+            XMLAtrybut.Value = "1";
+            XMLPozycjaInfo.Attributes.Append(XMLAtrybut);
             XMLPozycja.AppendChild(XMLPozycjaInfo);
 
             XMLPozycjaInfo = ObiektXML.CreateElement("opcja");
-            XMLSprzedaz = ObiektXML.CreateAttribute("identyfikator");
-            XMLSprzedaz.Value = "2";
-            XMLPozycjaInfo.Attributes.Append(XMLSprzedaz);
+            XMLAtrybut = ObiektXML.CreateAttribute("identyfikator");
+            XMLAtrybut.Value = "2";
+            XMLPozycjaInfo.Attributes.Append(XMLAtrybut);
             XMLPozycja.AppendChild(XMLPozycjaInfo);
 
             XMLPozycjaInfo = ObiektXML.CreateElement("opcja");
-            XMLSprzedaz = ObiektXML.CreateAttribute("identyfikator");
-            XMLSprzedaz.Value = "11";
-            XMLPozycjaInfo.Attributes.Append(XMLSprzedaz);
+            XMLAtrybut = ObiektXML.CreateAttribute("identyfikator");
+            XMLAtrybut.Value = "11";
+            XMLPozycjaInfo.Attributes.Append(XMLAtrybut);
             XMLPozycja.AppendChild(XMLPozycjaInfo);
 
             Glowny.AppendChild(XMLPozycja);
@@ -162,7 +162,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
         protected override bool WydrukujLinijkeFaktury(int NumerLinijki)
         {
             XmlNode XMLPozycja;
-            XmlAttribute XMLSprzedaz;
+            XmlAttribute XMLAtrybut;
             RozkazDFLinijka Linijka;
 
             if (DaneParagonu.Linijki.Count > NumerLinijki)
@@ -178,67 +178,67 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
             if (!PoczatekDokumentu())
                 return false;
 
-            string TMPIDstawkaVAT = "A";
+            string LiteraStawki = "A";
 
             switch (Linijka.StawkaVAT)
             {
                 case 1:
                     break;
                 case 2:
-                    TMPIDstawkaVAT = "B";
+                    LiteraStawki = "B";
                     break;
                 case 3:
-                    TMPIDstawkaVAT = "C";
+                    LiteraStawki = "C";
                     break;
                 case 4:
-                    TMPIDstawkaVAT = "D";
+                    LiteraStawki = "D";
                     break;
                 case 5:
-                    TMPIDstawkaVAT = "E";
+                    LiteraStawki = "E";
                     break;
                 case 6:
-                    TMPIDstawkaVAT = "F";
+                    LiteraStawki = "F";
                     break;
                 case 7:
-                    TMPIDstawkaVAT = "G";
+                    LiteraStawki = "G";
                     break;
                 default:
-                    TMPIDstawkaVAT = "A";
+                    LiteraStawki = "A";
                     break;
             }
 
             XMLPozycja = ObiektXML.CreateElement("pozycja");
             XMLPozycja.InnerText = string.Empty;
-            XMLSprzedaz = ObiektXML.CreateAttribute("nazwa");
-            XMLSprzedaz.Value = StringNieDluzszyNiz((TMPIDstawkaVAT + Linijka.NazwaTowaru.Trim()), 38);
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("ilosc");
-            XMLSprzedaz.Value = SqlKonw.Dec(Linijka.Ilosc);
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("jednostka");
-            XMLSprzedaz.Value = "szt";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("stawka");
-            XMLSprzedaz.Value = TMPIDstawkaVAT;
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("cena");
-            XMLSprzedaz.Value = SqlKonw.Dec(Linijka.CenaBrutto);
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("recepta");
-            XMLSprzedaz.Value = string.Empty; // „tak” lub „nie”
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("oplata");
-            XMLSprzedaz.Value = string.Empty;
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("plu");
-            XMLSprzedaz.Value = string.Empty;
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("opis");
-            XMLSprzedaz.Value = string.Empty; // opisy i rabaty za wiersz nie będą wydrukowane na fakturach.
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("akcja");
-            XMLSprzedaz.Value = "sprzedaz";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
+            XMLAtrybut = ObiektXML.CreateAttribute("nazwa");
+            XMLAtrybut.Value = StringNieDluzszyNiz((LiteraStawki + Linijka.NazwaTowaru.Trim()), 38);
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("ilosc");
+            XMLAtrybut.Value = SqlKonw.Dec(Linijka.Ilosc);
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("jednostka");
+            XMLAtrybut.Value = "szt";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("stawka");
+            XMLAtrybut.Value = LiteraStawki;
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("cena");
+            XMLAtrybut.Value = SqlKonw.Dec(Linijka.CenaBrutto);
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("recepta");
+            XMLAtrybut.Value = string.Empty; // „tak” lub „nie”
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("oplata");
+            XMLAtrybut.Value = string.Empty;
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("plu");
+            XMLAtrybut.Value = string.Empty;
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("opis");
+            XMLAtrybut.Value = string.Empty; // opisy i rabaty za wiersz nie będą wydrukowane na fakturach.
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("akcja");
+            XMLAtrybut.Value = "sprzedaz";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
             Glowny.AppendChild(XMLPozycja);
 
             return KomendaNovitus(false);
@@ -251,35 +251,35 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
         {
 
             XmlNode XMLPozycja;
-            XmlAttribute XMLSprzedaz;
-            decimal TMPKWDkwotaFaktury;
+            XmlAttribute XMLAtrybut;
+            decimal KwotaFaktury;
 
             if (!PoczatekDokumentu())
                 return false;
-            TMPKWDkwotaFaktury = 0;
+            KwotaFaktury = 0;
 
-            foreach (RozkazDFLinijka TMPWDlinijka in DaneParagonu.Linijki) TMPKWDkwotaFaktury += TMPWDlinijka.Wartosc;
+            foreach (RozkazDFLinijka Linijka in DaneParagonu.Linijki) KwotaFaktury += Linijka.Wartosc;
 
             XMLPozycja = ObiektXML.CreateElement("faktura");
             XMLPozycja.InnerText = string.Empty;
-            XMLSprzedaz = ObiektXML.CreateAttribute("akcja");
-            XMLSprzedaz.Value = "zamknij";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("nabywca"); // nabywca na fakturze
-            XMLSprzedaz.Value = DaneParagonu.NazwaKlienta1;
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("kwota");
-            XMLSprzedaz.Value = SqlKonw.Dec(TMPKWDkwotaFaktury);
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("numer_systemowy");
-            XMLSprzedaz.Value = DaneParagonu.NumerRachunku;
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("numer_kasy");
-            XMLSprzedaz.Value = Parametry.SSP_Nr.ToString().Trim(); // numer kasy
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
-            XMLSprzedaz = ObiektXML.CreateAttribute("kasjer"); // imię nazwisko kasjera
-            XMLSprzedaz.Value = "";
-            XMLPozycja.Attributes.Append(XMLSprzedaz);
+            XMLAtrybut = ObiektXML.CreateAttribute("akcja");
+            XMLAtrybut.Value = "zamknij";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("nabywca"); // nabywca na fakturze
+            XMLAtrybut.Value = DaneParagonu.NazwaKlienta1;
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("kwota");
+            XMLAtrybut.Value = SqlKonw.Dec(KwotaFaktury);
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("numer_systemowy");
+            XMLAtrybut.Value = DaneParagonu.NumerRachunku;
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("numer_kasy");
+            XMLAtrybut.Value = Parametry.SSP_Nr.ToString().Trim(); // numer kasy
+            XMLPozycja.Attributes.Append(XMLAtrybut);
+            XMLAtrybut = ObiektXML.CreateAttribute("kasjer"); // imię nazwisko kasjera
+            XMLAtrybut.Value = "";
+            XMLPozycja.Attributes.Append(XMLAtrybut);
             Glowny.AppendChild(XMLPozycja);
 
             if (!KomendaNovitus(false))

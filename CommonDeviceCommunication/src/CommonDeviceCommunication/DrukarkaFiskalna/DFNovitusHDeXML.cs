@@ -371,15 +371,15 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                     {
                         do
                         {
-                            BajtyWyslania = new byte[0];
-                            BajtyWyslania = OdbierzRS(0);
-                            if (BajtyWyslania.Length < 1)
+                            BajtyObsugi = new byte[0];
+                            BajtyObsugi = OdbierzRS(0);
+                            if (BajtyObsugi.Length < 1)
                             {
                                 IloscZapytan--;
                                 System.Threading.Thread.Sleep(100);
                                 continue;
                             }
-                            BajtyOdczytu = SumaTabel(BajtyOdczytu, BajtyWyslania);
+                            BajtyOdczytu = SumaTabel(BajtyOdczytu, BajtyObsugi);
                             if (SprawdzOdpowiedz(BajtyOdczytu))
                             {
                                 CzyDobraOdpowiedz = true;
@@ -619,19 +619,19 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 XmlNode Element;
                 XmlAttribute Atrybut;
                 if (!PoczatekDokumentu()) return false;
-                decimal I = SumaRabatow();
-                decimal VO = SumaDokumentuBezKaucji();
-                decimal AG = SumaDokumentu();
+                decimal Rabaty = SumaRabatow();
+                decimal KwotaParagonu = SumaDokumentuBezKaucji();
+                decimal KwotaPierwszejPlatnosci = SumaDokumentu();
                 decimal KwotaDrugiejPlatnosci = 0;
                 if (DaneParagonu.DrugaFormaPlatnosci.Length > 0)
                 {
                     int N;
                     for (N = DaneParagonu.FormaPlatnosci.Length - 1; N >= 0 && (DaneParagonu.FormaPlatnosci[N] >= '0' && DaneParagonu.FormaPlatnosci[N] <= '9' || DaneParagonu.FormaPlatnosci[N] == '.'); N--) ;
-                    if (decimal.TryParse(DaneParagonu.FormaPlatnosci.Substring(N).Trim().Replace('.', ','), out AG))
+                    if (decimal.TryParse(DaneParagonu.FormaPlatnosci.Substring(N).Trim().Replace('.', ','), out KwotaPierwszejPlatnosci))
                     {
-                        KwotaDrugiejPlatnosci = SumaDokumentu() - AG;
+                        KwotaDrugiejPlatnosci = SumaDokumentu() - KwotaPierwszejPlatnosci;
                     }
-                    else AG = SumaDokumentu();
+                    else KwotaPierwszejPlatnosci = SumaDokumentu();
                 }
                 Element = ObiektXML.CreateElement("platnosc");
                 Element.InnerText = string.Empty;
@@ -642,7 +642,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 Atrybut.Value = "dodaj";
                 Element.Attributes.Append(Atrybut);
                 Atrybut = ObiektXML.CreateAttribute("wartosc");
-                Atrybut.Value = SqlKonw.Dec(AG);
+                Atrybut.Value = SqlKonw.Dec(KwotaPierwszejPlatnosci);
                 Element.Attributes.Append(Atrybut);
                 Atrybut = ObiektXML.CreateAttribute("kurs");
                 Atrybut.Value = "1";
@@ -692,7 +692,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 Atrybut.Value = StringNieDluzszyNiz(DaneParagonu.Operator, 30);
                 Paragon.Attributes.Append(Atrybut);
                 Atrybut = ObiektXML.CreateAttribute("kwota");
-                Atrybut.Value = SqlKonw.Dec(VO);
+                Atrybut.Value = SqlKonw.Dec(KwotaParagonu);
                 Paragon.Attributes.Append(Atrybut);
                 if (DaneParagonu.NIP.Trim().Length > 0)
                 {
@@ -725,7 +725,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                     Element.Attributes.Append(Atrybut);
                     Paragon.AppendChild(Element);
                 }
-                if (I > 0)
+                if (Rabaty > 0)
                 {
                     Element = ObiektXML.CreateElement("linia_niefiskalna");
                     Atrybut = ObiektXML.CreateAttribute("typ");
@@ -735,7 +735,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                     Atrybut.Value = "17";
                     Element.Attributes.Append(Atrybut);
                     Atrybut = ObiektXML.CreateAttribute("wartosc");
-                    Atrybut.Value = I.ToString("f2");
+                    Atrybut.Value = Rabaty.ToString("f2");
                     Element.Attributes.Append(Atrybut);
                     Paragon.AppendChild(Element);
                 }
@@ -745,7 +745,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                 int N1;
                 for (N1 = 3; N1 > 0 && !OdczytajTotalizery(true); N1--) ;
                 foreach (decimal TV in Totalizery.Values) D1 -= TV;
-                if (D1 + VO == 0) return true;
+                if (D1 + KwotaParagonu == 0) return true;
                 return false;
             }
         }
@@ -828,12 +828,12 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                         case 7: WP = "G";
                             break;
                     }
-                    var I = string.Empty;
+                    var OpisRabatu = string.Empty;
                     if (L.CenaPodstawowa > L.CenaBrutto)
                     {
-                        I = "Rabat " + KwotaWPostaciString(ZaokraglanieLiczb.ZaokraglijKwote(L.Ilosc * (L.CenaPodstawowa - L.CenaBrutto))) + " PLN ";
+                        OpisRabatu = "Rabat " + KwotaWPostaciString(ZaokraglanieLiczb.ZaokraglijKwote(L.Ilosc * (L.CenaPodstawowa - L.CenaBrutto))) + " PLN ";
                         if (L.CenaPodstawowa > 0)
-                            I += KwotaWPostaciString(ZaokraglanieLiczb.ZaokraglijKwote(((L.CenaPodstawowa - L.CenaBrutto) / L.CenaPodstawowa)) * 100) + "%";
+                            OpisRabatu += KwotaWPostaciString(ZaokraglanieLiczb.ZaokraglijKwote(((L.CenaPodstawowa - L.CenaBrutto) / L.CenaPodstawowa)) * 100) + "%";
                     }
                     Atrybut = ObiektXML.CreateAttribute("nazwa");
                     Atrybut.Value = StringNieDluzszyNiz((Parametry.CzyKontrolaSchodkaPodatkowego ? "" : WP) + L.NazwaTowaru.Trim(), 38);
@@ -860,7 +860,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                     Atrybut.Value = string.Empty;
                     Element.Attributes.Append(Atrybut);
                     Atrybut = ObiektXML.CreateAttribute("opis");
-                    Atrybut.Value = I.Trim();
+                    Atrybut.Value = OpisRabatu.Trim();
                     Element.Attributes.Append(Atrybut);
                     Atrybut = ObiektXML.CreateAttribute("akcja");
                     Atrybut.Value = "sprzedaz";

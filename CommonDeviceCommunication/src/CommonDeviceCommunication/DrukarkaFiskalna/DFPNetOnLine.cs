@@ -161,10 +161,10 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
             if (xParametryAutomatyczne)
             {
-                string sTekst1, sTekst2, sTekst3;
+                string sAdresLokalny;
                 string[] TablicaIPCzesci;
                 byte[] TablicaLiczby;
-                byte TablicaPrzesuniecia = 1;
+                byte IloscSkanowanychOktetow = 1;
                 var interfaces = NetworkInterface.GetAllNetworkInterfaces();
                 foreach (var currentInterface in interfaces)
                 {
@@ -178,19 +178,19 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                         {
                             if (t.Address.AddressFamily == AddressFamily.InterNetwork)
                             {
-                                sTekst1 = t.Address.ToString();
+                                sAdresLokalny = t.Address.ToString();
                                 TablicaIPCzesci = t.IPv4Mask.ToString().Split('.');
                                 if (TablicaIPCzesci.Length < 4)
-                                    TablicaPrzesuniecia = 1;
+                                    IloscSkanowanychOktetow = 1;
                                 else
                                 {
                                     if (!TablicaIPCzesci[3].Contains("255"))
-                                        TablicaPrzesuniecia = 1;
+                                        IloscSkanowanychOktetow = 1;
                                     if (!TablicaIPCzesci[2].Contains("255"))
-                                        TablicaPrzesuniecia = 2;
+                                        IloscSkanowanychOktetow = 2;
                                 }
 
-                                TablicaIPCzesci = sTekst1.Split('.');
+                                TablicaIPCzesci = sAdresLokalny.Split('.');
                                 if (TablicaIPCzesci.Length > 3)
                                 {
                                     TablicaLiczby = new byte[4];
@@ -202,7 +202,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                                         TablicaLiczby[2] = 0;
                                     if (!byte.TryParse(TablicaIPCzesci[3], out TablicaLiczby[3]))
                                         TablicaLiczby[3] = 0;
-                                    switch (TablicaPrzesuniecia)
+                                    switch (IloscSkanowanychOktetow)
                                     {
                                         case 1:
                                             TablicaLiczby[3] = 0;
@@ -213,7 +213,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                                             break;
                                     }
 
-                                    var xAdresWgOdpowiedzi = false;
+                                    var xKoniecSkanowania = false;
                                     Port = 6666;
                                     using Ping Skaner = new Ping();
                                     PingOptions Opcje = new PingOptions();
@@ -221,7 +221,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                                     byte[] DaneDoSprawdzenia = new byte[32];
                                     for (int ii = 0; ii < DaneDoSprawdzenia.Length; ii++)
                                         DaneDoSprawdzenia[ii] = (byte)(ii + 1);
-                                    while (!xAdresWgOdpowiedzi)
+                                    while (!xKoniecSkanowania)
                                     {
                                         AdresIP = TablicaLiczby[0].ToString().Trim() + '.' +
                                                   TablicaLiczby[1].ToString().Trim() + '.' +
@@ -252,15 +252,15 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
                                             TablicaLiczby[3]++;
                                         else
                                         {
-                                            if (TablicaPrzesuniecia == 1)
-                                                xAdresWgOdpowiedzi = true;
+                                            if (IloscSkanowanychOktetow == 1)
+                                                xKoniecSkanowania = true;
                                             else
                                             {
                                                 TablicaLiczby[3] = 0;
                                                 if (TablicaLiczby[2] < 255)
                                                     TablicaLiczby[2]++;
                                                 else
-                                                    xAdresWgOdpowiedzi = true;
+                                                    xKoniecSkanowania = true;
                                             }
                                         }
                                     }

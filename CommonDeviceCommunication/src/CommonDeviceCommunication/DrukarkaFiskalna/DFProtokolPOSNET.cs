@@ -60,10 +60,10 @@ public class DFProtokolPOSNET : DF
     //Jesli odmowa i uniewaznienie to nie drukujemy potwierdzenia
     if (DaneParagonu.CzyOdmowa && DaneParagonu.CzyUniewaznienie) return true;
     List<string> LinijkiDokumentu = [];
-    bool CzyWalutoweLog = false;
+    bool CzyDrukWalutowy = false;
     if (DaneParagonu.DCC_Kurs != null && DaneParagonu.DCC_Kurs.Length > 0 && !string.IsNullOrEmpty(DaneParagonu.DCC_Waluta) && DaneParagonu.DCC_Waluta != "PLN")
     {
-      CzyWalutoweLog=true;
+      CzyDrukWalutowy=true;
     }
     int I = 8; //Zwykla transakcja
     if (DaneParagonu.CzyPreAutoryzacja) I=10;
@@ -89,8 +89,7 @@ public class DFProtokolPOSNET : DF
         break;
     }
     LinijkiDokumentu.Add(string.Format("TID:{0} MID:{1}", DaneParagonu.TID, DaneParagonu.MID));
-    string O = string.Format("Kasa:{0} Kasjer:{1}", global::Narzedzia.Parametry.SSP_Nr.ToString(), DaneParagonu.OPRID.ToString());
-    LinijkiDokumentu.Add(O);
+    LinijkiDokumentu.Add(string.Format("Kasa:{0} Kasjer:{1}", global::Narzedzia.Parametry.SSP_Nr.ToString(), DaneParagonu.OPRID.ToString()));
     LinijkiDokumentu.Add(string.Format("Rach.nr./Bill no:{0}", DaneParagonu.NumerRachunku));
     if (DaneParagonu.TransactionReferenceNumber?.Length > 0)
       LinijkiDokumentu.Add(string.Format("Tran.Ref.No:{0}", DaneParagonu.TransactionReferenceNumber));
@@ -105,24 +104,24 @@ public class DFProtokolPOSNET : DF
     if (DaneParagonu.ATC?.Length > 0)
       LinijkiDokumentu.Add(string.Format("ATC: {0} ", DaneParagonu.ATC));
     var NazwaKlienta = DaneParagonu.NazwaKlienta1?.Trim();
-    if (CzyWalutoweLog) LinijkiDokumentu.Add(NazwaKlienta); else LinijkiDokumentu.Add(NazwaKlienta);
+    if (CzyDrukWalutowy) LinijkiDokumentu.Add(NazwaKlienta); else LinijkiDokumentu.Add(NazwaKlienta);
     LinijkiDokumentu.Add("Ważna do/Valid to XX/XX");
     if (DaneParagonu.TrybOdczytuKarty?.Length > 0)
       LinijkiDokumentu.Add(string.Format("{0} {1}",
-              CzyWalutoweLog ? "READING MODE:" : "TRYB ODCZYTU: ", DaneParagonu.TrybOdczytuKarty));
+              CzyDrukWalutowy ? "READING MODE:" : "TRYB ODCZYTU: ", DaneParagonu.TrybOdczytuKarty));
     if (DaneParagonu.UniewaznienieDotyczyTransakcji?.Length > 0)
     {
       LinijkiDokumentu.Add(string.Format("{0} {1}",
-              CzyWalutoweLog ? "Reversal :" : "Unieważnienie : PLN ", DaneParagonu.KwotaTransakcji));
+              CzyDrukWalutowy ? "Reversal :" : "Unieważnienie : PLN ", DaneParagonu.KwotaTransakcji));
 
       LinijkiDokumentu.Add(string.Format("{0} {1}",
-              CzyWalutoweLog ? "refers to:" : "Dotyczy :", DaneParagonu.UniewaznienieDotyczyTransakcji));
+              CzyDrukWalutowy ? "refers to:" : "Dotyczy :", DaneParagonu.UniewaznienieDotyczyTransakcji));
     }
     else
     {
       if (DaneParagonu.CzySprzedazNaKarteKredytowa && !DaneParagonu.CzyUniewaznienie && !DaneParagonu.CzyZwrot)
       {
-        if (CzyWalutoweLog)
+        if (CzyDrukWalutowy)
           LinijkiDokumentu.Add("SALE ");
         else
           LinijkiDokumentu.Add(string.Format("SPRZEDAŻ/SALE :{0}", DaneParagonu.KwotaTransakcji));
@@ -144,7 +143,7 @@ public class DFProtokolPOSNET : DF
     {
       if (!DaneParagonu.CzyUniewaznienie)
       {
-        if (CzyWalutoweLog)
+        if (CzyDrukWalutowy)
         {
           if (DaneParagonu.CzySprzedazNaKarteKredytowa && !DaneParagonu.CzyZwrot)
             LinijkiDokumentu.Add("Please debit my account");
@@ -156,7 +155,7 @@ public class DFProtokolPOSNET : DF
             LinijkiDokumentu.Add("Proszę obciążyć moje konto");
           else LinijkiDokumentu.Add("Proszę uznać moje konto");
         }
-        if (CzyWalutoweLog)
+        if (CzyDrukWalutowy)
         {
           LinijkiDokumentu.Add(string.Empty);
           LinijkiDokumentu.Add("AMOUNT IN MERCH.CURR.:"+DaneParagonu.KwotaTransakcji+" PLN");
@@ -188,7 +187,7 @@ public class DFProtokolPOSNET : DF
 
             if (DaneParagonu.SposobAutoryzacjiTransakcji.Contains("CVM") && !DaneParagonu.SposobAutoryzacjiTransakcji.Contains("BEZ"))
             {
-              if (CzyWalutoweLog)
+              if (CzyDrukWalutowy)
                 LinijkiDokumentu.Add("Confirmed with mobile device");
               else
                 LinijkiDokumentu.Add("Potwierdzone urządzeniem mobilnym");
@@ -203,7 +202,7 @@ public class DFProtokolPOSNET : DF
     if (CzyOryginal)
       LinijkiDokumentu.Add("ORYGINAŁ/ORIGINAL");
     else LinijkiDokumentu.Add("KOPIA/COPY");
-    if (!DaneParagonu.CzyOdmowa&CzyWalutoweLog)
+    if (!DaneParagonu.CzyOdmowa&CzyDrukWalutowy)
     {
       if (DaneParagonu.DCC_Klauzula?.Length > 0)
       {
@@ -500,7 +499,7 @@ public class DFProtokolPOSNET : DF
           if (p_btBuforOdbior.Length>0)
             p_btBufor=SumaTabel(p_btBufor,p_btBuforOdbior);
 
-          ETX_obecny=CzyTablicaBajtowZawieraZnak(p_btBufor,3);
+          ETX_obecny=CzyTablicaBajtowZawieraZnak(p_btBufor,(byte)ETX);
           if (!ETX_obecny)
             Thread.Sleep(TimeoutMillis);
           if (CzyBrakKomunikacjiTCP)
@@ -557,7 +556,7 @@ public class DFProtokolPOSNET : DF
         p_btBufor=SumaTabel(p_btBufor,p_btBuforOdbior);
         Timeout-- ;
         ETX_obecny=false;
-        ETX_obecny=CzyTablicaBajtowZawieraZnak(p_btBufor,3);
+        ETX_obecny=CzyTablicaBajtowZawieraZnak(p_btBufor,(byte)ETX);
         if (!ETX_obecny)
           Thread.Sleep(TimeoutMillis);
         if (Timeout<=0 || ETX_obecny)
@@ -601,7 +600,7 @@ public class DFProtokolPOSNET : DF
     string p_sOdpowiedz = string.Empty;
     if (p_btBufor.Length!=0)
     {
-      if (p_btBufor[0]==2)
+      if (p_btBufor[0]==STX)
       {
         p_sOdpowiedz=Encoding.UTF8.GetString(p_btBufor,1,p_btBufor.Length-2); //z kasowaniem znaku początku oraz końca
       }
@@ -790,7 +789,7 @@ public class DFProtokolPOSNET : DF
     }
 
     decimal DopiseCenaPodstawowa = czytZTablicy.CenaBrutto;
-    decimal SumaRabatu = (decimal)(global::Narzedzia.ZaokraglanieLiczb.ZaokraglijDoInt(czytZTablicy.CenaPodstawowa*czytZTablicy.Ilosc*100) -
+    decimal SumaRabatu = (global::Narzedzia.ZaokraglanieLiczb.ZaokraglijDoInt(czytZTablicy.CenaPodstawowa*czytZTablicy.Ilosc*100) -
                                  global::Narzedzia.ZaokraglanieLiczb.ZaokraglijDoInt(czytZTablicy.CenaBrutto*czytZTablicy.Ilosc*100));
     if (!CzyKompensataZaliczek && czytZTablicy.CzyZaliczka)
     {//Teraz ImplementujęZaliczkę
@@ -1010,7 +1009,7 @@ public class DFProtokolPOSNET : DF
     #endregion
     #region Zaczynamy właściwy wydruk
     ObiektRozkazuPosnet=new RozkazPOSNET();
-    ObiektRozkazuPosnet.Parametry.Add(new ParametrPOSNET("fn",2,"",0,(decimal)RaportFiskalnyNieistniejacy,false,DateTime.Today));
+    ObiektRozkazuPosnet.Parametry.Add(new ParametrPOSNET("fn",2,"",0,RaportFiskalnyNieistniejacy,false,DateTime.Today));
     if (!KomendaProtokolPOSNET("formstart",ObiektRozkazuPosnet,ref p_sOdpowiedziDrukarki)&NumerBleduMechanizmuDrukujacego==0)
     {
       WyslijKomunikatBledu("Błąd startu wydruk qr code ogólny");
@@ -1058,7 +1057,7 @@ public class DFProtokolPOSNET : DF
     }
     ObiektRozkazuPosnet=new RozkazPOSNET();
     p_sOdpowiedziDrukarki=[];
-    ObiektRozkazuPosnet.Parametry.Add(new ParametrPOSNET("fn",2,"",0,(decimal)RaportFiskalnyNieistniejacy,false,DateTime.Today));
+    ObiektRozkazuPosnet.Parametry.Add(new ParametrPOSNET("fn",2,"",0,RaportFiskalnyNieistniejacy,false,DateTime.Today));
     if (!KomendaProtokolPOSNET("formbarcode2d",ObiektRozkazuPosnet,ref p_sOdpowiedziDrukarki)&NumerBleduMechanizmuDrukujacego==0)
     {
       AnulujParagon();
@@ -1106,7 +1105,7 @@ public class DFProtokolPOSNET : DF
     }
     ObiektRozkazuPosnet=new RozkazPOSNET();
     p_sOdpowiedziDrukarki=[];
-    ObiektRozkazuPosnet.Parametry.Add(new ParametrPOSNET("fn",2,"",0,(decimal)RaportFiskalnyNieistniejacy,false,DateTime.Today));
+    ObiektRozkazuPosnet.Parametry.Add(new ParametrPOSNET("fn",2,"",0,RaportFiskalnyNieistniejacy,false,DateTime.Today));
     if (!KomendaProtokolPOSNET("formend",ObiektRozkazuPosnet,ref p_sOdpowiedziDrukarki)&NumerBleduMechanizmuDrukujacego==0)
     {
       AnulujParagon();
@@ -1473,12 +1472,12 @@ public class DFProtokolPOSNET : DF
     //Wydrukuj opakowania zwrotne, które nie podlegają sprzedaży
     ObiektRozkazuPosnet=new RozkazPOSNET();
     p_sOdpowiedziDrukarki=[];
-    int ListaPozycji = 0;
+    int NumerPozycji = 0;
     //Szukam tylko pozycji z cechą CzyOpakowanieZwrotne
     foreach (var linijka in DaneParagonu.Linijki.Where(X => X.CzyOpakowanieZwrotne))
     {
-      ListaPozycji++;
-      ObiektRozkazuPosnet.Parametry.Add(new ParametrPOSNET("na",1,ListaPozycji.ToString(),40,0,false,DateTime.Now));
+      NumerPozycji++;
+      ObiektRozkazuPosnet.Parametry.Add(new ParametrPOSNET("na",1,NumerPozycji.ToString(),40,0,false,DateTime.Now));
       ObiektRozkazuPosnet.Parametry.Add(new ParametrPOSNET("pr",2,"",0,linijka.CenaBrutto*100,false));
       ObiektRozkazuPosnet.Parametry.Add(new ParametrPOSNET("il",2,"",0,Math.Abs(linijka.Ilosc),false));
       if (linijka.Ilosc<0)
@@ -2063,11 +2062,11 @@ public class DFProtokolPOSNET : DF
     }
     if (p_sOdpowiedziDrukarki.Length>4&& p_sOdpowiedziDrukarki[2].Substring(2,1)!="N") //Znaleziono towar
     {
-      decimal p_dIlosc = global::Narzedzia.WalkaZNullami.Decimal2Decimal(p_sOdpowiedziDrukarki[1][2..].Replace(',',KROPKA[0]));
+      decimal StawkaWBazie = global::Narzedzia.WalkaZNullami.Decimal2Decimal(p_sOdpowiedziDrukarki[1][2..].Replace(',',KROPKA[0]));
 
-      if (p_dIlosc >= 100) p_dIlosc=0;
+      if (StawkaWBazie >= 100) StawkaWBazie=0;
 
-      if (WartoscStawki(Stawka) > p_dIlosc)
+      if (WartoscStawki(Stawka) > StawkaWBazie)
       {
         Nazwa = Decimal2StringKrotko(WartoscStawki(Stawka))+Nazwa;
         if (Nazwa.Length > 38) Nazwa=Nazwa[..38];

@@ -220,8 +220,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
 		public void DodajPowiazanie(long p_DSLID, byte p_KtoraCzesc, decimal p_Ilosc)
 		{
-			var Powiazani = new RozkazDFPowiazanie(p_DSLID, p_KtoraCzesc, p_Ilosc);
-			Powiazania.Add(Powiazani);
+			Powiazania.Add(new RozkazDFPowiazanie(p_DSLID, p_KtoraCzesc, p_Ilosc));
 		}
 
 		public HashSet<long> SkrotPowiazan()
@@ -351,8 +350,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 			{
 				CC ^= p_abyWejscie[x];
 			}
-			string Buffer = string.Format("{0:X}", CC).PadLeft(2, '0');
-			return Buffer;
+			return string.Format("{0:X}", CC).PadLeft(2, '0');
 		}
 
 		public static byte CC8(byte[] p_abyWejscie)
@@ -369,8 +367,7 @@ namespace CommonDeviceCommunication.DrukarkaFiskalna
 
 		public static string XOR(string Wejscie)
 		{
-			byte XOR = XORByte(Encoding.UTF8.GetBytes(Wejscie));
-			return XOR.ToString("X2");
+			return XORByte(Encoding.UTF8.GetBytes(Wejscie)).ToString("X2");
 		}
 
 		public static byte XORByte(byte[] Wejscie)
