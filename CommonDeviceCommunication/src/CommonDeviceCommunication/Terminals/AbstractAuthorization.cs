@@ -143,13 +143,13 @@ namespace CommonDeviceCommunication.Terminals
                 return "null";
             if (bajty.Count() == 0)
                 return string.Empty;
-            String p_strNrz = string.Empty;
+            String Wynik = string.Empty;
             for (int i = 0; i < bajty.Count(); i++)
             {
-                byte p_byByte = bajty.ElementAt(i);
-                p_strNrz += (string.IsNullOrEmpty(p_strNrz) ? string.Empty : " ") + p_byByte.ToString("X2");
+                byte b = bajty.ElementAt(i);
+                Wynik += (string.IsNullOrEmpty(Wynik) ? string.Empty : " ") + b.ToString("X2");
             }
-            return p_strNrz;
+            return Wynik;
         }
 
         public string m_strAuthorizatioDescription = string.Empty;

@@ -96,17 +96,17 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                     CalaOdpowiedz = new byte[liczadlo];
                     odczytane = stream.Read(CalaOdpowiedz, 0, CalaOdpowiedz.Length);
                     int limit = 10;
-                    int suma = 0;
+                    int odczytaneTeraz = 0;
                     while (odczytane < liczadlo && limit > 0)
                     {
                         limit--;
                         Thread.Sleep(20);
                         dane = new byte[liczadlo - odczytane];
-                        suma = stream.Read(dane, 0, dane.Length);
-                        if (suma > 0)
+                        odczytaneTeraz = stream.Read(dane, 0, dane.Length);
+                        if (odczytaneTeraz > 0)
                         {
-                            Array.Copy(dane, 0, CalaOdpowiedz, odczytane, suma);
-                            odczytane += suma;
+                            Array.Copy(dane, 0, CalaOdpowiedz, odczytane, odczytaneTeraz);
+                            odczytane += odczytaneTeraz;
                         }
                     }
                     buffer = SumaTabel(buffer, CalaOdpowiedz, odczytane);
@@ -123,8 +123,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                 wynik = new List<byte>(buffer.Take(odczytane));
             else
                 wynik = null;
-            var tekst = TekstDlaLogu(wynik);
-            _logger.LogInformation("Odebrano dane :" + tekst);
+            _logger.LogInformation("Odebrano dane :" + TekstDlaLogu(wynik));
             return wynik.ToArray();
         }
 
@@ -146,7 +145,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                     try
                     {
                         if (ConnectionCom.IsOpen)
-                            ConnectionCom.Write(new byte[2] { 0x10, 0x04 }, 0, 2);
+                            ConnectionCom.Write(new byte[2] { DLE, EOT }, 0, 2);
                     }
                     catch { }
                     ConnectionCom.Close();
@@ -167,17 +166,17 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                 }
 
                 DateTime timestamp = DateTime.Now;
-                bool continueReceiving = false; 
+                bool receivingFinished = false; 
                 ZvtModels.ProcessData ProcData = null;
                 byte[] dane;
-                while (DateTime.Now.Subtract(timestamp).TotalSeconds < 60 && !continueReceiving)
+                while (DateTime.Now.Subtract(timestamp).TotalSeconds < 60 && !receivingFinished)
                 {
                     dane = Read();
                     if (dane == null)
                     {
                         _logger.LogInformation("ABORT");
                         OnResponseFromTerminal?.Invoke(this, TerminalResponseStatus.Abort);
-                        continueReceiving = true;
+                        receivingFinished = true;
                     }
                     if (dane != null && dane.Length > 0)
                     {
@@ -226,7 +225,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                                         if (info.ErrorCode != 0)
                                         {
                                             OnResponseFromTerminal?.Invoke(this, TerminalResponseStatus.Abort);
-                                            continueReceiving = true;
+                                            receivingFinished = true;
                                             return;
                                         }
                                         else
@@ -239,12 +238,12 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                                         _logger.LogInformation("ABORT");
                                         OnMessageFromTerminal?.Invoke(this, new TerminalMessage(false, (ProcData.Response as ZvtModels.Abort).ErrorMessage ?? "ABORT"));
                                         OnResponseFromTerminal?.Invoke(this, TerminalResponseStatus.Abort);
-                                        continueReceiving = true;
+                                        receivingFinished = true;
                                         return;
                                     case nameof(ZvtModels.Completion):
                                         _logger.LogInformation("Transaction finished OK");
                                         OnResponseFromTerminal?.Invoke(this, TerminalResponseStatus.Completion);
-                                        continueReceiving = true;
+                                        receivingFinished = true;
                                         break;
                                     case nameof(ZvtModels.PrintTextBlock):
                                         OnResponseFromTerminal?.Invoke(this, TerminalResponseStatus.PrintTextBlock);
@@ -275,7 +274,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                         }
                     }
                 }
-                if (!continueReceiving)
+                if (!receivingFinished)
                     OnResponseFromTerminal?.Invoke(this, TerminalResponseStatus.Abort);
             }
             catch (Exception ex)
@@ -416,7 +415,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
             return Task.FromResult(true);
         }
 
-        public async Task<bool> UstawParametryKomunikacji(string adresIp, int port = 0, string dodatkowe = null, bool CzyWydrukiNaWlasnejDrukarce = false)
+        public async Task<bool> UstawParametryKomunikacji(string adresIp, int port = 0, string dodatkowe = null, bool czyWydrukiNaWlasnejDrukarce = false)
         {
             try
             {
@@ -442,10 +441,10 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                                 case "print":
                                     if (rozbity[1].Contains("1") || rozbity[1].Contains("true"))
                                     {
-                                        CzyWydrukiNaWlasnejDrukarce = true;
+                                        czyWydrukiNaWlasnejDrukarce = true;
                                     }
                                     else
-                                        CzyWydrukiNaWlasnejDrukarce = false;
+                                        czyWydrukiNaWlasnejDrukarce = false;
                                     break;
                                 case "fulllog":
                                     if (rozbity[1].Contains("1") || rozbity[1].Contains("true"))
@@ -519,7 +518,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                             Thread.Sleep(5000);
                         }
                     });
-                    return await UstawParametryKomunikacji(adresIp, port, dodatkowe, CzyWydrukiNaWlasnejDrukarce);
+                    return await UstawParametryKomunikacji(adresIp, port, dodatkowe, czyWydrukiNaWlasnejDrukarce);
                 }
             }
             catch (Exception ex)

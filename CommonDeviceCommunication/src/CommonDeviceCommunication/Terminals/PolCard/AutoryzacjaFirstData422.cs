@@ -389,14 +389,14 @@ namespace CommonDeviceCommunication.Terminals.PolCard
         private byte ObliczLrc(byte[] ramka)
         {
             if (ramka.Length == 0) return 0;
-            if (ramka[0] != 0x02) return 0;
+            if (ramka[0] != STX) return 0;
             byte sum = 0;
 
             foreach (byte bajt in ramka)
             {
-                if (bajt == 0x02) { continue; }
+                if (bajt == STX) { continue; }
                 sum ^= bajt;
-                if (bajt == 0x03) { break; }
+                if (bajt == ETX) { break; }
             }
             return sum;
         }
@@ -407,19 +407,19 @@ namespace CommonDeviceCommunication.Terminals.PolCard
 
             if (ConnectionTcp != null)
             {
-                byte[] pakiet = (Komenda.Length + 2).ZamienNaBajty(2);
-                bajty.AddRange(pakiet);
-                bajty.Add(0x7C);
+                byte[] dlugosc = (Komenda.Length + 2).ZamienNaBajty(2);
+                bajty.AddRange(dlugosc);
+                bajty.Add(separator);
                 bajty.AddRange(System.Text.Encoding.UTF8.GetBytes(Komenda));
-                bajty.Add(0x7C);
+                bajty.Add(separator);
             }
             else
             {
-                bajty.Add(0x02); //STX
-                bajty.Add(0x7C); //separator
+                bajty.Add(STX);
+                bajty.Add(separator);
                 bajty.AddRange(System.Text.Encoding.UTF8.GetBytes(Komenda));
-                bajty.Add(0x7C); //separator
-                bajty.Add(0x03); //ETX
+                bajty.Add(separator);
+                bajty.Add(ETX);
                 byte lrc = ObliczLrc(bajty.ToArray());
                 bajty.Add(lrc);
             }
@@ -503,11 +503,11 @@ namespace CommonDeviceCommunication.Terminals.PolCard
 
         public override bool Connect()
         {
-            var korekta = false;
+            var polaczono = false;
             if (_deviceConnectionType == DeviceConnectionType.IP)
             {
-                korekta = ConnectTCP();
-                if (!korekta && (_ponowneLaczenie == null || _ponowneLaczenie.IsCompleted)) _ponowneLaczenie = Task.Run(() =>
+                polaczono = ConnectTCP();
+                if (!polaczono && (_ponowneLaczenie == null || _ponowneLaczenie.IsCompleted)) _ponowneLaczenie = Task.Run(() =>
                  {
                      Rozlacz();
                      ConnectionTcp?.Dispose();
@@ -520,10 +520,10 @@ namespace CommonDeviceCommunication.Terminals.PolCard
             }
             else if (_deviceConnectionType == DeviceConnectionType.COMPORT)
             {
-                korekta = ConnectCOM();
+                polaczono = ConnectCOM();
             }
 
-            if (!korekta)
+            if (!polaczono)
             {
                 _logger.LogWarning("Nie udało się połączyć się z urządzeniem");
                 return false;
@@ -557,7 +557,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                     {
                         if (ConnectionCom.IsOpen)
                         {
-                            ConnectionCom.Write(new byte[] { 0x10, 0x04 }, 0, 2);
+                            ConnectionCom.Write(new byte[] { DLE, EOT }, 0, 2);
                         }
                     }
                     catch
@@ -628,17 +628,17 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                     odczytano = ConnectionTcp.GetStream().Read(pakiet, 0, pakiet.Length);
 
                     int proby = 10;
-                    int odl = 0;
+                    int odczytaneTeraz = 0;
                     while (odczytano < proba && proby > 0)
                     {
                         proby--;
                         System.Threading.Thread.Sleep(20);
-                        var odczytLen = new byte[proba - odczytano];
-                        odl = ConnectionTcp.GetStream().Read(odczytLen, 0, odczytLen.Length);
-                        if (odl > 0)
+                        var reszta = new byte[proba - odczytano];
+                        odczytaneTeraz = ConnectionTcp.GetStream().Read(reszta, 0, reszta.Length);
+                        if (odczytaneTeraz > 0)
                         {
-                            Array.Copy(odczytLen, 0, pakiet, odczytano, odl);
-                            odczytano += odl;
+                            Array.Copy(reszta, 0, pakiet, odczytano, odczytaneTeraz);
+                            odczytano += odczytaneTeraz;
                         }
                     }
                     odczytywanie = SumaTabel(odczytywanie, pakiet, odczytano);
@@ -663,8 +663,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
             {
                 wynik = new List<byte>(odczytywanie.Take(odczytano));
             }
-            var daneDlaLogu = TekstDlaLogu(wynik);
-            _logger.LogInformation("Odebrano dane :" + daneDlaLogu);
+            _logger.LogInformation("Odebrano dane :" + TekstDlaLogu(wynik));
             return wynik.ToArray();
         }
 
@@ -736,9 +735,9 @@ namespace CommonDeviceCommunication.Terminals.PolCard
 
                 if (SplitedOnTags.ContainsKey("1A0C"))
                 {
-                    if (int.TryParse(SplitedOnTags["1A0C"], out int DczValue))
+                    if (int.TryParse(SplitedOnTags["1A0C"], out int dccKwota))
                     {
-                        RozkazDlaDrukarkiFiskalnej.DCC_KwotaWaluty = (0.01M * DczValue).ToString("f2");
+                        RozkazDlaDrukarkiFiskalnej.DCC_KwotaWaluty = (0.01M * dccKwota).ToString("f2");
                     }
                     else
                     {
@@ -772,9 +771,9 @@ namespace CommonDeviceCommunication.Terminals.PolCard
 
                 if (SplitedOnTags.ContainsKey("9F02"))
                 {
-                    if (int.TryParse(SplitedOnTags["9F02"], out int DczValue))
+                    if (int.TryParse(SplitedOnTags["9F02"], out int kwota))
                     {
-                        RozkazDlaDrukarkiFiskalnej.KwotaNaKarcie = 0.01M * DczValue;
+                        RozkazDlaDrukarkiFiskalnej.KwotaNaKarcie = 0.01M * kwota;
                         RozkazDlaDrukarkiFiskalnej.KwotaTransakcji = RozkazDlaDrukarkiFiskalnej.KwotaNaKarcie.ToString("f2");
                     }
                     else
@@ -1014,11 +1013,11 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                 RozkazDlaDrukarkiFiskalnej.Linijki.Add(new RozkazDFLinijka { NazwaTowaruBezNormalizacji = "OD RACH.:" + min.ToString() + " DO RACH.:" + max.ToString() });
             }
 
-            foreach (var piszX in obroty.Keys)
+            foreach (var typTransakcji in obroty.Keys)
             {
-                if (obroty.TryGetValue(piszX, out obrot))
+                if (obroty.TryGetValue(typTransakcji, out obrot))
                 {
-                    RozkazDlaDrukarkiFiskalnej.Linijki.Add(new RozkazDFLinijka { NazwaTowaruBezNormalizacji = piszX + " :[" + obrot.Ilosc.ToString() + "] " + obrot.Kwota.ToString("F2") });
+                    RozkazDlaDrukarkiFiskalnej.Linijki.Add(new RozkazDFLinijka { NazwaTowaruBezNormalizacji = typTransakcji + " :[" + obrot.Ilosc.ToString() + "] " + obrot.Kwota.ToString("F2") });
                 };
 
             }
@@ -1052,14 +1051,14 @@ namespace CommonDeviceCommunication.Terminals.PolCard
             {
                 if (Connect())
                 {
-                    var kodWaluty = "00";
+                    var rodzajTransakcji = "00";
 
                     _amount = Math.Abs(amount * 100).ZaokraglijDoInt().ToString().Trim().PadLeft(12, '0');
 
                     WyslijHello();
                     Thread.Sleep(100);
 
-                    var tresTransakcji = string.Format("2811111|{0}|0|{1}|||||PLN|0||||0||{2}|||{3}||||||||||||||||{4}", kodWaluty, _amount, "0", _userId, "");
+                    var tresTransakcji = string.Format("2811111|{0}|0|{1}|||||PLN|0||||0||{2}|||{3}||||||||||||||||{4}", rodzajTransakcji, _amount, "0", _userId, "");
                     var daneDoWyslania = UtworzKomende(tresTransakcji);
                     Send(daneDoWyslania);
                     OdczytTransakcji(false, false, amount);
@@ -1137,11 +1136,11 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                 this.WyslijHello();
                 Thread.Sleep(100);
 
-                var kodWaluty = "00";
+                var rodzajTransakcji = "00";
                 string polecenie = "1";
                 string storno = Math.Abs(amount * 100).ZaokraglijDoInt().ToString().Trim().PadLeft(12, '0');
                 string tresTransakcji = string.Format("2811111|{0}|0|{1}|||||PLN|0||||0||{2}|||{3}||||||||||||||||{4}", new object[] {
-                    kodWaluty,
+                    rodzajTransakcji,
                     storno,
                     polecenie,
                     _userId,
@@ -1177,8 +1176,8 @@ namespace CommonDeviceCommunication.Terminals.PolCard
             {
                 Connect();
 
-                var kodWaluty = "20";
-                var rodzajTransakcji = "0";
+                var rodzajTransakcji = "20";
+                var polecenie = "0";
 
                 _amount = Math.Abs(amount * 100).ZaokraglijDoInt().ToString().Trim().PadLeft(12, '0');
 
@@ -1186,7 +1185,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                 WyslijHello();
                 Thread.Sleep(100);
 
-                var tresTransakcji = string.Format("2811111|{0}|0|{1}|||||PLN|0||||0||{2}|||{3}||||||||||||||||{4}", kodWaluty, _amount, rodzajTransakcji, _userId, "");
+                var tresTransakcji = string.Format("2811111|{0}|0|{1}|||||PLN|0||||0||{2}|||{3}||||||||||||||||{4}", rodzajTransakcji, _amount, polecenie, _userId, "");
                 var daneDoWyslania = UtworzKomende(tresTransakcji);
                 Send(daneDoWyslania);
                 OdczytTransakcji(true, false, amount);
@@ -1424,24 +1423,24 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                 if (ConnectionCom != null)
                 {
                     List<byte> doKontroliBytow = new List<byte>();
-                    for (int proba = 0; proba < daneDoOceny.Length; proba++)
+                    for (int i = 0; i < daneDoOceny.Length; i++)
                     {
-                        if (daneDoOceny[proba] == 0x02)
+                        if (daneDoOceny[i] == STX)
                         {
                             doKontroliBytow.Clear();
                         }
-                        doKontroliBytow.Add(daneDoOceny[proba]);
-                        if (daneDoOceny[proba] == 0x03)
+                        doKontroliBytow.Add(daneDoOceny[i]);
+                        if (daneDoOceny[i] == ETX)
                         {
-                            var decimalCalcByte = ObliczLrc(doKontroliBytow.ToArray());
-                            if (decimalCalcByte == daneDoOceny.ElementAtOrDefault(proba + 1))
+                            var lrc = ObliczLrc(doKontroliBytow.ToArray());
+                            if (lrc == daneDoOceny.ElementAtOrDefault(i + 1))
                             {
-                                Send(new byte[] { 0x06 }); //to odbiera dane
+                                Send(new byte[] { ACK }); //to odbiera dane
                                 ileProbROceny = 0;
                             }
                             else
                             {
-                                Send(new byte[] { 0x15 });
+                                Send(new byte[] { NAK });
                                 ileProbROceny++;
                                 if (ileProbROceny >= 3)
                                 {
@@ -1449,7 +1448,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
                                     throw new Exception("Przekroczono limit prób potwierdzenia odbioru pakietu");
                                 }
                             }
-                            proba++;
+                            i++;
                             doKontroliBytow.Clear();
                             continue;
                         }
@@ -1641,7 +1640,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
 
                 }
 
-                if (daneDoOceny.Contains((byte)0x10) && daneDoOceny.Contains((byte)0x04)) break;
+                if (daneDoOceny.Contains(DLE) && daneDoOceny.Contains(EOT)) break;
             }
             _logger.LogInformation("terminal zerwał połączenie");
             OnResponseFromTerminal.Invoke(this, TerminalResponseStatus.Abort);

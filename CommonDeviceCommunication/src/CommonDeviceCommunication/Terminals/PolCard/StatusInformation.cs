@@ -27,11 +27,11 @@ namespace CommonDeviceCommunication.Terminals.PolCard
 			DCC_Course = keyValuePairs.GetValueOrDefault("1A0A");
 			ATC = keyValuePairs.GetValueOrDefault("9F36");
 			DCC_Currency = keyValuePairs.GetValueOrDefault("1A0B");
-			int commissionResult;
-			if (keyValuePairs.ContainsKey("1A0C") && int.TryParse(keyValuePairs["1A0C"], out commissionResult))
+			int dccAmount;
+			if (keyValuePairs.ContainsKey("1A0C") && int.TryParse(keyValuePairs["1A0C"], out dccAmount))
 			{
-				var commissionDecimal = 1.0m * commissionResult / 100;
-				DCC_CurrencyAmount = commissionDecimal.ToString("f2");
+				var dccAmountDecimal = 1.0m * dccAmount / 100;
+				DCC_CurrencyAmount = dccAmountDecimal.ToString("f2");
 			}
 			else
 			{
@@ -49,8 +49,7 @@ namespace CommonDeviceCommunication.Terminals.PolCard
 			if (keyValuePairs.ContainsKey("9F02") && int.TryParse(keyValuePairs["9F02"], out int transactionValue))
 			{
 				CardDebit = 1.0m * transactionValue / 100;
-				var transactionValueDecimal = CardDebit;
-				TransactionAmount = transactionValueDecimal.ToString("f2");
+				TransactionAmount = CardDebit.ToString("f2");
 			}
 			else
 			{
