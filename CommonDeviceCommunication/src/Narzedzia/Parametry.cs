@@ -297,7 +297,7 @@ namespace Narzedzia
 
         private static bool m_czyZdefiniowanoZasobySPA = false;
         private static bool m_czyZdefiniowanoZasobyHotelowe = false;
-        private static byte m_PAR_SAUIDZewnetrznySystemHotelowyDlaSPA = (byte)0;
+        private static byte m_PAR_SAUIDZewnetrznySystemHotelowyDlaSPA = 0;
         private static int m_PAR_KONIDWzorKontrahentaZewnetrznegoHotelu = 0;
         private static bool m_bPAR_CzyBilansowacDokumentKOPrzyZapisie = false;
         private static byte m_byPAR_SposobDzialaniaPrzyBrakuSalda = 1;
@@ -5385,9 +5385,9 @@ namespace Narzedzia
             set
             {
                 m_RodzajWysylkiNaPokoj = value;
-                if (m_RodzajWysylkiNaPokoj == (byte)0)
+                if (m_RodzajWysylkiNaPokoj == 0)
                 {
-                    m_RodzajWysylkiNaPokoj = (byte)1;
+                    m_RodzajWysylkiNaPokoj = 1;
                 }
             }
         }

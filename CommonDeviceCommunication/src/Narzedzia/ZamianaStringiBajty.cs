@@ -101,10 +101,10 @@ namespace Narzedzia
             if (Math.IEEERemainder(Input.Length, 2) != 0)//gdy liczba znaków jest nieparzysta to na pewno coś nie tak
                 return null;
 
-            int TwojaStara = Input.Length / 2;
-            byte[] t = new byte[TwojaStara];
+            int IloscBajtow = Input.Length / 2;
+            byte[] t = new byte[IloscBajtow];
             int a = 0;
-            for (int x = 0; x < TwojaStara; x++)
+            for (int x = 0; x < IloscBajtow; x++)
             {
                 t[x] = Hex2Byte(Input.Substring(a, 2));
                 a += 2;

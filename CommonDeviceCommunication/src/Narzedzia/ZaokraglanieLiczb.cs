@@ -41,7 +41,7 @@ namespace Narzedzia
 
         public static int ZaokraglijDoIntFloat(float liczba)
         {
-            return (int)Math.Round((double)liczba, 0, Parametry.RodzajZaokraglania);
+            return (int)Math.Round(liczba, 0, Parametry.RodzajZaokraglania);
         }
 
 

@@ -484,7 +484,7 @@ namespace CommonDeviceCommunication.CardReader
                 return new byte[0];
 
             byte[] inStream = new byte[m_tcpClient.ReceiveBufferSize];
-            int iOdczytano = m_networkStream.Read(inStream, 0, (int)m_tcpClient.ReceiveBufferSize);
+            int iOdczytano = m_networkStream.Read(inStream, 0, m_tcpClient.ReceiveBufferSize);
             if (iOdczytano == 0)
                 return new byte[0];
 

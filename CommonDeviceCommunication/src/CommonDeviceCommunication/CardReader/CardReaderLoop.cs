@@ -66,7 +66,7 @@ namespace CommonDeviceCommunication.CardReader
             AbstractRSACardReader czytnik;
             byte[] OdczytCzytnika = new byte[0];
             byte[] Poprzedni = new byte[0];
-            DateTime OstatniaDobaOtzytu = DateTime.Now;
+            DateTime OstatniCzasOdczytu = DateTime.Now;
 
             switch (_cardReaderType)
             {
@@ -107,12 +107,12 @@ namespace CommonDeviceCommunication.CardReader
                     }
                     if (OdczytCzytnika.Length != 0)
                     {
-                        if (OdczytCzytnika.SequenceEqual(Poprzedni) && (DateTime.Now.AddSeconds(-czytnik._Opoznienie) <= OstatniaDobaOtzytu))
+                        if (OdczytCzytnika.SequenceEqual(Poprzedni) && (DateTime.Now.AddSeconds(-czytnik._Opoznienie) <= OstatniCzasOdczytu))
                         {
                         }
                         else
                         {
-                            OstatniaDobaOtzytu = DateTime.Now;
+                            OstatniCzasOdczytu = DateTime.Now;
                             Poprzedni = OdczytCzytnika;
                             if (_onOdebranoCzytnikRS != null)
                             {

@@ -49,11 +49,11 @@ namespace CommonDeviceCommunication.LockCoder
         }
         #endregion
 
-        static void PoleceniaKoderow(string isObslugaKoderowPause)
+        static void PoleceniaKoderow(string przerwa)
         {
             LockBase Lock = null;
             
-            if (global::Narzedzia.Parametry.ZATID == 23 && CommonDeviceCommunication.Locks.ZamekCISA.Instance.CzyMaster)
+            if (global::Narzedzia.Parametry.ZATID == (byte)EnumRodzajZamka.CISA && CommonDeviceCommunication.Locks.ZamekCISA.Instance.CzyMaster)
             {
                 Lock = CommonDeviceCommunication.Locks.ZamekCISA.Instance;
             }
@@ -62,10 +62,9 @@ namespace CommonDeviceCommunication.LockCoder
 
             Loguj("Thread successfully started");
 
-            string Param = isObslugaKoderowPause;
-            if (!string.IsNullOrEmpty(Param))
+            if (!string.IsNullOrEmpty(przerwa))
             {
-                if (Int32.TryParse(Param, out Int32 obslugaKoderowPause))
+                if (Int32.TryParse(przerwa, out Int32 obslugaKoderowPause))
                     Pause = obslugaKoderowPause;
             }
 
@@ -77,7 +76,7 @@ namespace CommonDeviceCommunication.LockCoder
 
                 #region Tu podłączamy się pod służbowe polecenie
 
-                if (global::Narzedzia.Parametry.ZATID == 23)
+                if (global::Narzedzia.Parametry.ZATID == (byte)EnumRodzajZamka.CISA)
                 {
                     throw new NotImplementedException();
                 }
@@ -91,8 +90,8 @@ namespace CommonDeviceCommunication.LockCoder
         /// <summary>
         /// Uruchamia nowy wątek
         /// </summary>
-        /// <param name="isObslugaKoderowPause">Przerwa między kolejnymi przebiegami w milisekundach</param>
-        public static void Start(string isObslugaKoderowPause)
+        /// <param name="przerwa">Przerwa między kolejnymi przebiegami w milisekundach</param>
+        public static void Start(string przerwa)
         {
             if (Watek != null && Watek.IsAlive)
                 return;
@@ -100,7 +99,7 @@ namespace CommonDeviceCommunication.LockCoder
             if (global::Narzedzia.Parametry.ZATID == 0)
                 return;
 
-            if (!new byte[] { 23 }.Contains(global::Narzedzia.Parametry.ZATID))
+            if (!new byte[] { (byte)EnumRodzajZamka.CISA }.Contains(global::Narzedzia.Parametry.ZATID))
                 return;
 
             CzyStop = false;
@@ -109,7 +108,7 @@ namespace CommonDeviceCommunication.LockCoder
             {
                 try
                 {
-                    PoleceniaKoderow(isObslugaKoderowPause);
+                    PoleceniaKoderow(przerwa);
                 }
                 catch (Exception ex)
                 {
@@ -164,15 +163,15 @@ namespace CommonDeviceCommunication.LockCoder
 
             if (string.IsNullOrEmpty(StringPolaczenia)) return;
 
-            string[] Cudo = StringPolaczenia.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] Elementy = StringPolaczenia.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             try
             {
-                NazwaPortu = Cudo[0].Trim().ToUpper();
-                Predkosc = Int32.Parse(Cudo[1]);
-                DataBity = Int32.Parse(Cudo[2]);
-                string pr = Enum.GetNames(typeof(Parity)).First(x => x.First() == Cudo[3].First());
+                NazwaPortu = Elementy[0].Trim().ToUpper();
+                Predkosc = Int32.Parse(Elementy[1]);
+                DataBity = Int32.Parse(Elementy[2]);
+                string pr = Enum.GetNames(typeof(Parity)).First(x => x.First() == Elementy[3].First());
                 Parzystosc = (Parity)Enum.Parse(typeof(Parity), pr);
-                switch (Cudo[4])
+                switch (Elementy[4])
                 {
                     case "1":
                         StopBity = StopBits.One;

@@ -30,7 +30,7 @@ namespace CommonDeviceCommunication.Locks
         public HttpStatusCode WynikOperacjiHTTP = HttpStatusCode.BadRequest;
 
         private DateTime PoczatekSwiata = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        private string m_iPlikLogu = string.Empty;
+        private string m_strPlikLogu = string.Empty;
         private string m_strNumerZapisuDoLogu = string.Empty;
         public string NumerKarty = string.Empty;
         protected string m_strNazwaSerwera = "";
@@ -198,7 +198,7 @@ namespace CommonDeviceCommunication.Locks
                 Nazwa1 = NazwaPlikuLogu(i);
                 if (File.Exists(Nazwa1)) File.Delete(Nazwa1);
             }
-            m_iPlikLogu = NazwaPlikuLogu(DateTime.Today);
+            m_strPlikLogu = NazwaPlikuLogu(DateTime.Today);
         }
 
         /// <summary>
@@ -209,18 +209,18 @@ namespace CommonDeviceCommunication.Locks
         {
             lock (m_strNumerZapisuDoLogu)
             {
-                if (m_iPlikLogu.Length == 0) UstawPlikLogu();
-                StreamWriter SWSW = null;
-                for (int i = 5; SWSW == null && i > 0; i--)
+                if (m_strPlikLogu.Length == 0) UstawPlikLogu();
+                StreamWriter swLog = null;
+                for (int i = 5; swLog == null && i > 0; i--)
                 {
-                    try { SWSW = new StreamWriter(m_iPlikLogu, true); }
-                    catch (Exception e) { SWSW = null; Thread.Sleep(250); }
+                    try { swLog = new StreamWriter(m_strPlikLogu, true); }
+                    catch (Exception e) { swLog = null; Thread.Sleep(250); }
                 }
-                if (SWSW == null) return;
+                if (swLog == null) return;
                 try
                 {
-                    SWSW.WriteLine(DateTime.Now.ToString("dd-MM HH:mm:ss.fff") + " -> " + Komunikat);
-                    SWSW.Close();
+                    swLog.WriteLine(DateTime.Now.ToString("dd-MM HH:mm:ss.fff") + " -> " + Komunikat);
+                    swLog.Close();
                 }
                 catch (Exception e) { }
             }
@@ -270,7 +270,7 @@ namespace CommonDeviceCommunication.Locks
         /// <summary>
         /// Czas oczekiwania na odpowiedź w metodzie OdczytajOdpowiedzTCP
         /// </summary>
-        protected virtual int m_iOpoznienieOdczytuTCP
+        protected virtual int OpoznienieOdczytuTCP
         {
             get { return 500; }
         }
@@ -323,7 +323,7 @@ namespace CommonDeviceCommunication.Locks
 
         protected byte[] OdczytajOdpowiedzTCP(int IloscZnakow)
         {
-            Thread.Sleep(m_iOpoznienieOdczytuTCP);
+            Thread.Sleep(OpoznienieOdczytuTCP);
             if (!PolaczZSerwerem()) return new byte[0];
             int i = IloscPetliTCP;
             while (i > 0 && (!StrumienSieciowy.DataAvailable)) { Thread.Sleep(100); i--; }
@@ -586,7 +586,7 @@ namespace CommonDeviceCommunication.Locks
         public string PrzekodujKarte(string Wejscie)
         {
             long Nowy = 0;
-            long Pier = 1;
+            long Mnoznik = 1;
             switch (TypPrzekodowaniaKarty)
             {
                 case (byte)TYPPRZEKODOWANIAKARTY.HEXnaDEC:
@@ -622,8 +622,8 @@ namespace CommonDeviceCommunication.Locks
                      
                         for (int i = CoPrzerobic-1; i >= 0; i--)
                            {
-                            Nowy += tab_bySource[i] * Pier;
-                            Pier *= 256;
+                            Nowy += tab_bySource[i] * Mnoznik;
+                            Mnoznik *= 256;
                         }
 
                         Wejscie = Nowy.ToString();
