@@ -154,8 +154,8 @@ namespace ApplicationCommon.InstallHelper
         {
             try
             {
-                var version = await GetLastVersionDirectory();
-                if (version.Key > currentVersion)
+                var lastVersionDirectory = await GetLastVersionDirectory();
+                if (lastVersionDirectory.Key > currentVersion)
                     return true;
                 else
                     return false;
@@ -222,7 +222,7 @@ namespace ApplicationCommon.InstallHelper
                     var html =  await httpClient.GetStringAsync(_androidInstallerHost);
                     var matches = Regex.Matches(html, @">(com\.zaltaren\.hotelOnlineStarter-Signed-(\d+)\.apk)<");
 
-                    var versionedApks = matches.Cast<Match>()
+                    var latestApk = matches.Cast<Match>()
                                                .Select(match => new
                                                {
                                                    FileName = match.Groups[1].Value,
@@ -231,7 +231,7 @@ namespace ApplicationCommon.InstallHelper
                                                .OrderByDescending(x => x.Version)
                                                .FirstOrDefault();
 
-                    var fileName = versionedApks?.FileName;
+                    var fileName = latestApk?.FileName;
                     if (!string.IsNullOrEmpty(fileName))
                     {
                         return fileName;

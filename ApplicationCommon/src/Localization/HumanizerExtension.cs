@@ -76,9 +76,7 @@ namespace ApplicationCommon.Localization
     {
         public static string GetString(Translations.Translations translation)
         {         
-            var str = translation.ToString();
-            var ret= str.Transform(CustomTransform.CutPrefix).Transform(CustomTransform.MakeParameters).Humanize().Transform(CustomTransform.CustomSymbols);
-            return ret;
+            return translation.ToString().Transform(CustomTransform.CutPrefix).Transform(CustomTransform.MakeParameters).Humanize().Transform(CustomTransform.CustomSymbols);
         }
     }
 }

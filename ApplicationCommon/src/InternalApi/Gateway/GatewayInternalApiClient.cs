@@ -188,8 +188,7 @@ namespace ApplicationCommon.InternalApi.Gateway
             HttpResponseMessage response = await httpClient.PostAsync(url, content);
             if (response.IsSuccessStatusCode)
             {
-                ClientData? data = JsonConvert.DeserializeObject<ClientData?>(await response.Content.ReadAsStringAsync());
-                return data;
+                return JsonConvert.DeserializeObject<ClientData?>(await response.Content.ReadAsStringAsync());
             }
             return null;
         }
@@ -201,8 +200,8 @@ namespace ApplicationCommon.InternalApi.Gateway
             HttpResponseMessage response = await httpClient.PostAsync(url, content);
             if (response.IsSuccessStatusCode)
             {
-                var s = await response.Content.ReadAsStringAsync();
-                _logger.Error(string.Format("{0}api/InternalApi/BookingOnlineSendAppBuildCommand return response: {1}", httpClient.BaseAddress, s));
+                var responseText = await response.Content.ReadAsStringAsync();
+                _logger.Error(string.Format("{0}api/InternalApi/BookingOnlineSendAppBuildCommand return response: {1}", httpClient.BaseAddress, responseText));
                 return true;
             }
             return false;

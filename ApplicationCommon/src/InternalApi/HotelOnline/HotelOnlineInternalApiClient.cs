@@ -25,10 +25,10 @@ public class HotelOnlineInternalApiClient : InternalApiClient
 
     public void UpdateClientApiToken()
     {
-        if (httpClient.DefaultRequestHeaders.Contains("API_CLIENT_TOKEN"))
-            httpClient.DefaultRequestHeaders.Remove("API_CLIENT_TOKEN");
+        if (httpClient.DefaultRequestHeaders.Contains(DefaultHeaders.ApiClientToken))
+            httpClient.DefaultRequestHeaders.Remove(DefaultHeaders.ApiClientToken);
 
-        httpClient.DefaultRequestHeaders.Add("API_CLIENT_TOKEN", _hotelOnlineInternalApiSettings.Token);
+        httpClient.DefaultRequestHeaders.Add(DefaultHeaders.ApiClientToken, _hotelOnlineInternalApiSettings.Token);
     }
 
     public async Task<ApplicationCommon.StarterConfiguration.StarterConfiguration> GetStarterConfigurationAsync(string apiClientToken, string positionToken)
@@ -101,9 +101,8 @@ public class HotelOnlineInternalApiClient : InternalApiClient
     {
         try
         {
-            var afterNoon = DateTime.Now.Date.AddDays(1);
-            var afterNoonDate = afterNoon.Date;
-            var content = new StringContent(string.Format("dateTime={0:yyyy-MM-dd HH:mm}", afterNoonDate), Encoding.UTF8, "application/x-www-form-urlencoded");
+            var tomorrow = DateTime.Now.Date.AddDays(1);
+            var content = new StringContent(string.Format("dateTime={0:yyyy-MM-dd HH:mm}", tomorrow), Encoding.UTF8, "application/x-www-form-urlencoded");
             var response = await httpClient.PostAsync(_hotelOnlineInternalApiSettings.Address + "api/ExternalApi/GetVatRates", content);
             response.EnsureSuccessStatusCode();
 
