@@ -181,8 +181,7 @@ public class LoginPage : ContentPage
 
         if (OperatingSystem.IsWindows())
         {
-            Entry naitiveEntry = _userEmailEntry;
-            naitiveEntry.HandlerChanged += (s, e) =>
+            _userEmailEntry.HandlerChanged += (s, e) =>
             {
                 var nativeView = _userEmailEntry.Handler.PlatformView as Microsoft.UI.Xaml.Controls.TextBox;
 
@@ -226,11 +225,11 @@ public class LoginPage : ContentPage
 
         _loginButton.Clicked += OnLoginButtonClicked;
 
-        string _themeLabelPath = ResourceAccessor.GetResourcePathKey(ResourceKeys.Backgrounds.Label);
+        string themeLabelPath = ResourceAccessor.GetResourcePathKey(ResourceKeys.Backgrounds.Label);
 
         Label lbl = new Label();
-        lbl.SetAppTheme(Label.TextColorProperty, (Color)Application.Current.Resources[_themeLabelPath + "-Light"],
-                                                 (Color)Application.Current.Resources[_themeLabelPath + "-Dark"]);
+        lbl.SetAppTheme(Label.TextColorProperty, (Color)Application.Current.Resources[themeLabelPath + "-Light"],
+                                                 (Color)Application.Current.Resources[themeLabelPath + "-Dark"]);
 
         // Ustawianie ramki z cieniem
         var loginFrame = new Border

@@ -21,9 +21,9 @@ public class MainActivity : MauiAppCompatActivity
 			WebView.SetWebContentsDebuggingEnabled(true); // debug builds only: it opens the web content to a debugger
 #endif
 			WindowCompat.SetDecorFitsSystemWindows(Window, false);
-			var world = new WindowInsetsControllerCompat(Window, Window.DecorView);
-			world.Hide(WindowInsetsCompat.Type.SystemBars());
-			world.SystemBarsBehavior = 2;
+			var windowInsetsController = new WindowInsetsControllerCompat(Window, Window.DecorView);
+			windowInsetsController.Hide(WindowInsetsCompat.Type.SystemBars());
+			windowInsetsController.SystemBarsBehavior = 2;
 		}
 	}
 }

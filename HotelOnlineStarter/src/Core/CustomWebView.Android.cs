@@ -91,14 +91,14 @@ internal class CustomWebViewClient : WebViewClient
 			cookieMgr.SetCookie(uri.Host, cookieValue);
 			_parentView.firstRequested = true;
 		}
-		var navigatedEventArgs = new WebNavigatingEventArgs(WebNavigationEvent.Refresh, null, url);
-		_parentView.OnShouldOverrideUrlLoading(navigatedEventArgs);
+		var navigatingEventArgs = new WebNavigatingEventArgs(WebNavigationEvent.Refresh, null, url);
+		_parentView.OnShouldOverrideUrlLoading(navigatingEventArgs);
 		return false;
 	}
 
 	public override bool ShouldOverrideUrlLoading(WebView view, IWebResourceRequest request)
 	{
-		var context = request.Url.ToString();
+		var url = request.Url.ToString();
 		if (!_parentView.firstRequested)
 		{
 			var currCulture = MauiProgram.GetProgramCulture();
@@ -109,13 +109,13 @@ internal class CustomWebViewClient : WebViewClient
 			_parentView.firstRequested = true;
 		}
 
-		var navigatedEventArgs = new WebNavigatingEventArgs(WebNavigationEvent.Refresh, null, context);
+		var navigatingEventArgs = new WebNavigatingEventArgs(WebNavigationEvent.Refresh, null, url);
 		if (request.Url.Host != null && request.Url.Host.Contains("runcsharp"))
 		{
-			_parentView.OnShouldOverrideUrlLoading(navigatedEventArgs);
+			_parentView.OnShouldOverrideUrlLoading(navigatingEventArgs);
 			return true;
 		}
-		_parentView.OnShouldOverrideUrlLoading(navigatedEventArgs);
+		_parentView.OnShouldOverrideUrlLoading(navigatingEventArgs);
 		return false;
 	}
 }

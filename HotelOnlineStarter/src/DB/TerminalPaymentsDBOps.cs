@@ -38,9 +38,7 @@ namespace HotelOnlineStarter.DB
 
         internal bool IsReversePossible(string transactionId)
         {
-            var payment = GetAll<StoredPayment>().Where(x => x.TransactionId == transactionId).Any();
-
-            return payment;
+            return GetAll<StoredPayment>().Where(x => x.TransactionId == transactionId).Any();
         }
 
         internal bool Create(StoredPayment item)
@@ -49,9 +47,9 @@ namespace HotelOnlineStarter.DB
             {
                 using (var db = new LiteDatabase(GetliteDbConnectionString()))
                 {
-                    var usersCol = db.GetCollection<StoredPayment>();
+                    var paymentsCol = db.GetCollection<StoredPayment>();
 
-                    usersCol.Insert(item);
+                    paymentsCol.Insert(item);
 
                     db.Commit();
 
@@ -101,11 +99,11 @@ namespace HotelOnlineStarter.DB
                                     .Select(record => record.Id)
                                     .ToList();
 
-                    var columnCount = db.GetCollection<StoredPayment>().DeleteMany(record => !idsToExclude.Contains(record.Id));
+                    var deletedCount = db.GetCollection<StoredPayment>().DeleteMany(record => !idsToExclude.Contains(record.Id));
 
                     db.Commit();
 
-                    return columnCount>0;
+                    return deletedCount>0;
                 }
             }
             catch (Exception _)

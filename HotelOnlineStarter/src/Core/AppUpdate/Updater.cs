@@ -18,8 +18,7 @@ public class Updater
     {
         get
         {
-            var fileName = "AppUpdate.msix";
-            return Path.Combine(DirectoryPath, fileName);
+            return Path.Combine(DirectoryPath, "AppUpdate.msix");
         }
     }
     

@@ -47,8 +47,8 @@ namespace HotelOnlineStarter.Core.CardReader
                 
                 for (int i = 0; i < RepeatCount; i++)
                 {
-                    var testTime = System.DateTime.Now;
-                    while (_isSuccess == null && string.IsNullOrEmpty(_data) && (System.DateTime.Now.Subtract(testTime).Ticks) < TimeOutInSeconds * 10000000)
+                    var startTime = System.DateTime.Now;
+                    while (_isSuccess == null && string.IsNullOrEmpty(_data) && (System.DateTime.Now.Subtract(startTime).Ticks) < TimeOutInSeconds * 10000000)
                     {
 
 

@@ -112,18 +112,14 @@ namespace HotelOnlineStarter.Core.Localization
         {
             var remoteLastTimestamp = await getRemoteLastTimestamp(SynchronizableTableNames.TranslationLanguage);
 
-            var update = lastTimeStampTranslationsLanguages < remoteLastTimestamp;
-
-            return update;
+            return lastTimeStampTranslationsLanguages < remoteLastTimestamp;
         }
 
         public async Task<bool> TranslationsTextsShouldBeUpdated()
         {
             var remoteLastTimestamp = await getRemoteLastTimestamp(SynchronizableTableNames.TranslatedText);
 
-            var update = lastTimeStampTranslationsTexts < remoteLastTimestamp;
-
-            return update;
+            return lastTimeStampTranslationsTexts < remoteLastTimestamp;
         }
 
         public string GetTranslationJS(string TwoLetterISOLanguageName)

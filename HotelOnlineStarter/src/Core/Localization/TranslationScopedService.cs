@@ -32,7 +32,7 @@ namespace HotelOnlineStarter.Core.Localization
             _synchronizationService?.Synchronize();
         }
 
-        public static bool SetCulture(System.Globalization.CultureInfo cultureInfo, ITranslationScopedService _translationScopedService, NLog.ILogger _logger)
+        public static bool SetCulture(System.Globalization.CultureInfo cultureInfo, ITranslationScopedService translationScopedService, NLog.ILogger logger)
         {
             try
             {
@@ -40,7 +40,7 @@ namespace HotelOnlineStarter.Core.Localization
 
                 if (LanguagesTranslationsStore.LanguageTranslations.ContainsKey(twoLetterIsoLanguageNamee))
                 {
-                    _translationScopedService.Culture = LanguagesTranslationsStore.LanguageTranslations[twoLetterIsoLanguageNamee];
+                    translationScopedService.Culture = LanguagesTranslationsStore.LanguageTranslations[twoLetterIsoLanguageNamee];
                     MauiProgram.ChangeProgramCulture(cultureInfo);
                 }
                 else
@@ -63,7 +63,7 @@ namespace HotelOnlineStarter.Core.Localization
                         return false;
                     }
 
-                    _translationScopedService.Culture = LanguagesTranslationsStore.LanguageTranslations[firstKey];
+                    translationScopedService.Culture = LanguagesTranslationsStore.LanguageTranslations[firstKey];
 
                     MainPage.Messages.LanguageNotStored(Microsoft.Maui.Controls.Application.Current.MainPage);
                     MauiProgram.ChangeProgramCulture(System.Globalization.CultureInfo.GetCultureInfo(firstKey));
@@ -75,7 +75,7 @@ namespace HotelOnlineStarter.Core.Localization
             }
             catch (System.Exception ex)
             {
-                _logger.Error(ex);
+                logger.Error(ex);
 
                 return false;
             }

@@ -37,8 +37,7 @@ namespace HotelOnlineStarter.Core.Printer
                 var printRange = e.PageSettings.PrinterSettings.PrintRange;
                 var fromPage = e.PageSettings.PrinterSettings.FromPage;
                 var toPage = e.PageSettings.PrinterSettings.ToPage;
-                var gg = base.OnStartPage(document, e);
-                return gg;
+                return base.OnStartPage(document, e);
             }
             catch (Exception ex)
             {

@@ -64,19 +64,19 @@ namespace HotelOnlineStarter.Core.Printer
                         HttpOnly = cookie.IsHttpOnly
                     });
                 }
-                using HttpClient _httpClient = new HttpClient(handler)
+                using HttpClient httpClient = new HttpClient(handler)
                 {
                     BaseAddress = baseUrl,
                 };
-                using var response = await _httpClient.GetAsync(path);
+                using var response = await httpClient.GetAsync(path);
 
 
                 if (response.IsSuccessStatusCode)
                 {
                     using var stream = await response.Content.ReadAsStreamAsync();
                     var doc = new PdfDocument(stream);
-                    int pageToPrint = doc.Pages.Count;
-                    for (int i = 0; i < pageToPrint; i++)
+                    int pageCount = doc.Pages.Count;
+                    for (int i = 0; i < pageCount; i++)
                     {
                         var pageIndex = i + 1;
                         var   printerSettings = new PdfPrintSettings()

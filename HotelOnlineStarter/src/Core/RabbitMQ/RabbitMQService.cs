@@ -80,8 +80,8 @@ public class RabbitMQService
 
         _logger.Info($"Start RabbitMQ");
 
-        var factory = await _rabbitMqConnectionProvider.GetConnectionAsync();
-        _channel = factory.CreateModel();
+        var connection = await _rabbitMqConnectionProvider.GetConnectionAsync();
+        _channel = connection.CreateModel();
 
         _channel.QueueDeclare(chanelName, true, false, false);
         _channel.BasicQos(0, 1, false);
