@@ -46,16 +46,16 @@ namespace RabbitMQCommunication.Common
         public string? ComposeTerminalReplyQueueName() => composeTerminalReplyQueueName(composeQueueName(_clientToken, _positionToken));
         
 
-        public bool DecomposeQueueName(string queueName, out string? localToken, out string? posToken)
+        public bool DecomposeQueueName(string queueName, out string? clientToken, out string? posToken)
         {
-            localToken = null;
+            clientToken = null;
             posToken = null;
             string[] arr = queueName.Split("_");
             
             if (arr.Length < 2)
                 return false;
 
-            localToken = arr[0];
+            clientToken = arr[0];
             posToken = arr[1];
 
             return true;

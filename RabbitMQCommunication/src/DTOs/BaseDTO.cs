@@ -16,9 +16,9 @@ namespace RabbitMQCommunication.DTOs
             Data = data;
         }
 
-        public BaseDTO(BaseDTO cardReaderDTO)
+        public BaseDTO(BaseDTO other)
         {
-            Data = cardReaderDTO.Data;
+            Data = other.Data;
         }
     }    
 }
