@@ -1,4 +1,4 @@
-// Card reader stand-in: answers on a serial port as a NETRONIX reader does for CardReaderLoop (001 CardReader/NETRONIX):
+// Card reader stand-in: answers on a serial port as a NETRONIX reader does for CardReaderLoop (CommonDeviceCommunication CardReader/NETRONIX):
 // 01 05 80 .. -> 5-byte status; the 16-byte frame 01 10 10 .. -> a 16-byte frame when a card lies on the reader,
 // else a 5-byte status; 01 05 94 .. -> the card's bytes (ASCII of the card number). A PAC-DUG reader just writes the
 // card's bytes when a card is presented.
