@@ -10,7 +10,7 @@ using Xunit;
 namespace HotelOnline.Tests;
 
 /// <summary>
-///     004's RabbitMqCommandHelper against the broker in appsettings.json (127.0.0.1, guest), with the test as the desk:
+///     RabbitMQCommunication's RabbitMqCommandHelper against the broker in appsettings.json (127.0.0.1, guest), with the test as the desk:
 ///     it takes the commands from the desk's queue itself.
 /// </summary>
 public sealed class RabbitMqCommandHelperTests : IDisposable

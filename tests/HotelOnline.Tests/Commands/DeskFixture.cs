@@ -14,7 +14,7 @@ using Xunit;
 namespace HotelOnline.Tests.Commands;
 
 /// <summary>
-///     The HotelOnline server's side: 004's RabbitMqCommandHelper, sending to the desk's queue and waiting (bounded)
+///     The HotelOnline server's side: RabbitMQCommunication's RabbitMqCommandHelper, sending to the desk's queue and waiting (bounded)
 ///     for the reply. The broker is the one in appsettings.json (127.0.0.1, guest).
 /// </summary>
 public sealed class TestCommandSender : RabbitMqCommandHelper
