@@ -508,16 +508,7 @@ namespace CommonDeviceCommunication.Terminals.PayOne
                 }
                 else
                 {
-                    await Task.Run(() =>
-                    {
-                        Disconnect();
-                        ConnectionTcp?.Dispose();
-                        while (!Connect())
-                        {
-                            ConnectionTcp = null;
-                            Thread.Sleep(5000);
-                        }
-                    });
+                    await _reconnectTask;
                     return await UstawParametryKomunikacji(adresIp, port, dodatkowe, czyWydrukiNaWlasnejDrukarce);
                 }
             }
